@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker base for activatable characters.
+/// </summary>
+public abstract class ActivatableNPC : ActivatableObject
+{
+}

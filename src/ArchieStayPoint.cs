@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty marker component located by its type.
+/// </summary>
+public class ArchieStayPoint : MonoBehaviour
+{
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Scrolls by speed each frame and jumps back to spawn_position once past finish_value along
+/// direction.
+/// </summary>
+public class BackgroundItem : MonoBehaviour {
+
+	public Vector3 spawn_position;
+
+	public Vector3 speed;
+
+	public float finish_value;
+	public Direction direction = Direction.z_minus;
+
+	public float error;
+
+	public enum Direction{ x_minus, y_minus,z_minus,x_plus,y_plus,z_plus};
+	void Respawn()
+	{
+		Vector3 pos = spawn_position;
+		pos.x += error;
+		pos.y = transform.localPosition.y;
+		pos.z = transform.localPosition.z;
+		transform.localPosition = pos;
+	}
+	// Update is called once per frame
+	void Update () 
+	{
+		transform.localPosition += speed * Time.deltaTime;
+		if( direction == Direction.x_minus && transform.localPosition.x < finish_value || 
+			direction == Direction.y_minus && transform.localPosition.y < finish_value || 
+			direction == Direction.z_minus && transform.localPosition.z < finish_value ||
+			direction == Direction.x_plus && transform.localPosition.x > finish_value ||
+			direction == Direction.y_plus && transform.localPosition.y > finish_value ||
+			direction == Direction.z_plus && transform.localPosition.z > finish_value )
+		{
+			// The overshoot shifts the respawn x; e.g. x = -10.3 with finish_value -10 gives error
+			// -0.3. y and z are kept.
+			error = transform.localPosition.x - finish_value;
+			Respawn();
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty Update; the component does nothing.
+/// </summary>
+public class CheatLevel6 : MonoBehaviour
+{
+	void Update()
+	{
+	}
+}

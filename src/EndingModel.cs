@@ -1,0 +1,35 @@
+using System;
+
+/// <summary>
+/// A story event that ends a level, possibly leading to a next level.
+/// </summary>
+public class EndingModel : StoryEventModel
+{
+    private readonly Level nextLevelName;
+    public readonly bool isDeath;
+
+    public Level NextLevelName
+    {
+        // Worked out from the current saved game state on every read.
+        get { return getNextLevel(GameDataManager.Instance.gameState); }
+    }
+
+    public readonly Func<GameState, bool> available;
+    private readonly Func<GameState, Level> getNextLevel;
+
+    public EndingModel(StoryEventName name, bool death = true, string description = "", Level nextLevel = Level.None, Func<GameState, bool> available = null, Func<GameState, Level> getNextLevel = null) :
+        base(name, description)
+    {
+        nextLevelName = nextLevel;
+        isDeath = death;
+        this.available = available ?? (gameState => true);
+        // Without a custom resolver the next level is the fixed constructor value.
+        this.getNextLevel = getNextLevel ?? (gameState => nextLevelName);
+    }
+
+    // A Finishing Ending is an ending that finishes the Level when activated 
+    public bool IsFinishingEnding()
+    {
+        return !NextLevelName.Equals(Level.None);
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+[Serializable]
+public class FactCondition {
+    public Fact fact;
+    public bool mustBe;
+
+    public bool satisfied() {
+        // Fact.none counts as an unset setting and is rejected instead of looked up.
+        if (fact == Fact.none) {
+            throw new Exception("Fact is none!");
+        }
+        var status = LevelManager.ContainsFact(fact);
+        return status == mustBe;
+    }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LoadingImageChanger : MonoBehaviour {
+	public Sprite loadingImage;
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Shows the tent dialog on every tap.
+/// </summary>
+public class MagicHouseDialog : ActivatableObject
+{
+	protected override ActivationResult ActivateInternal()
+	{
+		SceneManager.Dialogs.script.many( "sorcerersTent" );
+
+		return ActivationResult.Successful;
+	}
+}
