@@ -35,7 +35,7 @@ public class AborigenWithPickAxe : Aborigen
 			{
 			    DialogManager.RunDialog(
 			        PICKAXE_DIALOG_KEY,
-			        onCompleted: () =>
+			        after: () =>
 			        {
 			            // Runs only when the dialog completes, so an interrupted dialog keeps both
 			            // the feather and the pick.

@@ -13,7 +13,7 @@ public class ActionCutWithHand : ActivatableAction {
         SceneManager.viking.GetComponent<ThinkingCharacter>().Think(Thoughts.NEAR_TREE, true, new System.Action(() => {
             base.ExecuteAction();
             treeScript.Activate();
-        }), needTapToFinish: true);
+        }), looped: true);
     }
 
     public override bool IsActionEnabledForInteraction() {

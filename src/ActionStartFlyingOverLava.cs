@@ -49,7 +49,7 @@ public class ActionStartFlyingOverLava : ActivatableAction {
 			// speed and following the hero.
 			ragnar.SetAcceleration(5);
 			ragnar.followTarget = platformShadow;
-			SceneManager.ragnar.GetComponent<ThinkingCharacter>().Think(Thoughts.LAVA, callback: () => {
+			SceneManager.ragnar.GetComponent<ThinkingCharacter>().Think(Thoughts.LAVA, then: () => {
 				platform.OffsetCamera(.3f);
 				ragnar.ResetAcceleration();
 				ragnar.followTarget = SceneManager.viking;
@@ -64,8 +64,8 @@ public class ActionStartFlyingOverLava : ActivatableAction {
 
 	public override bool IsActionEnabledForInteraction () {
 		// Offered after the boulder rolled out, until the flight is done, and only while the
-		// platform is in its normal state.
-		if (LevelManager.ContainsFact(Fact.BowlderRolledOut) && !LevelManager.ContainsFact(Fact.SigurdFinishedFlightToDragon) && platform.platformState == VikingFloatingPlatform.PlatformState.NORMAL) {
+		// platform is parked.
+		if (LevelManager.ContainsFact(Fact.BowlderRolledOut) && !LevelManager.ContainsFact(Fact.SigurdFinishedFlightToDragon) && platform.platformState == PlatformState.Parked) {
 			return true;
 		}
 		return false;

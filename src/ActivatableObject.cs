@@ -56,7 +56,7 @@ public abstract class ActivatableObject : Activatable
     /// Returns at once when another activation is running; the caller's after callback then never
     /// fires.
     /// </summary>
-    protected virtual IEnumerator ShowActivity(Action after = null, Action onAnimationStart = null, ItemName item = ItemName.None, Action onItemUseStarted = null, Action onItemUseFinished = null, List<VolumedAudioClip> itemUseSounds = null)
+    protected virtual IEnumerator ShowActivity(Action after = null, Action onAnimationStart = null, ItemName item = ItemName.None, Action onItemUseStarted = null, Action finishAction = null, List<VolumedAudioClip> itemUseSounds = null)
     {
         if (somethingActivating)
         {
@@ -80,7 +80,7 @@ public abstract class ActivatableObject : Activatable
         if (vikingAnimation != null)
         {
             // Each wrapper removes itself after one call, so callbacks fire once per use.
-            vikingAnimation.onItemUseFinished += MakeOnItemUseFinishedAction(onItemUseFinished);
+            vikingAnimation.onItemUseFinished += MakeOnItemUseFinishedAction(finishAction);
             vikingAnimation.onItemUseStarted += MakeOnItemUseStartedAction(onItemUseStarted);
         }
 

@@ -124,7 +124,7 @@ public class Archie : DieWithGloryScript
         cameraOrderSetter.Active = false;
         PlayRandomFailDialogSound();
         // The callback runs before FinishInterrupt, so it still sees currentFail set.
-        SceneManager.Dialogs.script.many(currentFail.GetStringValue(), onCompleted: () =>
+        SceneManager.Dialogs.script.many(currentFail.GetStringValue(), after: () =>
         {
             afterDialogue?.Invoke();
             FinishInterrupt();

@@ -48,13 +48,13 @@ public class ArchieTavern : ActivatableNPC {
 				rateApp        = result.Equals(RATE_APP_RESULT);
 				saveImage      = result.Equals(SAVE_IMAGE_RESULT);
 			},
-			exitFunction: () => {
+			after: () => {
 				if (askForPurchase) {
 					var randomDialog = donateDialogues.GetRandomValue();
 					var performPurchase = false;
 					DialogManager.RunDialog(randomDialog, result => {
 						performPurchase = result.Equals(DONATE_RESULT);
-					}, exitFunction: ()=>{
+					}, after: ()=>{
 						if(performPurchase){
 							// Subscribes just before buying; PurchaseAction removes itself, so
 							// each purchase attempt adds exactly one handler for one callback.
@@ -98,7 +98,7 @@ public class ArchieTavern : ActivatableNPC {
 			result => {
 				saveImage      = result.Equals(SAVE_IMAGE_RESULT);
 			},
-			exitFunction: () => {
+			after: () => {
 				if(saveImage){
 					Singleton<Gallery>.Instance.SaveAndOpenImage("/DieWithGloryThanks.jpg");
 				}

@@ -78,7 +78,7 @@ public class BardLevel4 : ActivatableNPC
             ? BARD_DIALOG
             : BARD_ANGRY_DIALOG;
 
-        SceneManager.Dialogs.script.many(startKey, completed: () =>
+        SceneManager.Dialogs.script.many(startKey, after: () =>
         {
             // The follow-up sword dialog plays only while the inventory lacks the Jabberwocky
             // sword. Its tone follows the same Bard trigger as the greeting.
@@ -91,7 +91,7 @@ public class BardLevel4 : ActivatableNPC
                     ? BARD_SWORD_DIALOG
                     : BARD_SWORD_ANGRY_DIALOG;
 
-                SceneManager.Dialogs.script.many(key, completed: () => { Talk(false); });
+                SceneManager.Dialogs.script.many(key, after: () => { Talk(false); });
             }
             else
             {

@@ -141,7 +141,7 @@ public class BardLevel5Var2 : ActivatableNPC
 		SceneManager.vikingControl.LockControlsBy(this);
 
 		DialogManager.RunDialog(JABB_SLEEP_DIALOG, 
-		                        finish: () =>
+		                        after: () =>
 		                        {
 			// isBusy is set only once the dialogue finishes.
 			state.isBusy = true;

@@ -20,8 +20,8 @@ public class CaptainChest : ActivatableObject
 
       StoryEventName jabberwockyBehaviour = LevelManager.Instance.GetTriggerValue(TriggerName.Jabberwocky);
       // The open-the-chest quest is added only when the Jabberwocky trigger is
-      // HerbivorousJabberWocky or Invalid.
-      if (jabberwockyBehaviour == StoryEventName.HerbivorousJabberWocky || jabberwockyBehaviour == StoryEventName.Invalid)
+      // HerbivorousJabberWocky or None (never set).
+      if (jabberwockyBehaviour == StoryEventName.HerbivorousJabberWocky || jabberwockyBehaviour == StoryEventName.None)
       {
          LevelManager.SetFact(Fact.FoundCaptainChest);
          QuestManager.AddQuest(QuestName.FindWayToOpenChest);

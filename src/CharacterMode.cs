@@ -14,7 +14,8 @@ public enum CharacterMovingMode
 	Exitmap,
 	Dead,
 	Thinking,
-	MovingPlatform
+	MovingPlatform,
+	Battle
 }
 
 /// <summary>

@@ -31,10 +31,10 @@ public class CursorManager : Singleton<CursorManager>
     void Update()
     {
         // A null cursor falls back to the system cursor for any input type other than
-        // DirectionalPad.
+        // the virtual buttons (the directional pad).
         Texture2D targetCursor = null;
 
-        if(Singleton<GameDataManager>.Instance.GetSelectedInputStrategy().InputName == InputType.DirectionalPad)
+        if(Singleton<GameDataManager>.Instance.GetSelectedInputStrategy().InputName == InputSourcesName.VirtualButtonsInput)
         {
             targetCursor = Input.GetMouseButton(0) ? mouseDownCursor :  baseCursor;
         }

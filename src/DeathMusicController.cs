@@ -52,7 +52,7 @@ public class DeathMusicController : MonoBehaviour {
         if (valhalla != null && valhalla.WillShowValhalla()) {
             return;
         }
-        Singleton<AudioManager>.Instance.ChangeMusic(deathMusic, isInstant: true);
+        Singleton<AudioManager>.Instance.ChangeMusic(deathMusic, 1f, playNext: true);
         isActive = true;
     }
 
@@ -60,7 +60,7 @@ public class DeathMusicController : MonoBehaviour {
     {
         // Only music this controller changed is reset.
         if (isActive) {
-            Singleton<AudioManager>.Instance.ResetMusic(isInstant:true);
+            Singleton<AudioManager>.Instance.ResetMusic(playNext: true);
             isActive = false;
         }
     }

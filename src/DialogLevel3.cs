@@ -8,7 +8,7 @@ public class DialogLevel3 : Dialog
 		once("levelStart");
 		var lastName = Singleton<LevelManager>.Instance.GetLastEndingName();
 		// The afterCart line plays only when the last ending was the cart one.
-		if (lastName != StoryEventName.NONE && lastName == StoryEventName.Cart)
+		if (lastName != StoryEventName.None && lastName == StoryEventName.Cart)
 			once("afterCart");
 		SceneManager.inventory.onPicked += item =>
 		{

@@ -17,14 +17,16 @@ public class EndingModel : StoryEventModel
     public readonly Func<GameState, bool> available;
     private readonly Func<GameState, Level> getNextLevel;
 
-    public EndingModel(StoryEventName name, bool death = true, string description = "", Level nextLevel = Level.None, Func<GameState, bool> available = null, Func<GameState, Level> getNextLevel = null) :
+    public EndingModel(StoryEventName name, bool isFinishingEnding = true, string description = "", Level altLevelName = Level.None, Func<GameState, bool> openedPrecondition = null, Func<GameState, Level> altLevelSelector = null) :
         base(name, description)
     {
-        nextLevelName = nextLevel;
-        isDeath = death;
-        this.available = available ?? (gameState => true);
+        nextLevelName = altLevelName;
+        // isFinishingEnding tells whether the ending finishes the hero (a death); whether it
+        // finishes the level is IsFinishingEnding(), from the next level.
+        isDeath = isFinishingEnding;
+        this.available = openedPrecondition ?? (gameState => true);
         // Without a custom resolver the next level is the fixed constructor value.
-        this.getNextLevel = getNextLevel ?? (gameState => nextLevelName);
+        this.getNextLevel = altLevelSelector ?? (gameState => nextLevelName);
     }
 
     // A Finishing Ending is an ending that finishes the Level when activated 

@@ -74,7 +74,7 @@ public class EndingScriptLevel4 : MonoBehaviour
 
         // If this ending is not the declared story event, RestoreBoilerState runs and the routine
         // stops here.
-        if (!LevelManager.Instance.CheckDeclaredEvent(TriggerName.Jabberwocky, StoryEventName.PredatorJabberWocky, Fail.JABB_HERBIVOROUS, onFail: RestoreBoilerState))
+        if (!LevelManager.Instance.CheckDeclaredEvent(TriggerName.Jabberwocky, StoryEventName.PredatorJabberWocky, Fail.JABB_HERBIVOROUS, afterDialogue: RestoreBoilerState))
         {
             yield break;
         }
@@ -121,7 +121,7 @@ public class EndingScriptLevel4 : MonoBehaviour
         herbivorousJabberwocky.Visible = true;
         herbivorousJabberwocky.Birth();
 
-        if (!LevelManager.Instance.CheckDeclaredEvent(TriggerName.Jabberwocky, StoryEventName.HerbivorousJabberWocky, Fail.JABB_PREDATOR, onFail: RestoreBoilerState))
+        if (!LevelManager.Instance.CheckDeclaredEvent(TriggerName.Jabberwocky, StoryEventName.HerbivorousJabberWocky, Fail.JABB_PREDATOR, afterDialogue: RestoreBoilerState))
         {
             yield break;
         }

@@ -6,8 +6,8 @@ public class FactCondition {
     public bool mustBe;
 
     public bool satisfied() {
-        // Fact.none counts as an unset setting and is rejected instead of looked up.
-        if (fact == Fact.none) {
+        // Fact.None counts as an unset setting and is rejected instead of looked up.
+        if (fact == Fact.None) {
             throw new Exception("Fact is none!");
         }
         var status = LevelManager.ContainsFact(fact);

@@ -23,7 +23,7 @@ public class FlyToValhallaLevel1 : FlyToValhallaBase
     {
         // lastDeath still holds the previous cause here, because TrackGhost updates it only after
         // this check.
-        return lastDeath == StoryEventName.FirstDeath || IsEndingDeath(vikingDeath.Cause);
+        return lastDeath == StoryEventName.None || IsEndingDeath(vikingDeath.Cause);
     }
 
     protected override void TrackGhost(VikingGhost vikingGhost)

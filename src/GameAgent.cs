@@ -89,7 +89,7 @@ public class GameAgent : MonoBehaviour
         // A reset asks for confirmation first; NewGame runs only from the confirm callback.
         if (Input.GetButtonDown("Reset"))
         {
-            Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.ResetProgress, () =>
+            Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.RESET_PROGRESS, () =>
             {
                 Singleton<GameDataManager>.Instance.NewGame();
             });

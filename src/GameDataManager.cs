@@ -368,7 +368,7 @@ public class GameDataManager : Singleton<GameDataManager>
                     Singleton<GameDataManager>.Instance.OpenStoryEvent (StoryEventName.RedKnightSurvives);
                 }
             }, startWeaponType: ItemType.getByName(ItemName.RED_KNIGHT_SWORD), questLine: "Dragon"),
-            new LevelModel (Level.SpectatorsNight, new List<EndingModel> () {
+            new LevelModel (Level.Mushrooms, new List<EndingModel> () {
                 new EndingModel (StoryEventName.Cart),
                 new EndingModel (StoryEventName.KilledByGreenKnight),
                 new EndingModel (StoryEventName.Horse),
@@ -439,7 +439,7 @@ public class GameDataManager : Singleton<GameDataManager>
                 }
                     
             }, startWeaponType: ItemType.getByName(ItemName.RED_KNIGHT_SWORD), questLine: "GreenKnight"),
-            new LevelModel (Level.NightOfTheJabberwocky, new List<EndingModel> () {
+            new LevelModel (Level.Jabberwocky, new List<EndingModel> () {
                 new EndingModel (StoryEventName.HeadHit),
                 new EndingModel (StoryEventName.OutOfBounds),
                 new EndingModel (StoryEventName.KilledByShaman)
@@ -517,7 +517,7 @@ public class GameDataManager : Singleton<GameDataManager>
                 }  
             }, startWeaponType: ItemType.getByName(ItemName.ICE_SWORD), questLine: "Vampire"),
             
-            new LevelModel (Level.Beer, new List<EndingModel> () {
+            new LevelModel (Level.Giant, new List<EndingModel> () {
                 new EndingModel (StoryEventName.OutOfBounds),
             }, openedPrecondition : opened => opened [StoryEventName.VampireSlayer]),
             new LevelModel (Level.Tavern, new List<EndingModel> () {

@@ -99,7 +99,7 @@ public abstract class GreenKnight : ActivatableObject
                                 // The hero dies in both outcomes; only the story event recorded
                                 // depends on the red knight trigger.
                                 var hitSucceeded = LevelManager.Instance.GetTriggerValue(TriggerName.RedKnight) == StoryEventName.RedKnightSurvives;
-                                var eventName = hitSucceeded ? StoryEventName.KilledByGreenKnight : StoryEventName.KilledByGreenKnightAlly;
+                                var eventName = hitSucceeded ? StoryEventName.KilledByGreenKnight : StoryEventName.KilledByGreenKnightInFightVariation2;
 
                                 SceneManager.viking.GetComponent<VikingDeath>().Die(eventName);
                                 localAnimator.SetBool("Explode", true);

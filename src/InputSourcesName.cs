@@ -6,5 +6,6 @@ public enum InputSourcesName
     KeyboardInput                   = 00,
     LongSwipeInput                  = 01,
     VirtualButtonsInput             = 02,
-    PointAndClickInput              = 03
+    PointAndClickInput              = 03,
+    SampleInputSource               = 04
 }

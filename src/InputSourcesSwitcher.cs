@@ -8,7 +8,7 @@ public class InputSourcesSwitcher : MonoBehaviour
         Singleton<GameDataManager>.Instance.InputSourceStrategies.ForEach(strategy =>
         {
             // The sample input source never gets a toggle.
-            if (strategy.InputName != InputName.SampleInputSource)
+            if (strategy.InputName != InputSourcesName.SampleInputSource)
             {
                 AddStoryEventSwitcher(strategy);
             }

@@ -104,13 +104,13 @@ public class IntroTavern : MonoBehaviour
 	void SigurdAfterLevelDialogue(string dialogue, LocalizedAudioClip voice, System.Action afterDialogue)
 	{
 		SceneManager.vikingSpeachSound.PlayIWillTellYouSound(voice.GetValue());
-		SceneManager.Dialogs.script.many(dialogue, onAfterDialogue: afterDialogue);
+		SceneManager.Dialogs.script.many(dialogue, after: afterDialogue);
 	}
 
 	void SigurdAfterLevelDialogue(string dialogue, VolumedAudioClip voice, System.Action afterDialogue)
 	{
 		SceneManager.vikingSpeachSound.PlayIWillTellYouSound(voice);
-		SceneManager.Dialogs.script.many(dialogue, onAfterDialogue: afterDialogue);
+		SceneManager.Dialogs.script.many(dialogue, after: afterDialogue);
 	}
 
 	void Start ()
@@ -276,7 +276,7 @@ public class IntroTavern : MonoBehaviour
                     // Zoi counts as alive when exactly one of these holds: staff broken with no
                     // vampire met, or no warlock met with the vampire killed. A warlock fight
                     // means she is dead, and any other mix leaves NONE.
-                    if((LevelManager.Instance.GetTriggerValue(TriggerName.Warlock) == StoryEventName.WarlockStaffBroken && LevelManager.Instance.GetTriggerValue(TriggerName.VampireOnShip) == StoryEventName.VampireNotEncountered) || (LevelManager.Instance.GetTriggerValue(TriggerName.Warlock) == StoryEventName.WarlockNotEncountered && LevelManager.Instance.GetTriggerValue(TriggerName.VampireOnShip) == StoryEventName.VampireKilled))
+                    if((LevelManager.Instance.GetTriggerValue(TriggerName.Warlock) == StoryEventName.WarlockStaffBroken && LevelManager.Instance.GetTriggerValue(TriggerName.VampireOnShip) == StoryEventName.VampireNotEncountered) || (LevelManager.Instance.GetTriggerValue(TriggerName.Warlock) == StoryEventName.None && LevelManager.Instance.GetTriggerValue(TriggerName.VampireOnShip) == StoryEventName.VampireKilled))
                     {
                         level5Thoughts = Thoughts.TAVERN_AFTER_LEVEL_5_ZOI_ALIVE;
                     }

@@ -68,7 +68,7 @@ public class JabberwockyEgg : ActivatableObject
         yield return new WaitForSeconds(1f);
         jabberWocky.Idle();
 
-        DialogManager.RunDialog(EGG_DIALOG, onDialogEnd:() =>
+        DialogManager.RunDialog(EGG_DIALOG, after:() =>
         {
             // The creature becomes pickable only after the dialog ends, not when the egg opens.
             jabberWocky.SetPickable(true);

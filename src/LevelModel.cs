@@ -17,19 +17,19 @@ public class LevelModel
     public readonly string enemyName;
     public Action<LevelSession, EndingModel> analyzeEnding;
 
-    public LevelModel(Level name, List<EndingModel> endings, List<ItemName> collectionItems = null, List<TriggerModel> triggers = null,
-        Func<Map<StoryEventName, bool>, bool> available = null, Action<LevelSession, EndingModel> analyzeEnding = null, ItemType defaultWeapon = null, string enemyName = null)
+    public LevelModel(Level name, List<EndingModel> endings, List<ItemName> itemWhiteList = null, List<TriggerModel> triggers = null,
+        Func<Map<StoryEventName, bool>, bool> openedPrecondition = null, Action<LevelSession, EndingModel> endingTrigger = null, ItemType startWeaponType = null, string questLine = null)
     {
         this.name = name;
         // Stored by reference, so the trigger endings added below also change the caller's list.
         this.endings = endings;
-        this.collectionItems = collectionItems ?? new List<ItemName>();
+        this.collectionItems = itemWhiteList ?? new List<ItemName>();
         this.triggers = triggers ?? new List<TriggerModel>();
-        this.available = available ?? (openedStoryEvents => true);
-        this.analyzeEnding = analyzeEnding ?? ((session, ending) => { });
+        this.available = openedPrecondition ?? (openedStoryEvents => true);
+        this.analyzeEnding = endingTrigger ?? ((session, ending) => { });
         // The defaults are an axe for the weapon and "Vampire" for the enemy.
-        this.defaultWeapon = defaultWeapon ?? ItemType.getByName(ItemName.AXE); 
-        this.enemyName = enemyName ?? "Vampire";
+        this.defaultWeapon = startWeaponType ?? ItemType.getByName(ItemName.AXE); 
+        this.enemyName = questLine ?? "Vampire";
 
         AddEndingsFromTriggers();
     }

@@ -93,7 +93,7 @@ public class LevelRoomCenter : ActivatableObject
         {
             if(purchaseType == PurchaseItemType.UNLOCK_CHAPTER_ONE)
             {
-                SceneManager.Dialogs.script.many(UNLOCK_SUCCESS_DIALOG, onAfterDialogue: () => {
+                SceneManager.Dialogs.script.many(UNLOCK_SUCCESS_DIALOG, after: () => {
                     RunRoomDialog();
                 });
             }

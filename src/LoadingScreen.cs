@@ -134,7 +134,7 @@ public class LoadingScreen : MonoBehaviour
         foreach (var item in levelNode.Children)
         {
             Debug.LogFormat("Working on avatar: {0}", item);
-            if (DialogManager.CheckConditionNodeByKey(item, "visibleIf", ConditionChecker: FindObjectOfType<DialogTavern>().ConditionChecker, emptyResult: true))
+            if (DialogManager.CheckConditionNodeByKey(item, "visibleIf", conditionChecker: FindObjectOfType<DialogTavern>().ConditionChecker, defaultResult: true))
             {
                 var stEventAvatar = images.First();
                 images.Remove(stEventAvatar);
@@ -205,7 +205,7 @@ public class LoadingScreen : MonoBehaviour
         //Show valhalla image on title or "retry" game
         if (Singleton<LevelManager>.Instance.CurrentLevel == Level.TitleScreen
             ||
-            (Singleton<LevelManager>.Instance.GetLastEndingName() != EndingName.none &&
+            (Singleton<LevelManager>.Instance.GetLastEndingName() != StoryEventName.None &&
                             Singleton<GameDataManager>.Instance.FindEnding(Singleton<LevelManager>.Instance.GetLastEndingName()).IsFinishingEnding()))
         {
             LoadingImageChanger loadingImageChanger = FindObjectOfType<LoadingImageChanger>();

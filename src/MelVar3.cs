@@ -131,7 +131,7 @@ public class MelVar3 : MelLevel5
         Idle();
         cameraOffer.valueSetter.Active = true;
 
-        DialogManager.RunDialog(PREPARE_BATTLE_DIALOG, null, 
+        DialogManager.RunDialog(PREPARE_BATTLE_DIALOG, null, null, 
             () =>
             {
                 // Setting this fact first makes later activations show the idle dialog.
@@ -154,7 +154,7 @@ public class MelVar3 : MelLevel5
         }
         cameraOffer.valueSetter.Active = true;
 
-        DialogManager.RunDialog(HELP_DIALOG, null,
+        DialogManager.RunDialog(HELP_DIALOG, null, null,
             () =>
             {
                 cameraOffer.valueSetter.Active = false;
@@ -170,7 +170,7 @@ public class MelVar3 : MelLevel5
             cameraOffer.valueSetter.Active = true;
             // The fact is set before the dialog ends, so a second call cannot start it again.
             LevelManager.SetFact(Fact.QuestNetGun_2, true);
-            DialogManager.RunDialog(NET_DIALOG, null,
+            DialogManager.RunDialog(NET_DIALOG, null, null,
                 () =>
                 {
                     cameraOffer.valueSetter.Active = false;

@@ -58,7 +58,7 @@ public class OldCaptainVar1 : OldCaptain
                     isBusy = true;
                     Drink(() =>
                           {
-                              DialogManager.RunDialog(DRUNK_CAP_DIALOG, null,
+                              DialogManager.RunDialog(DRUNK_CAP_DIALOG, null, null,
                                   () =>
                                   {
                                       // GoToSleep sets CaptainSendToSleep, which switches every
@@ -103,7 +103,7 @@ public class OldCaptainVar1 : OldCaptain
                     else
                     {
                         // The intro flag is set only when the dialog closes.
-                        DialogManager.RunDialog(INTRO_DIALOG, null, () => introDialogPlayed = true);
+                        DialogManager.RunDialog(INTRO_DIALOG, null, null, () => introDialogPlayed = true);
                         return ActivationResult.SecondaryDialog;
                     }
                 }

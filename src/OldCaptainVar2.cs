@@ -23,7 +23,7 @@ public class OldCaptainVar2 : OldCaptain
         {
             if (SceneManager.inventory.Contains(ItemName.HEALTH_PACK))
             {
-                DialogManager.RunDialog(MEDKIT_DIALOG, null,
+                DialogManager.RunDialog(MEDKIT_DIALOG, null, null,
                     () =>
                     {
                         // The item swap and flag happen only after the dialog ends, so leaving

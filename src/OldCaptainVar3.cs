@@ -22,7 +22,7 @@ public class OldCaptainVar3 : OldCaptain
         // The medkit trade comes before the net quest.
         if (!haveHealthPack && SceneManager.inventory.Contains(ItemName.HEALTH_PACK))
         {
-            DialogManager.RunDialog(MEDKIT_DIALOG, null,
+            DialogManager.RunDialog(MEDKIT_DIALOG, null, null,
                 () =>
                 {
                     SceneManager.inventory.Spend(ItemName.HEALTH_PACK, true);
@@ -37,7 +37,7 @@ public class OldCaptainVar3 : OldCaptain
         {
             // Set before the dialog so it cannot start twice; the callback sets it again.
             LevelManager.SetFact(Fact.QuestNetGunDone, true);
-            DialogManager.RunDialog(NET_DIALOG, null,
+            DialogManager.RunDialog(NET_DIALOG, null, null,
                 () =>
                 {
                     LevelManager.SetFact(Fact.QuestNetGunDone, true);

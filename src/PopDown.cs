@@ -61,19 +61,19 @@ public class PopDown : MonoBehaviour {
 	/// The game is resumed before the level reloads, so that the new level does not start paused.
 	/// </summary>
 	public void Reset () {
-		Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.Restart, () => 
+		Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.RESTART, () => 
 		{
 			TimeManager.Resume();
-			Singleton<LevelManager>.Instance.RunLevel(Level.None, restart: true);
+			Singleton<LevelManager>.Instance.RunLevel(Level.None, useTransition: true);
 		});
 	}
 #pragma warning restore 162
 
 	public void Map () {
-		Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.Map, () => 
+		Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.EXIT_TO_TAVERN, () => 
 		{
 			TimeManager.Resume();
-			Singleton<LevelManager>.Instance.RunLevel(Level.Tavern, restart: true);
+			Singleton<LevelManager>.Instance.RunLevel(Level.Tavern, useTransition: true);
 		});
 	}
 	
@@ -101,10 +101,10 @@ public class PopDown : MonoBehaviour {
 
     public void Exit()
     {
-        Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.Exit, () =>
+        Singleton<UIManager>.Instance.ConfirmationPanel.Show(ConfirmationPanel.Type.EXIT_TO_MENU, () =>
         {
             TimeManager.Resume();
-            Singleton<LevelManager>.Instance.RunLevel(Level.TitleScreen, restart: true);
+            Singleton<LevelManager>.Instance.RunLevel(Level.TitleScreen, useTransition: true);
         });
     }
 }

@@ -232,7 +232,7 @@ public class RedKnight : DieWithGloryScript
 
         LevelManager.SetFact(Fact.RedKnightDies, true, false, null);
         // The "Crow" reason picks a distinct fail outcome.
-        Singleton<LevelManager>.Instance.CheckDeclaredEvent(TriggerName.RedKnight, StoryEventName.RedKnightDies, reason == "Crow" ? Fail.redKnightKilledByCrow : Fail.redKnightKilled, true, null);
+        Singleton<LevelManager>.Instance.CheckDeclaredEvent(TriggerName.RedKnight, StoryEventName.RedKnightDies, reason == "Crow" ? Fail.RED_KNIGHT_DEAD_FROM_CROW : Fail.RED_KNIGHT_DEAD_FROM_ROCKS, true, null);
 
         animator.SetBool(DEAD_ANIMATOR_BOOL, true);
         animator.SetTrigger(DIE_ANIMATOR_TRIGGER);

@@ -58,7 +58,7 @@ public class SaveEditor : MonoBehaviour {
     }
 
     public void NewGame() {
-        confirmationPanel.Show(ConfirmationPanel.Type.OKCancel, () => {
+        confirmationPanel.Show(ConfirmationPanel.Type.RESET_PROGRESS, () => {
             // NewGame runs before ResetAppState, then the editor scene reloads to show the fresh
             // state.
             Singleton<GameDataManager>.Instance.NewGame();
@@ -68,7 +68,7 @@ public class SaveEditor : MonoBehaviour {
     }
 
     public void ResetAppState() {
-        confirmationPanel.Show(ConfirmationPanel.Type.OKCancel, () => {
+        confirmationPanel.Show(ConfirmationPanel.Type.RESET_PROGRESS, () => {
             Singleton<GameDataManager>.Instance.ResetAppState();
             Singleton<LevelManager>.Instance.RunLevel(Level.Editor);
         });

@@ -79,7 +79,7 @@ public class SettingsPanel : UIPanel
         titleButton.onClick.AddListener(
             () => 
             {
-                Singleton<UIManager>.Instance.TitlesPanel.Show(showHints: false).Done();
+                Singleton<UIManager>.Instance.TitlesPanel.Show(returnLevelMusicAfter: false).Done();
             });
         musicVolumeSlider.onValueChanged.AddListener(
             (float volume) =>

@@ -49,7 +49,7 @@ public class Shaman : ActivatableNPC
                 // Movement is disabled so the viking cannot escape before the lightning lands.
                 SceneManager.viking.GetComponent<Move>().enabled = false;
             }
-        }, onDialogEnd: () =>
+        }, after: () =>
         {
             // The disguise goal is set only while the costume is not yet in the inventory.
             LevelManager.SetFact(Fact.NeedToFindDisguise, !SceneManager.inventory.Contains(ItemName.TRIBESMEN_COSTUME));

@@ -32,7 +32,7 @@ public class StickSword : ActivatableObject
         {
             StartCoroutine(
                 ShowActivity(
-                    action: () =>
+                    after: () =>
                     {
                         renderer.enabled = false;
                         // The picked flag is set only when the activity action runs, not when
@@ -40,7 +40,7 @@ public class StickSword : ActivatableObject
                         state.isPicked = true;
                     },
                     item: ItemName.STICK_SWORD,
-                    sounds: swordSoundsOrder));
+                    itemUseSounds: swordSoundsOrder));
 
             return ActivationResult.Successful;
         }

@@ -52,7 +52,7 @@ public class StoneBall : ActivatableObject
             
             StartCoroutine(
                 ShowActivity(
-                    pickItemAction: () =>
+                    after: () =>
                     {
                         // The pick is spent here, after the meat is picked up, so the item is held
                         // through the whole mining animation.
@@ -61,13 +61,13 @@ public class StoneBall : ActivatableObject
                         SceneManager.inventory.Spend(ItemName.PICK);
                         SceneManager.inventory.SelectAnyWeapon();
                     },
-                    holdingAction: () =>
+                    onAnimationStart: () =>
                     {
                         animator.SetTrigger(HIT_TRIGGER);
                     },
                     ItemName.AXE,
                     finishAction: null,
-                    hittingSound: hitSounds));
+                    itemUseSounds: hitSounds));
             
             return ActivationResult.Successful;
         }

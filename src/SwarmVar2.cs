@@ -155,7 +155,7 @@ public class SwarmVar2 : DieWithGloryScript
         // Within 20 units of the knight the release counts as a checkpoint and the swarm follows
         // the path. Farther away it returns to the hive.
         if (distanceToGreenKnight < ATTACK_DISTANCE)
-            LevelManager.Instance.OnCheckPoint("Correctly released bees", dying: false);            
+            LevelManager.Instance.OnCheckPoint("Correctly released bees", forced: false);            
         else 
             state.flyToHive = true;
     }

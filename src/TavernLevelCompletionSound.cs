@@ -21,12 +21,12 @@ public class TavernLevelCompletionSound : MonoBehaviour
 	private IEnumerator PlaySoundRoutine()
 	{
 		audioSource.Play();
-		Singleton<AudioManager>.Instance.MuteMusicVolume();
+		Singleton<AudioManager>.Instance.MuteMusicVolume(true);
 		yield return new WaitForSeconds(MUSIC_FADE_DELAY);
 		// Fades back in only when the player has not muted music, so a muted setting stays muted.
 		if (!Singleton<GameDataManager>.Instance.appState.isMusicMuted)
 		{
-			Singleton<AudioManager>.Instance.FadeInMusicVolume();
+			Singleton<AudioManager>.Instance.FadeInMusicVolume(MUSIC_FADE_DELAY);
 		}
 	}
 }

@@ -58,6 +58,7 @@ public class ThinkingCharacter : DieWithGloryScript
 	private string thoughtName;
 	private bool isLooped;
 	private bool locking;
+	private bool speachSound;
 
 	public override bool Permanent()
 	{
@@ -134,7 +135,7 @@ public class ThinkingCharacter : DieWithGloryScript
 		skip.StartCooldown();
 		Debug.Log("Skip cooldown started");
 
-		if (sound != null)
+		if (sound != null && speachSound)
 		{
 			sound.PlayThinkingSound();
 		}
@@ -225,16 +226,16 @@ public class ThinkingCharacter : DieWithGloryScript
 	{
 	}
 
-	public void Think (Thoughts thought, bool once = false, Action then = null, bool canSkip = true, bool immediate = false, string logKey = null, bool looped = false, bool locking = false)
+	public void Think (Thoughts thought, bool once = false, Action then = null, bool canSkip = true, bool immediate = false, string logKey = null, bool looped = false, bool locking = false, bool speachSound = true)
 	{
-		Think(thought.GetStringValue(), once, then, canSkip, immediate, logKey, looped, locking);
+		Think(thought.GetStringValue(), once, then, canSkip, immediate, logKey, looped, locking, speachSound);
 	}
 
 	/// <summary>
 	/// The log key defaults to the thought name. With once set, a key already in the saved log is
 	/// skipped, and the callback still runs.
 	/// </summary>
-	public void Think (string thoughtName, bool once = false, Action then = null, bool canSkip = true, bool immediate = false, string logKey = null, bool looped = false, bool locking = false)
+	public void Think (string thoughtName, bool once = false, Action then = null, bool canSkip = true, bool immediate = false, string logKey = null, bool looped = false, bool locking = false, bool speachSound = true)
 	{
 
 		if (logKey == null) {
@@ -263,6 +264,7 @@ public class ThinkingCharacter : DieWithGloryScript
 
 		this.isLooped = looped;
 		this.locking = locking;
+		this.speachSound = speachSound;
 
 		// A locking thought plays on the character animator, but only while the viking is awake.
 		// Otherwise only the cloud animates and ends the thought.

@@ -79,7 +79,7 @@ public class TimeMachine : DieWithGloryScript {
 	        {
 	            SceneManager.vikingDeath.alive = false;
                 Singleton<LevelManager>.Instance.FinishLevelWithEnding(
-                    StoryEventName.ContinuumCollapse, first: true);
+                    StoryEventName.ContinuumCollapse, showStatusPanel: true);
 	            yield break;
 	        }
             float phase = (currentTime - startTime)/duration;

@@ -40,8 +40,8 @@ public class TitleScreenLogic : MonoBehaviour
     {
         var isTarWasComplited = Singleton<GameDataManager>.Instance.LevelCompleted(Level.Tar);
 
-        // Continues at Chapter01 once Tar is complete, otherwise goes to Chapter022.
-        Singleton<LevelManager>.Instance.RunLevel(isTarWasComplited ? Level.Chapter01 : Level.Chapter022, null);
+        // Continues at the Tavern once Tar is complete, otherwise starts with Tar.
+        Singleton<LevelManager>.Instance.RunLevel(isTarWasComplited ? Level.Tavern : Level.Tar, null);
     }
 
     void Start()

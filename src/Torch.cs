@@ -46,7 +46,7 @@ public class Torch : DieWithGloryScript
         // current alpha.
         var alpha = this.Persist(
             "houseShadowMaterial.color.a",
-            getter: () => houseShadowMaterial.color.a);
+            () => houseShadowMaterial.color.a, houseShadowMaterial.color.a);
 
         houseShadowMaterial.ChangeAlpha(alpha);
 

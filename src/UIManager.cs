@@ -134,7 +134,7 @@ public class UIManager : Singleton<UIManager>
 
             if(flyToValhalla != null)
             {
-                flyToValhalla.Init(hasWeapon, hasOpponent, vikingDie);
+                flyToValhalla.Init(hasWeapon, hasOpponent, vikingDie, null);
             }
 
             // A death that leads to the Valhalla sequence skips the status panel; every other case

@@ -9,7 +9,7 @@ public class VikingAutoControlTrigger : MonoBehaviour
         // Only the viking starts the auto-move. Any other collider is ignored.
         if (coll.gameObject == SceneManager.viking)
         {
-            SceneManager.viking.GetComponent<AIController>().AutoMoveTo(target, afterMoveTask: null);
+            SceneManager.viking.GetComponent<AIController>().AutoMoveTo(target, onCompleted: null);
         }
     }
 }

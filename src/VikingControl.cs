@@ -372,7 +372,7 @@ public class VikingControl : CharacterController
 		
 	}
 	
-	public void LieDownForDuration(float duration, bool instant) {
+	public void LieDownForDuration(float duration, bool instant = true) {
 		StartCoroutine(LyingRoutine(duration, instant));
 	}
 	

@@ -105,7 +105,7 @@ public class Warlock : ActivatableNPC
                 }
             }, 
             null,
-            finish: () =>
+            after: () =>
             {
                 animator.SetBool(TALK_ANIMATOR_BOOL, false);
                 state.magnetRetries++;
@@ -141,7 +141,7 @@ public class Warlock : ActivatableNPC
 
         SceneManager.Dialogs.script.many(
             "warlockCommon",
-            finish: () => animator.SetBool(TALK_ANIMATOR_BOOL, false));
+            after: () => animator.SetBool(TALK_ANIMATOR_BOOL, false));
     }
     
     private void RunMeatDialogue()
@@ -150,7 +150,7 @@ public class Warlock : ActivatableNPC
 
         SceneManager.Dialogs.script.many(
             "warlockMeat",
-            finish: () => animator.SetBool(TALK_ANIMATOR_BOOL, false));
+            after: () => animator.SetBool(TALK_ANIMATOR_BOOL, false));
         
         // Set right away, not on finish, so the next activation moves on even if the dialogue is
         // cut short.
