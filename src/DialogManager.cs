@@ -197,7 +197,7 @@ public static class DialogManager
 	{
 		var desktopText = GetProperty(state, "mobileText", suffix, idPrefix);
 		var mobileText = GetProperty(state, "text", suffix, idPrefix);
-		var txt = desktopText ?? mobileText;
+		var txt = desktopText != null ? desktopText : mobileText;
 		return BuildText(txt);
 	}
 

@@ -10,15 +10,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T instance;
 
-	// Set on quit, so managers reached from OnDisable/OnDestroy while the game closes are not
-	// made again; Instance is null then.
-	private static bool applicationIsQuitting = false;
-
 	public static T Instance {
 		get {
-			if (applicationIsQuitting) {
-				return null;
-			}
 			if (instance == null) {
 				var found = FindObjectOfType<T>() as Singleton<T>;
 				if (found != null) {
@@ -79,9 +72,5 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 
 	protected virtual void ConfigureSingletoneInstance() {
-	}
-
-	private void OnApplicationQuit() {
-		applicationIsQuitting = true;
 	}
 }

@@ -29,10 +29,17 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, AnimatorControllerParameter> parameterInfo = new Dictionary<string, AnimatorControllerParameter>();
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        readonly Dictionary<Type, StateMachineBehaviour> behaviours = new Dictionary<Type, StateMachineBehaviour>();
-        AnimatorStateInfo current;
+        class State
+        {
+            public readonly Dictionary<string, AnimatorControllerParameter> info = new Dictionary<string, AnimatorControllerParameter>();
+            public readonly Dictionary<string, object> values = new Dictionary<string, object>();
+            public readonly Dictionary<Type, StateMachineBehaviour> behaviours = new Dictionary<Type, StateMachineBehaviour>();
+            public AnimatorStateInfo current;
+        }
+
+        State state;
+        int stateOwner;
+        State S { get { return PerInstance.Get(this, ref stateOwner, ref state); } }
 
         public float speed = 1f;
         public bool applyRootMotion;
@@ -55,15 +62,15 @@ namespace UnityEngine
 
         static string NameOf(int id) { return hashedNames.TryGetValue(id, out string n) ? n : "#" + id; }
 
-        public AnimatorControllerParameter[] parameters { get { return parameterInfo.Values.ToArray(); } }
+        public AnimatorControllerParameter[] parameters { get { return S.info.Values.ToArray(); } }
 
         void Set(string name, AnimatorControllerParameterType type, object value)
         {
-            if (!parameterInfo.ContainsKey(name)) parameterInfo[name] = new AnimatorControllerParameter { name = name, type = type };
-            values[name] = value;
+            if (!S.info.ContainsKey(name)) S.info[name] = new AnimatorControllerParameter { name = name, type = type };
+            S.values[name] = value;
         }
 
-        T Get<T>(string name) { return values.TryGetValue(name, out object v) && v is T t ? t : default(T); }
+        T Get<T>(string name) { return S.values.TryGetValue(name, out object v) && v is T t ? t : default(T); }
 
         public void SetBool(string name, bool value) { Set(name, AnimatorControllerParameterType.Bool, value); }
         public void SetFloat(string name, float value) { Set(name, AnimatorControllerParameterType.Float, value); }
@@ -80,18 +87,18 @@ namespace UnityEngine
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
         {
-            current = new AnimatorStateInfo { fullPathHash = stateNameHash, shortNameHash = stateNameHash, normalizedTime = normalizedTime };
+            S.current = new AnimatorStateInfo { fullPathHash = stateNameHash, shortNameHash = stateNameHash, normalizedTime = normalizedTime };
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return current; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return S.current; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
         public bool IsInTransition(int layerIndex) { return false; }
 
         public void Rebind()
         {
-            parameterInfo.Clear();
-            values.Clear();
-            current = default(AnimatorStateInfo);
+            S.info.Clear();
+            S.values.Clear();
+            S.current = default(AnimatorStateInfo);
         }
 
         public void Update(float deltaTime) { }
@@ -99,8 +106,8 @@ namespace UnityEngine
         // One kept instance per animator and type, so that subscriptions made to it hold.
         public T GetBehaviour<T>() where T : StateMachineBehaviour
         {
-            if (!behaviours.TryGetValue(typeof(T), out StateMachineBehaviour b))
-                behaviours[typeof(T)] = b = (T)Activator.CreateInstance(typeof(T), true);
+            if (!S.behaviours.TryGetValue(typeof(T), out StateMachineBehaviour b))
+                S.behaviours[typeof(T)] = b = (T)Activator.CreateInstance(typeof(T), true);
             return (T)b;
         }
 

@@ -1,12 +1,7 @@
 // Stands in for UnityEngine.EventSystems: the pointer click interface, its event data and the UI behaviour base.
 namespace UnityEngine.EventSystems
 {
-    public class PointerEventData
-    {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public Vector2 position;
-        public InputButton button;
-    }
+    public class PointerEventData { public Vector2 position; }
 
     public interface IPointerClickHandler
     {

@@ -18,9 +18,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = ~0;
-        public static Vector2 gravity = new Vector2(0f, -9.81f);
-        public static bool queriesHitTriggers = true;
 
         static readonly HashSet<(int, int)> ignoredPairs = new HashSet<(int, int)>();
         static readonly bool[,] ignoredLayers = new bool[32, 32];
@@ -54,7 +51,7 @@ namespace UnityEngine
         static IEnumerable<Collider2D> Candidates(int layerMask)
         {
             return Object.FindObjectsOfType<Collider2D>().Where(c => c != null && c.enabled && c.gameObject.activeInHierarchy
-                && (layerMask & (1 << c.gameObject.layer)) != 0 && (queriesHitTriggers || !c.isTrigger));
+                && (layerMask & (1 << c.gameObject.layer)) != 0);
         }
 
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

@@ -321,7 +321,7 @@ namespace UnityEngine
                 root.name = srcGo.name + "(Clone)";
                 root.sceneHandle = SceneManager.active.handle;
                 foreach (var pair in map.ToList())
-                    if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
+                    if (pair.Key is Component sc && sc.GetType() != typeof(Transform)) CopyFields(sc, pair.Value, map);
             });
             return (Object)map[original];
         }

@@ -24,12 +24,7 @@ namespace UnityEngine
         public bool orthographic = true;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
-        public float depth;
-        public RenderTexture targetTexture;
         float? fixedAspect;
 
         public float aspect
@@ -37,9 +32,6 @@ namespace UnityEngine
             get { return fixedAspect ?? (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f); }
             set { fixedAspect = value; }
         }
-
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         // The first enabled camera tagged MainCamera, else the first enabled camera.
         public static Camera main
@@ -64,25 +56,19 @@ namespace UnityEngine
             return new Vector3(c.x + (position.x - 0.5f) * 2f * hw, c.y + (position.y - 0.5f) * 2f * hh, c.z + position.z);
         }
 
-        public Vector3 WorldToViewportPoint(Vector3 position)
-        {
-            Vector3 c = transform.position;
-            float z = position.z - c.z, hh = HalfHeight(z), hw = hh * aspect;
-            return new Vector3((position.x - c.x) / (2f * hw) + 0.5f, (position.y - c.y) / (2f * hh) + 0.5f, z);
-        }
-
         public Vector3 ScreenToViewportPoint(Vector3 position)
         {
-            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
+            return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 c = transform.position;
+            float z = position.z - c.z, hh = HalfHeight(z), hw = hh * aspect;
+            return new Vector3(((position.x - c.x) / (2f * hw) + 0.5f) * Screen.width, ((position.y - c.y) / (2f * hh) + 0.5f) * Screen.height, z);
+        }
     }
 
     public class Renderer : Component
@@ -91,27 +77,26 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
         Material shared;
-        bool instanced;
+        int instancedFor;
 
-        // Reading material gives this renderer its own copy of the shared material, once.
+        // Reading material gives this renderer its own copy of the shared material, once (a copy made by Instantiate makes its own).
         public Material material
         {
             get
             {
-                if (!instanced) { shared = shared != null ? new Material(shared) : new Material(); instanced = true; }
+                if (instancedFor != GetInstanceID()) { shared = shared != null ? new Material(shared) : new Material(); instancedFor = GetInstanceID(); }
                 return shared;
             }
-            set { shared = value; instanced = true; }
+            set { shared = value; instancedFor = GetInstanceID(); }
         }
 
         public Material sharedMaterial
         {
             get { return shared; }
-            set { shared = value; instanced = false; }
+            set { shared = value; instancedFor = 0; }
         }
 
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -120,17 +105,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
-
-        public override Bounds bounds
-        {
-            get
-            {
-                if (sprite == null) return base.bounds;
-                Bounds b = sprite.bounds;
-                return new Bounds(transform.position + Vector3.Scale(b.center, transform.lossyScale), Vector3.Scale(b.size, transform.lossyScale));
-            }
-        }
     }
 
     public class LineRenderer : Renderer
@@ -187,19 +161,15 @@ namespace UnityEngine
         public bool HasProperty(int nameID) { return HasProperty(Shader.IDToProperty(nameID)); }
         public void SetColor(string name, Color value) { props[name] = value; }
         public void SetColor(int nameID, Color value) { SetColor(Shader.IDToProperty(nameID), value); }
-        public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetFloat(string name, float value) { props[name] = value; }
         public void SetFloat(int nameID, float value) { SetFloat(Shader.IDToProperty(nameID), value); }
-        public float GetFloat(string name) { return Get(name, 0f); }
         public void SetVector(string name, Vector4 value) { props[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { props[name + "_ST.offset"] = value; }
         public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
-        public void SetTextureScale(string name, Vector2 value) { props[name + "_ST.scale"] = value; }
-        public Vector2 GetTextureScale(string name) { return Get(name + "_ST.scale", Vector2.one); }
 
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Color color { get { return Get("_Color", Color.white); } set { SetColor("_Color", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return Get("_MainTex_ST.scale", Vector2.one); } set { props["_MainTex_ST.scale"] = value; } }
     }
 
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
@@ -212,11 +182,7 @@ namespace UnityEngine
         public FilterMode filterMode = FilterMode.Bilinear;
     }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture2D : Texture { }
 
     public class RenderTexture : Texture
     {
@@ -244,25 +210,18 @@ namespace UnityEngine
         public static void ReleaseTemporary(RenderTexture temp) { if (temp != null) temp.Release(); }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-        public Rect rect;
-        public Bounds bounds;
-    }
+    public class Sprite : Object { public Bounds bounds; }
 
     public class Mesh : Object { }
     public class MeshFilter : Component { public Mesh mesh; }
-    public class Light : Behaviour { public float intensity = 1f; public Color color = Color.white; }
+    public class Light : Behaviour { public float intensity = 1f; }
     public class Cloth : Component { public bool enabled = true; }
 
     public class ParticleSystem : Component
     {
         public struct Particle
         {
-            public Vector3 position;
             public Vector3 velocity;
-            public float remainingLifetime;
         }
 
         Particle[] particles = new Particle[0];
@@ -308,9 +267,7 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        public static bool visible = true;
-        public static Texture2D texture { get; private set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
     public enum TextAnchor
@@ -331,8 +288,6 @@ namespace UnityEngine
     // A plain rect: its anchored position is its local position, its size is sizeDelta, placed around the pivot.
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
         public Vector2 sizeDelta = new Vector2(100f, 100f);
 

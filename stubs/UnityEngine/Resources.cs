@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Resources and TextAsset: files under Resources.RootPath; text files load as TextAsset, other assets as blank placeholders.
+// Stands in for UnityEngine.Resources and TextAsset: files under Resources.RootPath load as TextAsset; other assets are blank placeholders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,8 +27,10 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
+            // Art is not shipped: a prefab, sprite, clip or texture that no file stands for is a blank placeholder.
             var file = FindFile(path);
-            return file == null ? null : FromFile(file, systemTypeInstance);
+            if (file == null && systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
+            return FromFile(file ?? Path.Combine(RootPath, path), systemTypeInstance);
         }
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
         public static Object[] LoadAll(string path, Type systemTypeInstance)
@@ -57,7 +59,7 @@ namespace UnityEngine
             if (cache.TryGetValue(key, out var cached) && cached) return cached;
             string stem = Path.GetFileNameWithoutExtension(file);
             Object asset;
-            if (type.IsAssignableFrom(typeof(TextAsset))) asset = new TextAsset(File.ReadAllBytes(file));
+            if (type.IsAssignableFrom(typeof(TextAsset)) && File.Exists(file)) asset = new TextAsset(File.ReadAllBytes(file));
             else if (type == typeof(GameObject)) asset = new GameObject(stem, true);
             else if (typeof(Component).IsAssignableFrom(type)) asset = type.IsAbstract ? null : new GameObject(stem, true).AddComponent(type);
             else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) asset = (Object)Activator.CreateInstance(type, true);

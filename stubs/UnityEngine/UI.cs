@@ -22,7 +22,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
         public virtual void SetVerticesDirty() { }
 
@@ -47,11 +46,7 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic { public Sprite sprite; }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture;
-        public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
-    }
+    public class RawImage : MaskableGraphic { public Texture texture; }
 
     [Serializable]
     public struct ColorBlock
@@ -111,7 +106,8 @@ namespace UnityEngine.UI
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        ButtonClickedEvent m_onClick; int m_onClickOwner;
+        public ButtonClickedEvent onClick { get { return PerInstance.Get(this, ref m_onClickOwner, ref m_onClick); } set { PerInstance.Set(this, ref m_onClickOwner, ref m_onClick, value); } }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -132,7 +128,8 @@ namespace UnityEngine.UI
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        ToggleEvent m_onValueChanged; int m_onValueChangedOwner;
+        public ToggleEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
         bool m_IsOn;
         ToggleGroup m_Group;
 
@@ -171,7 +168,8 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
+        SliderEvent m_onValueChanged; int m_onValueChangedOwner;
+        public SliderEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
         public float minValue, maxValue = 1f;
         float m_Value;
 
@@ -201,7 +199,8 @@ namespace UnityEngine.UI
         }
 
         public List<OptionData> options = new List<OptionData>();
-        public DropdownEvent onValueChanged = new DropdownEvent();
+        DropdownEvent m_onValueChanged; int m_onValueChangedOwner;
+        public DropdownEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
         int m_Value;
 
         public int value

@@ -1,0 +1,158 @@
+// Builds, as the scenes would hold them, the objects of each scene: the scenes themselves are not written.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public static class Scenes
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    // What the prefabs that the game loads from Resources would hold (the art itself is blank).
+    public static void Prefabs()
+    {
+        var items = Resources.Load<GameObject>("UI/ItemMeshes/ItemsPrefab");
+        foreach (ItemName item in Enum.GetValues(typeof(ItemName)))
+        {
+            var name = item.GetStringValue() ?? item.ToString();
+            if (items.transform.Find(name) != null) continue;
+            var mesh = new GameObject(name, typeof(MeshFilter));
+            mesh.transform.SetParent(items.transform);
+        }
+        Resources.Load<GameObject>("AudioManager").AddComponent<AudioManager>().audioMixer = new UnityEngine.Audio.AudioMixer();
+    }
+
+    public static void Build(string scene)
+    {
+        if (scene == Level.TitleScreen.GetStringValue()) BuildTitle();
+        else BuildCommon();
+    }
+
+    // The title scene: its logic, video player, logo, confirmation panel, music and buttons.
+    public static TitleScreenLogic BuildTitle()
+    {
+        Make<GameAgent>("GameAgent");
+        Make<APIInitializationManager>("APIInitializationManager");
+        var ui = BuildUI("m_loadingScreen", "m_confirmationPanel");
+        var logic = Make<TitleScreenLogic>("TitleScreenLogic");
+        logic.videoPlayer = Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(RawImage));
+        logic.logo = Make<LogoScreen>("LogoScreen", typeof(Animation));
+        Set(logic.logo, "animation", logic.logo.GetComponent<Animation>());
+        logic.music = Make<AudioSource>("Music");
+        logic.quitButton = Button("Quit", logic.QuiteGame).gameObject;
+        logic.confirmationPanel = ui.ConfirmationPanel;
+        object videoPath = Fill(typeof(LocalizedString), new LocalizedString());
+        Set(videoPath, "defaultValue", "Movies/Intro");
+        logic.videoPath = (LocalizedString)videoPath;
+        Button("Start", logic.StartGame);
+        Button("ResetProgress", logic.ResetGame);
+        Button("ResetAchievements", logic.ResetAchievements);
+        Button("Intro", logic.PlayIntro);
+        return logic;
+    }
+
+    // What the game's code looks up in every other scene: GameAgent, the camera and the UI panels.
+    public static UIManager BuildCommon()
+    {
+        Make<GameAgent>("GameAgent");
+        var camera = Make<Camera>("GameCamera");
+        camera.tag = "MainCamera";
+        return BuildUI();
+    }
+
+    public static UIManager BuildUI(params string[] panels)
+    {
+        var ui = Make<UIManager>("UIManager");
+        Wire(ui, 2, panels);
+        var confirm = ui.ConfirmationPanel;
+        Button("Yes", confirm.Yes).transform.SetParent(confirm.transform);
+        Button("No", confirm.No).transform.SetParent(confirm.transform);
+        confirm.gameObject.SetActive(false);
+        return ui;
+    }
+
+    public static T Make<T>(string name, params Type[] more) where T : Component
+    {
+        var go = new GameObject(name);
+        foreach (var t in more) Fill(t, go.AddComponent(t));
+        return (T)Fill(typeof(T), go.AddComponent(typeof(T)));
+    }
+
+    public static Button Button(string name, UnityAction onClick)
+    {
+        var button = Make<Button>(name, typeof(Image));
+        button.onClick.AddListener(onClick);
+        return button;
+    }
+
+    // The values a scene gives serialized fields: empty strings, arrays and lists, and [Serializable] objects.
+    public static object Fill(Type type, object target)
+    {
+        for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+            foreach (var f in t.GetFields(Fields | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                var ft = f.FieldType;
+                if (ft == typeof(string)) f.SetValue(target, "");
+                else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null && ft != type)
+                    f.SetValue(target, Fill(ft, Activator.CreateInstance(ft)));
+            }
+        return target;
+    }
+
+    // Wires each empty reference to a panel or object as the scene's inspector would: a child holding it.
+    public static void Wire(Component owner, int depth, params string[] only)
+    {
+        if (depth <= 0) return;
+        for (var t = owner.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
+            foreach (var f in t.GetFields(Fields | BindingFlags.DeclaredOnly))
+            {
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || !(f.GetValue(owner) is null || f.GetValue(owner).Equals(null))) continue;
+                if (only.Length > 0 && !only.Contains(f.Name)) continue;
+                var ft = f.FieldType;
+                object value = null;
+                if (ft == typeof(GameObject)) value = Child(owner, f.Name, typeof(Transform)).gameObject;
+                else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !IsSingleton(ft) && ft != typeof(Transform))
+                {
+                    var c = Child(owner, f.Name, ft);
+                    Wire(c, depth - 1);
+                    value = c;
+                }
+                if (value != null) f.SetValue(owner, value);
+            }
+    }
+
+    static Component Child(Component owner, string name, Type type)
+    {
+        var go = new GameObject(name.TrimStart('_').Replace("m_", ""));
+        go.transform.SetParent(owner.transform);
+        if (type == typeof(Transform)) return go.transform;
+        if (typeof(Graphic).IsAssignableFrom(type) || type == typeof(LocalizedText)) Fill(typeof(Text), go.AddComponent<Text>());
+        // Panels and bubbles animate: their objects carry an animator, as the scene's do.
+        if (typeof(MonoBehaviour).IsAssignableFrom(type) && !typeof(Graphic).IsAssignableFrom(type)) go.AddComponent<Animator>();
+        return (Component)Fill(type, go.GetComponent(type) ?? go.AddComponent(type));
+    }
+
+    static bool IsSingleton(Type t)
+    {
+        for (; t != null; t = t.BaseType)
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Singleton<>)) return true;
+        return false;
+    }
+
+    public static void Set(object target, string field, object value)
+    {
+        for (var t = target.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(field, Fields | BindingFlags.DeclaredOnly);
+            if (f != null) { f.SetValue(target, value); return; }
+        }
+        throw new MissingFieldException(target.GetType().Name, field);
+    }
+}

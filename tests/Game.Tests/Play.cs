@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The engine and the game hold static state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Starts the game as the host does, on a fresh engine and data folder, and keeps what it logs.
+public static class Play
+{
+    public static readonly List<string> Log = new List<string>();
+
+    public static readonly string Root = typeof(Play).Assembly.GetCustomAttributes(typeof(System.Reflection.AssemblyMetadataAttribute), false)
+        .Cast<System.Reflection.AssemblyMetadataAttribute>().First(a => a.Key == "ProjectRoot").Value;
+
+    public static string Fresh(string dataFolder = null)
+    {
+        Resources.RootPath = Path.Combine(Root, "Resources");
+        EngineLoop.Reset();
+        TimeManager.Reset();
+        Log.Clear();
+        Debug.Sink = line => { lock (Log) Log.Add(line); };
+        dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dataFolder);
+        Application.persistentDataPath = dataFolder;
+        return dataFolder;
+    }
+
+    // The start as `dotnet run --project host` does it: the title scene, one second of frames.
+    public static string Start(string dataFolder = null)
+    {
+        dataFolder = Fresh(dataFolder);
+        Program.Start(dataFolder);
+        return dataFolder;
+    }
+
+    public static void Seconds(float seconds) { EngineLoop.RunSeconds(seconds, Program.FrameTime); }
+
+    public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
+
+    // A static field of the game's, set as a new process would have it.
+    public static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(null, value);
+    }
+}
