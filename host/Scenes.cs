@@ -23,7 +23,13 @@ public static class Scenes
             var mesh = new GameObject(name, typeof(MeshFilter));
             mesh.transform.SetParent(items.transform);
         }
-        Resources.Load<GameObject>("AudioManager").AddComponent<AudioManager>().audioMixer = new UnityEngine.Audio.AudioMixer();
+        foreach (var type in typeof(GameAgent).Assembly.GetTypes())
+            foreach (PrefabAttribute prefab in type.GetCustomAttributes(typeof(PrefabAttribute), false))
+            {
+                var go = Resources.Load<GameObject>(prefab.Name);
+                if (go.GetComponent(type) == null) Fill(type, go.AddComponent(type));
+            }
+        Resources.Load<GameObject>("AudioManager").GetComponent<AudioManager>().audioMixer = new UnityEngine.Audio.AudioMixer();
     }
 
     public static void Build(string scene)
@@ -95,7 +101,7 @@ public static class Scenes
         for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
             foreach (var f in t.GetFields(Fields | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsInitOnly || f.GetValue(target) != null) continue;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
                 var ft = f.FieldType;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));

@@ -122,14 +122,14 @@ namespace UnityEngine.Purchasing
         public void InitiatePurchase(string productId)
         {
             var product = products.WithID(productId);
+            bool succeed = NextPurchaseSucceeds;
+            NextPurchaseSucceeds = false;
             if (product == null)
             {
                 Debug.Log("[StandInStore] purchase of unknown product " + productId);
                 listener.OnPurchaseFailed(new Product(new ProductDefinition(productId, productId, ProductType.Consumable), false), PurchaseFailureReason.ProductUnavailable);
                 return;
             }
-            bool succeed = NextPurchaseSucceeds;
-            NextPurchaseSucceeds = false;
             Debug.Log("[StandInStore] purchase of " + productId + (succeed ? ": let through by a test" : ": not paid"));
             if (succeed) listener.ProcessPurchase(new PurchaseEventArgs(product));
             else listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);

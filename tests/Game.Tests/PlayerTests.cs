@@ -1,0 +1,268 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The hero's jobs in Tar: the viking built as the level scene holds it, driven by taps and frames.
+public class PlayerTests
+{
+    // The viking as a level scene holds it, with every part the game looks up on it.
+    public static GameObject BuildViking(Vector3 at)
+    {
+        var cloud = Resources.Load<GameObject>("Characters/Player/PlayerThought");
+        if (cloud.GetComponent<Follow>() == null)
+        {
+            cloud.AddComponent<Follow>(); cloud.AddComponent<Animator>();
+            new GameObject("Thoughts", typeof(ThoughtContainerMarker)).transform.SetParent(cloud.transform);
+        }
+        var item = Resources.Load<GameObject>("UI/SampleItem");
+        if (item.GetComponent<RectTransform>() == null)
+        {
+            item.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+            item.AddComponent<UnityEngine.UI.Button>();
+            new GameObject("ItemIcon", typeof(UnityEngine.UI.Image)).transform.SetParent(item.transform);
+            new GameObject("ItemCounter", typeof(UnityEngine.UI.Text)).transform.SetParent(item.transform);
+        }
+        new GameObject("UICamera", typeof(Camera));
+        var bounds = new GameObject("LevelBounds", typeof(BoxCollider2D));
+        ((BoxCollider2D)bounds.GetComponent<BoxCollider2D>()).size = new Vector2(200, 100);
+        var v = new GameObject("Viking");
+        v.SetActive(false);
+        v.tag = "Player";
+        v.transform.position = at;
+        foreach (var name in new[] { "down", "forward", "backward" })
+        {
+            var c = new GameObject(name, typeof(BoxCollider2D), typeof(CollideCheckTrigger));
+            c.transform.SetParent(v.transform, false);
+            c.GetComponent<BoxCollider2D>().isTrigger = true;
+        }
+        v.transform.Find("down").localPosition = new Vector3(0, -1, 0);
+        foreach (var name in new[] { "AntiSlopeRayCaster", "LadderHandle" }) new GameObject(name).transform.SetParent(v.transform, false);
+        new GameObject("Hand", typeof(HandMarker)).transform.SetParent(v.transform, false);
+        foreach (var t in new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource), typeof(HingeJoint2D), typeof(HingeJoint2D),
+            typeof(FacingFlipper), typeof(Speedometer), typeof(Move), typeof(MoveToTarget), typeof(VikingJump), typeof(AntiSlope), typeof(ActivateObject),
+            typeof(MountAbility), typeof(HoldIfStuck), typeof(Character), typeof(VikingControl), typeof(AIController), typeof(VikingMovingMode),
+            typeof(CharacterLayerChanger), typeof(VikingRevival), typeof(VikingAnimation), typeof(JumpMushroomsControl), typeof(GroundCheck),
+            typeof(VikingDeath), typeof(VikingSound), typeof(VikingSpeachSound), typeof(RopeControl), typeof(SimpleRopeControl), typeof(LadderControl),
+            typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter) })
+            Scenes.Fill(t, v.AddComponent(t));
+        foreach (var f in typeof(VikingSound).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(f => f.FieldType == typeof(VolumedAudioClip)))
+            f.SetValue(v.GetComponent<VikingSound>(), new VolumedAudioClip(null));
+        v.GetComponent<ThinkingViking>().cloudPrefabPath = "Characters/Player/PlayerThought";
+        v.GetComponent<VikingControl>().isItem = 1 << 8;
+        foreach (var hand in new[] { "ItemHandle", "ItemLeftHandle" })
+        {
+            var h = new GameObject(hand);
+            h.transform.SetParent(v.transform, false);
+            new GameObject("ItemMesh", typeof(MeshFilter)).transform.SetParent(h.transform, false);
+        }
+        v.GetComponent<PlayerInventory>().itemHandle = v.transform.Find("ItemHandle").gameObject;
+        v.GetComponent<PlayerInventory>().itemLeftHandle = v.transform.Find("ItemLeftHandle").gameObject;
+        v.SetActive(true);
+        return v;
+    }
+
+    // The level scene as the host builds it, plus the viking and what the UI holds in a real scene.
+    static GameObject Tar(Action onTitle = null)
+    {
+        Play.Start();
+        onTitle?.Invoke();
+        UnityEngine.SceneManagement.SceneManager.SceneBuilder = scene =>
+        {
+            Scenes.Build(scene);
+            if (scene == Level.TitleScreen.GetStringValue()) return;
+            var pointer = Resources.Load<GameObject>("UI/TapPositionPointer/TapPositionPointer");
+            if (pointer.GetComponent<TapPositionPointerUI>() == null) { pointer.AddComponent<RectTransform>(); pointer.AddComponent<Animator>(); pointer.AddComponent<TapPositionPointerUI>(); }
+            var canvas = UIManager.Instance.UIMainCanvas.gameObject;
+            if (canvas.GetComponent<RectTransform>() == null) canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
+            UIManager.Instance.InventoryPanel.name = "InventoryPanel";
+            foreach (var icon in UIManager.Instance.GetComponentsInChildren<StatusPanelIcon>(true)) Scenes.Wire(icon, 1);
+            BuildViking(Vector3.zero);
+        };
+        Program.Command("click Start");
+        Play.Seconds(5);
+        return SceneManager.viking;
+    }
+
+    // Taps a screen point given in fractions of the screen; returns its world point.
+    static Vector2 Tap(float fx, float fy)
+    {
+        var screen = new Vector2(Screen.width * fx, Screen.height * fy);
+        Input.Tap(screen);
+        EngineLoop.RunSeconds(2 * Program.FrameTime, Program.FrameTime);
+        return SceneManager.mainCamera.GetComponent<Camera>().ScreenToWorldPoint(screen);
+    }
+
+    // The physics engine's part: the body moves by its velocity each frame.
+    static void Walk(GameObject v, float seconds)
+    {
+        for (float t = 0; t < seconds; t += Program.FrameTime)
+        {
+            v.transform.position += (Vector3)v.GetComponent<Rigidbody2D>().velocity * Program.FrameTime;
+            EngineLoop.Frame(Program.FrameTime);
+        }
+    }
+
+    [Fact]
+    public void TapOnTheGroundWalksTheVikingThere()
+    {
+        var v = Tar();
+        Assert.IsType<PointAndClickInputSourceStrategy>(InputManager.InputStrategy);
+        var target = Tap(0.75f, 0.5f);
+        Walk(v, 0.2f);
+        Assert.Equal(4f, v.GetComponent<Rigidbody2D>().velocity.x);
+        Walk(v, 2f);
+        Assert.InRange(v.transform.position.x, target.x - 0.2f, target.x + 0.2f);
+        Assert.Null(v.GetComponent<VikingControl>().moveCommand);
+        Assert.Equal(0f, v.GetComponent<Rigidbody2D>().velocity.x);
+        Tap(0.1f, 0.5f);
+        Walk(v, 0.2f);
+        Assert.False(v.GetComponent<FacingFlipper>().facingRight);
+    }
+
+    [Fact]
+    public void TheInputHandlerFollowsTheMovingModeEachFrame()
+    {
+        var v = Tar();
+        Action<Type> expect = t => { EngineLoop.Frame(Program.FrameTime); Assert.IsType(t, InputManager.InputHandler); };
+        expect(typeof(PlayerOnGroundStrategy));
+        SceneManager.ladderControl.onLadder = true;
+        SceneManager.ropeControl.onRope = true;
+        expect(typeof(PlayerOnLadderStrategy));
+        SceneManager.ladderControl.onLadder = false;
+        expect(typeof(PlayerOnRopeStrategy));
+        SceneManager.ropeControl.onRope = false;
+        v.GetComponent<Character>().state.isFlying = true;
+        expect(typeof(PlayerOnFlyingPlatformStrategy));
+        v.GetComponent<Character>().state.isFlying = false;
+        ThinkingViking.isThinking = true;
+        expect(typeof(SomeCharacterThinkingStrategy));
+        ThinkingViking.isThinking = false;
+        v.GetComponent<JumpMushroomsControl>().IsOnMushrooms = true;
+        expect(typeof(PlayerOnMushroomsStrategy));
+        v.GetComponent<JumpMushroomsControl>().IsOnMushrooms = false;
+        SceneManager.vikingDeath.alive = false;
+        expect(typeof(PlayerOnGroundStrategy));
+        Assert.Equal(CharacterMovingMode.Dead, v.GetComponent<VikingMovingMode>().MovingMode());
+    }
+
+    [Fact]
+    public void TapsOverTheUIButtonsAreIgnored()
+    {
+        var v = Tar();
+        var pause = UIManager.Instance.MenuPanel.pauseButton;
+        if (pause.GetComponent<RectTransform>() == null) pause.AddComponent<RectTransform>();
+        pause.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 2);
+        pause.transform.position = GameObject.Find("UICamera").transform.position;
+        Tap(0.5f, 0.5f);
+        Assert.Null(v.GetComponent<VikingControl>().moveCommand);
+        Tap(0.9f, 0.5f);
+        Assert.NotNull(v.GetComponent<VikingControl>().moveCommand);
+    }
+
+    [Fact]
+    public void ControlsStayLockedUntilEveryLockerUnlocks()
+    {
+        var v = Tar();
+        var vc = v.GetComponent<VikingControl>();
+        var other = UIManager.Instance;
+        vc.LockControlsBy(vc);
+        vc.LockControlsBy(other);
+        vc.UnlockControls(vc);
+        Tap(0.9f, 0.5f);
+        Assert.Null(vc.moveCommand);
+        vc.UnlockControls(other);
+        Tap(0.9f, 0.5f);
+        Assert.NotNull(vc.moveCommand);
+        vc.LieDownForDuration(1f);
+        Assert.True(vc.IsLocked);
+        Assert.Null(vc.moveCommand);
+        Play.Seconds(4.2f);
+        Assert.False(vc.IsLocked);
+    }
+
+    [Fact]
+    public void JumpOnlyFromTheGround()
+    {
+        var v = Tar();
+        var jump = v.GetComponent<VikingJump>();
+        CustomInput.PerformAction(InputAxises.Jump);
+        EngineLoop.Frame(Program.FrameTime);
+        Assert.False(jump.cooldown.OnCooldown());
+        SceneManager.vikingGroundCheck.down.layers = 1;
+        var ground = new GameObject("Ground", typeof(BoxCollider2D));
+        ground.transform.position = new Vector3(0, -1.2f, 0);
+        CustomInput.PerformAction(InputAxises.Jump);
+        EngineLoop.Frame(Program.FrameTime);
+        Assert.True(jump.cooldown.OnCooldown());
+    }
+
+    [Fact]
+    public void GhostFormHidesTheVikingForItsTimeThenWearsOff()
+    {
+        var v = Tar();
+        v.GetComponent<VikingControl>().BecomeBodiless(2f);
+        Play.Seconds(1f);
+        Assert.True(LevelManager.ContainsFact(Fact.SigurdInvisible));
+        Assert.True(v.GetComponent<Animator>().GetBool("Bodiless"));
+        Play.Seconds(3f);
+        Assert.False(v.GetComponent<Animator>().GetBool("Bodiless"));
+        Assert.False(LevelManager.ContainsFact(Fact.SigurdInvisible));
+    }
+
+    [Fact]
+    public void PickingAWeaponSetsTheFactAndSpendingRemovesIt()
+    {
+        var v = Tar();
+        var inventory = SceneManager.inventory;
+        inventory.Pick(ItemName.AXE);
+        inventory.Pick(ItemName.AXE);
+        Assert.True(LevelManager.ContainsFact(Fact.WeaponFounded));
+        Assert.True(v.GetComponent<VikingControl>().IsLocked);
+        Assert.Equal(2, LevelManager.Instance.levelSession.Items[ItemName.AXE]);
+        Assert.Equal(ItemName.AXE, inventory.SelectedItemName());
+        inventory.Spend(ItemName.AXE);
+        Assert.Equal(1, LevelManager.Instance.levelSession.Items[ItemName.AXE]);
+        inventory.Spend(ItemName.AXE);
+        Assert.False(inventory.Contains(ItemName.AXE));
+        Assert.Equal(ItemName.None, inventory.SelectedItemName());
+    }
+
+    [Fact]
+    public void TappingACollectedItemsIconPicksItUp()
+    {
+        Tar(() => GameDataManager.Instance.gameState.collectedItems[ItemName.LANTERN] = true);
+        var lanternObject = new GameObject("Lantern", typeof(BoxCollider2D));
+        lanternObject.SetActive(false);
+        var lantern = (ItemInitScript)Scenes.Fill(typeof(ItemInitScript), lanternObject.AddComponent<ItemInitScript>());
+        lantern.itemTypeName = ItemName.LANTERN;
+        lanternObject.SetActive(true);
+        var icon = new GameObject("LanternIcon", typeof(BoxCollider2D)) { layer = 8 };
+        icon.SetActive(false);
+        var action = (ActivatableActionPickCollectionItem)Scenes.Fill(typeof(ActivatableActionPickCollectionItem), icon.AddComponent<ActivatableActionPickCollectionItem>());
+        action.itemScript = lantern;
+        icon.SetActive(true);
+        icon.transform.position = Tap(0.8f, 0.5f) * 0 + (Vector2)SceneManager.mainCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector2(Screen.width * 0.8f, Screen.height * 0.5f));
+        Assert.False(SceneManager.inventory.Contains(ItemName.LANTERN));
+        EngineLoop.RunSeconds(0.5f, Program.FrameTime);
+        Tap(0.8f, 0.5f);
+        Assert.True(SceneManager.inventory.Contains(ItemName.LANTERN));
+        Assert.Null(SceneManager.vikingControl.moveCommand);
+        Assert.False(action.IsActionEnabledForInteraction());
+    }
+
+    [Fact]
+    public void TheTapPointerComesFromThePoolAndGoesBack()
+    {
+        Tar();
+        Tap(0.9f, 0.5f);
+        var pointer = UIManager.Instance.MovementPanel.GetComponentInChildren<TapPositionPointerUI>();
+        Assert.NotNull(pointer);
+        // The animation's end event, as the clip would send it.
+        pointer.SendMessage("FinishAnimationEvent");
+        Assert.False(pointer.gameObject.activeSelf);
+        Tap(0.8f, 0.5f);
+        Assert.Same(pointer, UIManager.Instance.MovementPanel.GetComponentInChildren<TapPositionPointerUI>());
+        Assert.True(pointer.gameObject.activeSelf);
+    }
+}
