@@ -23,6 +23,25 @@ public static class Scenes
             var mesh = new GameObject(name, typeof(MeshFilter));
             mesh.transform.SetParent(items.transform);
         }
+        var cloud = Resources.Load<GameObject>("Characters/Player/PlayerThought");
+        cloud.AddComponent<Follow>();
+        cloud.AddComponent<Animator>();
+        new GameObject("Thoughts", typeof(ThoughtContainerMarker)).transform.SetParent(cloud.transform);
+        var sample = Resources.Load<GameObject>("UI/SampleItem");
+        sample.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+        sample.AddComponent<Button>();
+        new GameObject("ItemIcon", typeof(Image)).transform.SetParent(sample.transform);
+        new GameObject("ItemCounter", typeof(Text)).transform.SetParent(sample.transform);
+        var pointer = Resources.Load<GameObject>("UI/TapPositionPointer/TapPositionPointer");
+        pointer.AddComponent<RectTransform>();
+        pointer.AddComponent<Animator>();
+        pointer.AddComponent<TapPositionPointerUI>();
+        Bubble<DialogTextBubble>("Dialogs/Bubbles/Cloud_Lev_1_Text");
+        Bubble<DialogTextBubble>("Dialogs/Bubbles/V_Text");
+        Bubble<DialogAnswersBubble>("Dialogs/Bubbles/V_Answer");
+        var answer = Resources.Load<GameObject>("UI/Answer");
+        answer.AddComponent<CanvasGroup>();
+        Wire((Component)Fill(typeof(DialogAnswer), answer.AddComponent<DialogAnswer>()), 1);
         foreach (var type in typeof(GameAgent).Assembly.GetTypes())
             foreach (PrefabAttribute prefab in type.GetCustomAttributes(typeof(PrefabAttribute), false))
             {
@@ -32,16 +51,26 @@ public static class Scenes
         Resources.Load<GameObject>("AudioManager").GetComponent<AudioManager>().audioMixer = new UnityEngine.Audio.AudioMixer();
     }
 
+    // A dialog bubble prefab: its animator, text and text container.
+    static void Bubble<T>(string path) where T : DialogBubble
+    {
+        var go = Resources.Load<GameObject>(path);
+        go.AddComponent<Animator>();
+        var bubble = (T)Fill(typeof(T), go.AddComponent<T>());
+        Wire(bubble, 1, "text", "textContainer");
+        if (bubble is DialogAnswersBubble) Set(bubble, "answersRoot", bubble.textContainer.transform);
+    }
+
     public static void Build(string scene)
     {
         if (scene == Level.TitleScreen.GetStringValue()) BuildTitle();
-        else BuildCommon();
+        else if (scene == Level.Map.GetStringValue() || scene == Level.Editor.GetStringValue()) BuildCommon();
+        else BuildLevel();
     }
 
     // The title scene: its logic, video player, logo, confirmation panel, music and buttons.
     public static TitleScreenLogic BuildTitle()
     {
-        Make<GameAgent>("GameAgent");
         Make<APIInitializationManager>("APIInitializationManager");
         var ui = BuildUI("m_loadingScreen", "m_confirmationPanel");
         var logic = Make<TitleScreenLogic>("TitleScreenLogic");
@@ -58,16 +87,77 @@ public static class Scenes
         Button("ResetProgress", logic.ResetGame);
         Button("ResetAchievements", logic.ResetAchievements);
         Button("Intro", logic.PlayIntro);
+        Make<GameAgent>("GameAgent");
         return logic;
     }
 
     // What the game's code looks up in every other scene: GameAgent, the camera and the UI panels.
     public static UIManager BuildCommon()
     {
-        Make<GameAgent>("GameAgent");
         var camera = Make<Camera>("GameCamera");
         camera.tag = "MainCamera";
-        return BuildUI();
+        var ui = BuildUI();
+        Make<GameAgent>("GameAgent");
+        return ui;
+    }
+
+    // A level scene (and the Tavern): the hero, the level's bounds and what the UI holds there.
+    public static UIManager BuildLevel()
+    {
+        new GameObject("UICamera", typeof(Camera));
+        new GameObject("GesturePosition");
+        new GameObject("LevelBounds", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(200, 100);
+        Viking(Vector3.zero);
+        var camera = Make<Camera>("GameCamera");
+        camera.tag = "MainCamera";
+        var ui = BuildUI();
+        ui.UIMainCanvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
+        ui.InventoryPanel.name = "InventoryPanel";
+        foreach (var icon in ui.GetComponentsInChildren<StatusPanelIcon>(true)) Wire(icon, 1);
+        ui.Pointer.AddComponent<Follow>();
+        ui.Pointer.AddComponent<Animator>();
+        foreach (var part in new[] { "From", "To", "TapCircle" }) new GameObject(part).transform.SetParent(ui.Pointer.transform);
+        Make<GameAgent>("GameAgent");
+        return ui;
+    }
+
+    // The viking as a level scene holds it, with every part the game looks up on it.
+    public static GameObject Viking(Vector3 at)
+    {
+        var v = new GameObject("Viking");
+        v.SetActive(false);
+        v.tag = "Player";
+        v.transform.position = at;
+        foreach (var name in new[] { "down", "forward", "backward" })
+        {
+            var c = new GameObject(name, typeof(BoxCollider2D), typeof(CollideCheckTrigger));
+            c.transform.SetParent(v.transform, false);
+            c.GetComponent<BoxCollider2D>().isTrigger = true;
+        }
+        v.transform.Find("down").localPosition = new Vector3(0, -1, 0);
+        foreach (var name in new[] { "AntiSlopeRayCaster", "LadderHandle" }) new GameObject(name).transform.SetParent(v.transform, false);
+        new GameObject("Hand", typeof(HandMarker)).transform.SetParent(v.transform, false);
+        foreach (var t in new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource), typeof(HingeJoint2D), typeof(HingeJoint2D),
+            typeof(FacingFlipper), typeof(Speedometer), typeof(Move), typeof(MoveToTarget), typeof(VikingJump), typeof(AntiSlope), typeof(ActivateObject),
+            typeof(MountAbility), typeof(HoldIfStuck), typeof(Character), typeof(VikingControl), typeof(AIController), typeof(VikingMovingMode),
+            typeof(CharacterLayerChanger), typeof(VikingRevival), typeof(VikingAnimation), typeof(JumpMushroomsControl), typeof(GroundCheck),
+            typeof(VikingDeath), typeof(VikingSound), typeof(VikingSpeachSound), typeof(RopeControl), typeof(SimpleRopeControl), typeof(LadderControl),
+            typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter) })
+            Fill(t, v.AddComponent(t));
+        foreach (var f in typeof(VikingSound).GetFields(Fields).Where(f => f.FieldType == typeof(VolumedAudioClip)))
+            f.SetValue(v.GetComponent<VikingSound>(), new VolumedAudioClip(null));
+        v.GetComponent<ThinkingViking>().cloudPrefabPath = "Characters/Player/PlayerThought";
+        v.GetComponent<VikingControl>().isItem = 1 << 8;
+        foreach (var hand in new[] { "ItemHandle", "ItemLeftHandle" })
+        {
+            var h = new GameObject(hand);
+            h.transform.SetParent(v.transform, false);
+            new GameObject("ItemMesh", typeof(MeshFilter)).transform.SetParent(h.transform, false);
+        }
+        v.GetComponent<PlayerInventory>().itemHandle = v.transform.Find("ItemHandle").gameObject;
+        v.GetComponent<PlayerInventory>().itemLeftHandle = v.transform.Find("ItemLeftHandle").gameObject;
+        v.SetActive(true);
+        return v;
     }
 
     public static UIManager BuildUI(params string[] panels)

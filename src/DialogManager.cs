@@ -291,6 +291,7 @@ public static class DialogManager
 		if (State == null)
 		{
 			Debug.Log("Null dialog state: " + StateString());
+			return;
 		}
 
 		talkingCharacterName = (String) State["avatar"];

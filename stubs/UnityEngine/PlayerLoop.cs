@@ -275,8 +275,10 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (var g in objects.Where(g => g.transform.parent == null).ToList())
-                try { DestroyNow(g); } catch (Exception e) { Debug.LogException(e); }
+            // Objects made while the others go (a singleton touched in OnDisable) go too.
+            for (int pass = 0; pass < 4 && objects.Any(g => !g.destroyed); pass++)
+                foreach (var g in objects.Where(g => g.transform.parent == null && !g.destroyed).ToList())
+                    try { DestroyNow(g); } catch (Exception e) { Debug.LogException(e); }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroys.Clear(); invokes.Clear();
             deferred = null;
             EngineLoop.QuitRequested = false;

@@ -6,79 +6,11 @@ using Xunit;
 // The hero's jobs in Tar: the viking built as the level scene holds it, driven by taps and frames.
 public class PlayerTests
 {
-    // The viking as a level scene holds it, with every part the game looks up on it.
-    public static GameObject BuildViking(Vector3 at)
-    {
-        var cloud = Resources.Load<GameObject>("Characters/Player/PlayerThought");
-        if (cloud.GetComponent<Follow>() == null)
-        {
-            cloud.AddComponent<Follow>(); cloud.AddComponent<Animator>();
-            new GameObject("Thoughts", typeof(ThoughtContainerMarker)).transform.SetParent(cloud.transform);
-        }
-        var item = Resources.Load<GameObject>("UI/SampleItem");
-        if (item.GetComponent<RectTransform>() == null)
-        {
-            item.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
-            item.AddComponent<UnityEngine.UI.Button>();
-            new GameObject("ItemIcon", typeof(UnityEngine.UI.Image)).transform.SetParent(item.transform);
-            new GameObject("ItemCounter", typeof(UnityEngine.UI.Text)).transform.SetParent(item.transform);
-        }
-        new GameObject("UICamera", typeof(Camera));
-        var bounds = new GameObject("LevelBounds", typeof(BoxCollider2D));
-        ((BoxCollider2D)bounds.GetComponent<BoxCollider2D>()).size = new Vector2(200, 100);
-        var v = new GameObject("Viking");
-        v.SetActive(false);
-        v.tag = "Player";
-        v.transform.position = at;
-        foreach (var name in new[] { "down", "forward", "backward" })
-        {
-            var c = new GameObject(name, typeof(BoxCollider2D), typeof(CollideCheckTrigger));
-            c.transform.SetParent(v.transform, false);
-            c.GetComponent<BoxCollider2D>().isTrigger = true;
-        }
-        v.transform.Find("down").localPosition = new Vector3(0, -1, 0);
-        foreach (var name in new[] { "AntiSlopeRayCaster", "LadderHandle" }) new GameObject(name).transform.SetParent(v.transform, false);
-        new GameObject("Hand", typeof(HandMarker)).transform.SetParent(v.transform, false);
-        foreach (var t in new[] { typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Animator), typeof(AudioSource), typeof(HingeJoint2D), typeof(HingeJoint2D),
-            typeof(FacingFlipper), typeof(Speedometer), typeof(Move), typeof(MoveToTarget), typeof(VikingJump), typeof(AntiSlope), typeof(ActivateObject),
-            typeof(MountAbility), typeof(HoldIfStuck), typeof(Character), typeof(VikingControl), typeof(AIController), typeof(VikingMovingMode),
-            typeof(CharacterLayerChanger), typeof(VikingRevival), typeof(VikingAnimation), typeof(JumpMushroomsControl), typeof(GroundCheck),
-            typeof(VikingDeath), typeof(VikingSound), typeof(VikingSpeachSound), typeof(RopeControl), typeof(SimpleRopeControl), typeof(LadderControl),
-            typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter) })
-            Scenes.Fill(t, v.AddComponent(t));
-        foreach (var f in typeof(VikingSound).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(f => f.FieldType == typeof(VolumedAudioClip)))
-            f.SetValue(v.GetComponent<VikingSound>(), new VolumedAudioClip(null));
-        v.GetComponent<ThinkingViking>().cloudPrefabPath = "Characters/Player/PlayerThought";
-        v.GetComponent<VikingControl>().isItem = 1 << 8;
-        foreach (var hand in new[] { "ItemHandle", "ItemLeftHandle" })
-        {
-            var h = new GameObject(hand);
-            h.transform.SetParent(v.transform, false);
-            new GameObject("ItemMesh", typeof(MeshFilter)).transform.SetParent(h.transform, false);
-        }
-        v.GetComponent<PlayerInventory>().itemHandle = v.transform.Find("ItemHandle").gameObject;
-        v.GetComponent<PlayerInventory>().itemLeftHandle = v.transform.Find("ItemLeftHandle").gameObject;
-        v.SetActive(true);
-        return v;
-    }
-
-    // The level scene as the host builds it, plus the viking and what the UI holds in a real scene.
+    // Tar as the start reaches it: the host's level scene holds the viking.
     static GameObject Tar(Action onTitle = null)
     {
         Play.Start();
         onTitle?.Invoke();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = scene =>
-        {
-            Scenes.Build(scene);
-            if (scene == Level.TitleScreen.GetStringValue()) return;
-            var pointer = Resources.Load<GameObject>("UI/TapPositionPointer/TapPositionPointer");
-            if (pointer.GetComponent<TapPositionPointerUI>() == null) { pointer.AddComponent<RectTransform>(); pointer.AddComponent<Animator>(); pointer.AddComponent<TapPositionPointerUI>(); }
-            var canvas = UIManager.Instance.UIMainCanvas.gameObject;
-            if (canvas.GetComponent<RectTransform>() == null) canvas.AddComponent<RectTransform>().sizeDelta = new Vector2(1280, 720);
-            UIManager.Instance.InventoryPanel.name = "InventoryPanel";
-            foreach (var icon in UIManager.Instance.GetComponentsInChildren<StatusPanelIcon>(true)) Scenes.Wire(icon, 1);
-            BuildViking(Vector3.zero);
-        };
         Program.Command("click Start");
         Play.Seconds(5);
         return SceneManager.viking;

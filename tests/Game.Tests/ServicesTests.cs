@@ -37,8 +37,6 @@ public class ServicesTests
         UnityEngine.SceneManagement.SceneManager.SceneBuilder = scene => { if (scene == level.GetStringValue()) holds?.Invoke(); Scenes.Build(scene); };
         Singleton<LevelManager>.Instance.RunLevel(level);
         Play.Seconds(5);
-        // The status panel's icons sit a level deeper than the host wires.
-        foreach (var icon in UIManager.Instance.StatusUI.GetComponentsInChildren<StatusPanelIcon>(true)) Scenes.Wire(icon, 1);
     }
 
     static List<string> Reported(string progress = "100")
@@ -47,18 +45,10 @@ public class ServicesTests
             .Select(l => l.Split(' ')[2]).ToList();
     }
 
-    static VikingDeath Viking()
-    {
-        Place<BoxCollider2D>("LevelBounds").gameObject.SetActive(true);
-        var viking = Place<VikingDeath>("Viking", typeof(Animator), typeof(Rigidbody2D), typeof(Character), typeof(VikingControl), typeof(AntiSlope), typeof(RopeControl));
-        viking.gameObject.SetActive(true);
-        return viking;
-    }
-
     [Fact]
     public void Level1ReportsStraightToActionThenFirstDeathOnce()
     {
-        Tar(() => { Viking(); Place<AchievementsLevel1>("Achievements").gameObject.SetActive(true); });
+        Tar(() => Place<AchievementsLevel1>("Achievements").gameObject.SetActive(true));
         var viking = SceneManager.vikingDeath;
         LevelManager.SetFact(Fact.WeaponFounded);
         viking.Die(StoryEventName.BoilingTar);
@@ -311,7 +301,8 @@ public class ServicesTests
     [Fact]
     public void GodModeIgnoresDeath()
     {
-        Tar(() => { Viking().iddqd = true; new GameObject("Achievements", typeof(AchievementsLevel1)); });
+        Tar(() => new GameObject("Achievements", typeof(AchievementsLevel1)));
+        SceneManager.vikingDeath.iddqd = true;
         SceneManager.vikingDeath.Die(StoryEventName.BoilingTar);
         Assert.True(SceneManager.vikingDeath.alive);
         Assert.Empty(Reported());
