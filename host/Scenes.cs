@@ -23,10 +23,13 @@ public static class Scenes
             var mesh = new GameObject(name, typeof(MeshFilter));
             mesh.transform.SetParent(items.transform);
         }
-        var cloud = Resources.Load<GameObject>("Characters/Player/PlayerThought");
-        cloud.AddComponent<Follow>();
-        cloud.AddComponent<Animator>();
-        new GameObject("Thoughts", typeof(ThoughtContainerMarker)).transform.SetParent(cloud.transform);
+        foreach (var path in new[] { "Characters/Player/PlayerThought", "Characters/Player/PlayerThought_Black" })
+        {
+            var cloud = Resources.Load<GameObject>(path);
+            cloud.AddComponent<Follow>();
+            cloud.AddComponent<Animator>();
+            new GameObject("Thoughts", typeof(ThoughtContainerMarker)).transform.SetParent(cloud.transform);
+        }
         var sample = Resources.Load<GameObject>("UI/SampleItem");
         sample.AddComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
         sample.AddComponent<Button>();

@@ -21,6 +21,8 @@ public static class Play
         Resources.RootPath = Path.Combine(Root, "Resources");
         EngineLoop.Reset();
         TimeManager.Reset();
+        // What a new process starts without: the pools of the objects that Reset destroyed.
+        PoolManager.poolingSystems = null;
         Log.Clear();
         Debug.Sink = line => { lock (Log) Log.Add(line); };
         dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));

@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class HintsTests
+{
+    // A level scene as the host builds it, with the level's dialog script of type T.
+    static void Level<T>(Level level, Action place = null) where T : Dialog
+    {
+        Play.Start();
+        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
+        {
+            if (name == level.GetStringValue()) { place?.Invoke(); Scenes.Make<T>("Dialog"); }
+            Scenes.Build(name);
+        };
+        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
+        Play.Seconds(2);
+    }
+
+    // Plays the bubbles' animation part: the state a dialog waits for exits.
+    static void Animate<T>() where T : StateMachineListener
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
+            Play.Seconds(1.2f);
+        }
+    }
+
+    static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }
+
+    static DialogAnswer[] Answers() { return UnityEngine.Object.FindObjectsOfType<DialogAnswer>().Where(a => a.gameObject.activeInHierarchy).ToArray(); }
+
+    static void Choose(string answer) { Answers().First(a => a.text.text == answer).button.onClick.Invoke(); Animate<CloudClosing>(); }
+
+    static string Talk(Action start) { start(); Play.Seconds(0.5f); Animate<CloudOpening>(); return Said(); }
+
+    static void Close() { DialogManager.OnContinue(); Animate<CloudClosing>(); }
+
+    [Fact]
+    public void RagnarIntroducesHimselfOnceThenChatsAndOffersTheQuestHintAfterItsDelay()
+    {
+        Level<Dialog>(global::Level.Tar);
+        var ragnar = new GameObject("Ragnar", typeof(RagnarHints)).GetComponent<RagnarHints>();
+        Assert.Equal("Ragnar introduces himself and offers to help Sigurd.", Talk(ragnar.Activate));
+        Close();
+        Assert.True(LevelManager.ContainsFact(Fact.RagnarIntroduced));
+        Assert.StartsWith("Ragnar makes small talk", Talk(ragnar.Activate));
+        Close();
+        Play.Seconds(120);
+        Assert.Equal("Ragnar offers a hint.", Talk(ragnar.Activate));
+        Choose("Sigurd asks for a hint.");
+        Play.Seconds(0.5f); Animate<CloudOpening>();
+        Assert.Equal("Ragnar hints that an axe could bring the tree down across the rift.", Said());
+        Close();
+        Assert.True(QuestManager.GetActiveQuest().hints.All(h => h.isHintTold));
+        Assert.False(QuestManager.IsHintEnabled());
+    }
+
+    [Fact]
+    public void TheTapHintFollowsTheLevelStartThoughtAndHidesOnTheFirstStep()
+    {
+        Level<Dialog>(global::Level.Tar);
+        var thought = Resources.Load<GameObject>(Thoughts.LEVEL1_START.GetStringValue());
+        thought.AddComponent<Animator>(); thought.AddComponent<Thought>();
+        var thinker = SceneManager.viking.GetComponent<ThinkingViking>();
+        var cloud = UnityEngine.Object.FindObjectsOfType<Follow>().Single(f => f.target == thinker.transform).GetComponent<Animator>();
+        var pointer = Singleton<UIManager>.Instance.Pointer;
+        thinker.Think(Thoughts.LEVEL1_START);
+        // The animations' part: the cloud reaches idle, the thought plays out, the cloud closes.
+        cloud.GetBehaviour<PlayerThoughtIdle>().OnStateEnter(cloud, default, 0);
+        UnityEngine.Object.FindObjectsOfType<Thought>().Single(t => t.gameObject.activeInHierarchy).GetComponent<Animator>().GetBehaviour<ThoughtMainState>().OnStateExit(null, default, 0);
+        cloud.GetBehaviour<PlayerThoughtOff>().OnStateExit(cloud, default, 0);
+        Assert.True(pointer.activeSelf);
+        Assert.True(pointer.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tap"));
+        SceneManager.viking.GetComponent<Move>().Use(1);
+        Assert.False(pointer.activeSelf);
+    }
+
+    [Fact]
+    public void AnAnswerShowsOnlyWhileItsItemIsHeldOrItsFactIsSet()
+    {
+        Level<Dialog>(global::Level.Mushrooms);
+        Talk(() => SceneManager.Dialogs.script.many("bardQuestRunning"));
+        Assert.Equal(2, Answers().Length);
+        Choose("Sigurd leaves it for now.");
+        SceneManager.inventory.Pick(ItemName.STRINGS);
+        Talk(() => SceneManager.Dialogs.script.many("bardQuestRunning"));
+        Assert.Contains("Sigurd gives the strings.", Answers().Select(a => a.text.text));
+        Choose("Sigurd leaves it for now.");
+        Talk(() => SceneManager.Dialogs.script.many("cartManFirst"));
+        Assert.Single(Answers());
+        Choose("Sigurd leaves it for now.");
+        LevelManager.SetFact(Fact.OpenGates);
+        Talk(() => SceneManager.Dialogs.script.many("cartManFirst"));
+        Assert.Contains("Sigurd says the gates are open.", Answers().Select(a => a.text.text));
+    }
+
+    [Fact]
+    public void TellingTheRoomsStoryCommitsTheChosenTriggersAndRunsItsLevel()
+    {
+        Level<DialogTavern>(global::Level.Tavern, () =>
+        {
+            new GameObject("Room", typeof(LevelRoom)).GetComponent<LevelRoom>().level = global::Level.Lava;
+            new GameObject("RoomSwitcher", typeof(RoomSwitcher));
+            new GameObject("Tavern", typeof(Tavern));
+        });
+        var patrons = new GameObject("Patrons", typeof(LevelChooseDialog)).GetComponent<LevelChooseDialog>();
+        Talk(patrons.Activate);
+        Assert.Equal(new[] { "Sigurd leaves it for now.", "Sigurd tells the story of this room (Lava)." }, Answers().Select(a => a.text.text).OrderBy(t => t));
+        Choose("Sigurd tells the story of this room (Lava).");
+        Animate<CloudOpening>();
+        Choose("The Red Knight dies.");
+        Animate<CloudOpening>();
+        var panel = Singleton<UIManager>.Instance.TellStoryPanel;
+        Func<bool> opened = () => panel.GetComponentsInChildren<Animator>(true).Any(a => a.GetBool("Open"));
+        Assert.False(opened());
+        Choose("Sigurd kills the dragon.");
+        Assert.True(opened());
+        var state = Singleton<GameDataManager>.Instance.gameState;
+        Assert.NotEqual(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
+        panel.Submit();
+        Animate<CloudClosing>();
+        Assert.Equal(StoryEventName.RedKnightDies, state.levelSessionDeclaredTriggers[TriggerName.RedKnight]);
+        Assert.Equal(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
+        Singleton<UIManager>.Instance.LoadingScreen.ProceedToNextLevel();
+        Play.Seconds(5);
+        Assert.Equal("Level2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+}

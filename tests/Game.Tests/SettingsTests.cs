@@ -1,0 +1,286 @@
+using System.IO;
+using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// Settings, language, audio, credits, rate-us, feedback and the pause menu, in a level reached from the start.
+public class SettingsTests
+{
+    class Switch : Condition { public bool on; public override bool Satisfied() { return on; } }
+
+    static UIManager ToLevel(string data = null)
+    {
+        Play.Start(data);
+        Program.Command("click Start");
+        Play.Seconds(5);
+        return Singleton<UIManager>.Instance;
+    }
+
+    static float Mixer(string name) { AudioManager.Instance.audioMixer.GetFloat(name, out var v); return v; }
+
+    static AppSettings Saved() { return FileManager.LoadFromFile<AppSettings>("app.dat"); }
+
+    [Fact]
+    public void PauseMenuPausesAndResumes()
+    {
+        var menu = ToLevel().MenuPanel;
+        menu.Pause();
+        Assert.True(TimeManager.isPaused);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(menu.background.activeSelf && menu.soundButton.activeSelf && menu.restartButton.activeSelf);
+        menu.Pause();
+        Assert.False(TimeManager.isPaused);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(menu.background.activeSelf || menu.soundButton.activeSelf);
+    }
+
+    [Fact]
+    public void RestartAsksFirstThenReloadsTheLevelUnpaused()
+    {
+        var ui = ToLevel();
+        ui.MenuPanel.Pause();
+        ui.MenuPanel.Reset();
+        Assert.Equal("Restart story", ui.ConfirmationPanel.header.GetComponent<Text>().text);
+        Program.Command("click Yes");
+        Assert.False(TimeManager.isPaused);
+        Play.Seconds(5);
+        Assert.Equal(2, Play.Log.FindAll(l => l == "Scene loaded: Level1").Count);
+    }
+
+    [Fact]
+    public void BackToTheTavernThenExitToTheTitle()
+    {
+        var menu = ToLevel().MenuPanel;
+        Assert.True(menu.exitButton == null);
+        menu.Map();
+        Assert.Equal("Back to the tavern", Singleton<UIManager>.Instance.ConfirmationPanel.header.GetComponent<Text>().text);
+        Program.Command("click Yes");
+        Play.Seconds(5);
+        Assert.Equal("Tavern", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        menu = Singleton<UIManager>.Instance.MenuPanel;
+        Assert.True(menu.restartButton == null && menu.mapButton == null && menu.exitButton != null);
+        menu.Exit();
+        Assert.Equal("Main menu", Singleton<UIManager>.Instance.ConfirmationPanel.header.GetComponent<Text>().text);
+        Program.Command("click Yes");
+        Play.Seconds(5);
+        Assert.Equal("TitleScreen", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void MapButtonHiddenInTarUntilKilledByRedKnight()
+    {
+        var menu = ToLevel().MenuPanel;
+        menu.mapButton.AddComponent<HideMapButtonOnFirstLevel>();
+        menu.Pause();
+        Play.Seconds(0.1f);
+        Assert.True(menu.mapButton == null);
+        menu.Pause();
+        Singleton<GameDataManager>.Instance.OpenStoryEvent(StoryEventName.KilledByRedKnight);
+        Singleton<LevelManager>.Instance.RunLevel();
+        Play.Seconds(5);
+        menu = Singleton<UIManager>.Instance.MenuPanel;
+        menu.mapButton.AddComponent<HideMapButtonOnFirstLevel>();
+        menu.Pause();
+        Play.Seconds(0.1f);
+        Assert.True(menu.mapButton != null);
+        menu.Pause();
+    }
+
+    [Fact]
+    public void SettingsChangeTheMixerAndAreSavedOnCloseThenReadOnTheNextStart()
+    {
+        var data = ToLevel();
+        var ui = Singleton<UIManager>.Instance;
+        ui.MenuPanel.Settings();
+        var settings = ui.SettingsPanel;
+        settings.musicVolumeSlider.value = 0.5f;
+        settings.soundsToggle.isOn = false;
+        Assert.Equal(20f * Mathf.Log(0.5f), Mixer("MusicVolume"), 3);
+        Assert.Equal(-144f, Mixer("MasterSoundsVolume"));
+        Assert.Equal(-144f, Mixer("VoicesVolume"));
+        Assert.False(settings.soundsVolumeSlider.interactable);
+        Assert.False(Saved().isSoundsMuted);
+        settings.Hide();
+        Assert.True(Saved().isSoundsMuted);
+        Assert.Equal(0.5f, Saved().musicVolume);
+        settings = ToLevel(Application.persistentDataPath).SettingsPanel;
+        Assert.Equal(0.5f, settings.musicVolumeSlider.value);
+        Assert.False(settings.soundsToggle.isOn);
+        Assert.Equal(20f * Mathf.Log(0.5f), Mixer("MusicVolume"), 3);
+        Assert.Equal(-144f, Mixer("MasterSoundsVolume"));
+    }
+
+    [Fact]
+    public void LanguageSwitcherStoresTheLocaleAndRefreshesTexts()
+    {
+        var ui = ToLevel();
+        LocalizationManager.ReloadLocalization();
+        try
+        {
+            LocalizationManager.localizations["ru"]["ui/RESTART_STORY_HEADER"] = "Перезапуск";
+            ui.MenuPanel.Reset();
+            Assert.Equal("Restart story", ui.ConfirmationPanel.header.GetComponent<Text>().text);
+            var go = new GameObject("ru", typeof(Toggle));
+            go.AddComponent<LanguageSwitcher>().locale = "ru";
+            Play.Seconds(0.1f);
+            Program.Command("click ru");
+            Assert.Equal("ru", Saved().language);
+            Assert.Equal("Перезапуск", ui.ConfirmationPanel.header.GetComponent<Text>().text);
+            object voice = new LocalizedString();
+            Scenes.Set(voice, "defaultValue", "Movies/Intro");
+            Scenes.Set(voice, "localizations", new[] { new LocaleStringPair { localeKey = LocalizationLanguage.RUSSIAN, value = "Movies/IntroRu" } });
+            Assert.Equal("Movies/IntroRu", ((LocalizedString)voice).GetValue());
+        }
+        finally { LocalizationManager.localizations = null; }
+    }
+
+    [Fact]
+    public void MissingKeyFallsBackToEnglishThenEmpty()
+    {
+        Play.Start();
+        LocalizationManager.ReloadLocalization();
+        try
+        {
+            LocalizationManager.localizations["ru"].Remove("ui/STORY_TELL");
+            Assert.Equal("Tell this story?", LocalizationManager.Localized("ui/STORY_TELL", "ru"));
+            Assert.Equal("", LocalizationManager.Localized("ui/NO_SUCH_KEY", "ru"));
+            Assert.True(Play.Logged("No localization: ui/NO_SUCH_KEY"));
+        }
+        finally { LocalizationManager.localizations = null; }
+    }
+
+    [Fact]
+    public void SettingsDropdownChangesTheLanguage()
+    {
+        var settings = ToLevel().SettingsPanel;
+        settings.languageDropdown.localeKeys = new[] { "en", "ru" };
+        settings.languageDropdown.options.Add(new Dropdown.OptionData("English"));
+        settings.languageDropdown.options.Add(new Dropdown.OptionData("Русский"));
+        settings.languageDropdown.value = 1;
+        Assert.Equal("ru", LocalizationManager.Locale());
+        settings.Hide();
+        Assert.Equal("ru", Saved().language);
+    }
+
+    [Fact]
+    public void CreditsPlayTheirMusicScrollAndCloseOnClickAfterTheFade()
+    {
+        var ui = ToLevel();
+        var camera = GameObject.Find("GameCamera").AddComponent<AudioSource>();
+        camera.clip = new AudioClip();
+        AudioManager.Instance.OnSceneLoaded();
+        ui.TitlesPanel.gameObject.SetActive(false);
+        ui.TitlesPanel.clip = new AudioClip();
+        Program.Command("click titleButton");
+        Assert.True(ui.TitlesPanel.gameObject.activeSelf);
+        Program.Command("click titlesPanel");
+        Assert.True(ui.TitlesPanel.gameObject.activeSelf);
+        Play.Seconds(3);
+        Assert.Same(ui.TitlesPanel.clip, camera.clip);
+        Assert.True(ui.TitlesPanel.movingPanel.anchoredPosition.y > 0);
+        Program.Command("click titlesPanel");
+        Assert.False(ui.TitlesPanel.gameObject.activeSelf);
+        Play.Seconds(3);
+        Assert.NotSame(ui.TitlesPanel.clip, camera.clip);
+        Assert.False(camera.isPlaying);
+    }
+
+    [Fact]
+    public void RateOpensTheStorePageFromSettingsAndTheRateUsPanel()
+    {
+        var ui = ToLevel();
+        ui.SettingsPanel.rateButton.onClick.Invoke();
+        Assert.True(Play.Logged("[engine] OpenURL: https://example.com/rate-app"));
+        Play.Log.Clear();
+        SceneManager.vikingControl = Scenes.Make<VikingControl>("Viking", typeof(Animator));
+        ui.RateUsPanel.Show();
+        Assert.True(SceneManager.vikingControl.IsLocked);
+        ui.RateUsPanel.transform.Find("rateButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Play.Logged("[engine] OpenURL: https://example.com/rate-app"));
+        var animator = ui.RateUsPanel.transform.Find("animator").GetComponent<Animator>();
+        // The animator's part: the Closing state ends.
+        animator.GetBehaviour<AnimatorStateListener>().OnStateExit(animator, new AnimatorStateInfo { shortNameHash = Animator.StringToHash("Closing") }, 0);
+        Assert.False(SceneManager.vikingControl.IsLocked);
+    }
+
+    [Fact]
+    public void MasterMuteFollowsTheSoundButtonAndIsKeptInAppDat()
+    {
+        var menu = ToLevel().MenuPanel;
+        menu.soundButton.AddComponent<Image>();
+        var icon = menu.soundButton.AddComponent<LevelMenuSoundButton>();
+        icon.whenMuted = new Sprite();
+        menu.Pause();
+        AudioManager.Instance.MuteOrUnmuteMaster();
+        Assert.Same(icon.whenMuted, menu.soundButton.GetComponent<Image>().sprite);
+        Assert.Equal(-144f, Mixer("MasterVolume"));
+        Assert.True(Saved().isMasterMuted);
+        menu.Pause();
+        Play.Start(Application.persistentDataPath);
+        Assert.True(Singleton<GameDataManager>.Instance.appState.isMasterMuted);
+        Assert.Equal(-144f, Mixer("MasterVolume"));
+    }
+
+    [Fact]
+    public void MusicChangeFadesOutSwapsAtSilenceAndFadesIn()
+    {
+        ToLevel();
+        var music = GameObject.Find("GameCamera").AddComponent<AudioSource>();
+        music.clip = new AudioClip();
+        music.volume = 0.8f;
+        AudioManager.Instance.OnSceneLoaded();
+        var next = new AudioClip();
+        AudioManager.Instance.ChangeMusic(next, 0.5f);
+        Play.Seconds(0.5f);
+        Assert.InRange(music.volume, 0.3f, 0.5f);
+        Assert.NotSame(next, music.clip);
+        Play.Seconds(0.6f);
+        Assert.Same(next, music.clip);
+        Play.Seconds(1.1f);
+        Assert.Equal(0.5f, music.volume, 3);
+        Assert.True(music.isPlaying);
+    }
+
+    [Fact]
+    public void MuteSilencesItsSourceOnlyWhileEveryConditionHolds()
+    {
+        ToLevel();
+        var source = new GameObject("Source", typeof(AudioSource));
+        var mute = new GameObject("Mute");
+        mute.SetActive(false);
+        mute.transform.SetParent(source.transform);
+        mute.AddComponent<Mute>();
+        var condition = new GameObject("Condition").AddComponent<Switch>();
+        condition.transform.SetParent(mute.transform);
+        mute.SetActive(true);
+        Play.Seconds(0.1f);
+        Assert.False(source.GetComponent<AudioSource>().mute);
+        condition.on = true;
+        Play.Seconds(0.1f);
+        Assert.True(source.GetComponent<AudioSource>().mute);
+    }
+
+    [Fact]
+    public void FeedbackOpensItsPageAndHidesDuringLockingDialogs()
+    {
+        ToLevel();
+        var go = GameObject.Find("feedbackButton");
+        go.SetActive(false);
+        go.AddComponent<Image>();
+        var button = go.AddComponent<Button>();
+        var feedback = go.AddComponent<FeedbackButton>();
+        feedback.url = "mailto:feedback@example.com";
+        button.onClick.AddListener(feedback.Feedback);
+        go.SetActive(true);
+        Program.Command("click feedbackButton");
+        Assert.True(Play.Logged("[engine] OpenURL: mailto:feedback@example.com"));
+        Play.SetStatic(typeof(DialogManager), "currentDialog", JSON.Parse("{\"lockControls\":\"true\"}"));
+        try
+        {
+            Play.Seconds(0.1f);
+            Assert.False(go.GetComponent<Image>().enabled || button.enabled);
+        }
+        finally { Play.SetStatic(typeof(DialogManager), "currentDialog", null); }
+    }
+}

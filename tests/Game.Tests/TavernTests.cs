@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Archie's story-line interruption in a level, and the Tavern's rooms and after-level scene.
+public class TavernTests
+{
+    static void Load(Level level, Action before, Action after = null)
+    {
+        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
+        {
+            if (name == level.GetStringValue()) before();
+            Scenes.Build(name);
+            if (name == level.GetStringValue()) after?.Invoke();
+        };
+        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
+        Play.Seconds(2);
+    }
+
+    static GameObject Inactive(string name, Vector3 at, Transform parent = null)
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (parent != null) go.transform.SetParent(parent);
+        go.transform.position = at;
+        return go;
+    }
+
+    // A voice as the inspector holds it: a blank clip.
+    static LocalizedAudioClip Voice()
+    {
+        var voice = (LocalizedAudioClip)Scenes.Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip());
+        Scenes.Set(voice, "defaultValue", new VolumedAudioClip(null));
+        return voice;
+    }
+
+    // Archie as a level scene holds him: body with its animator, idle spot (Fail.NONE) and one spot per fail.
+    static Archie PlaceArchie(Fail fail, Vector3 failSpot)
+    {
+        var spots = Inactive("ArchieLocations", Vector3.zero);
+        spots.AddComponent<ArchieLocationManager>();
+        Inactive("Idle", new Vector3(-50, 0, 0), spots.transform).AddComponent<ArchieDialogueLocation>().fail = Fail.NONE;
+        Inactive("Spot", failSpot, spots.transform).AddComponent<ArchieDialogueLocation>().fail = fail;
+        foreach (Transform t in spots.transform) t.gameObject.SetActive(true);
+        spots.SetActive(true);
+        var go = Inactive("Archie", Vector3.zero);
+        go.AddComponent<AudioSource>();
+        Inactive("Archie", Vector3.zero, go.transform).AddComponent<Animator>().gameObject.SetActive(true);
+        var archie = (Archie)Scenes.Fill(typeof(Archie), go.AddComponent<Archie>());
+        archie.failSounds = new[] { Voice() };
+        Scenes.Make<Dialog>("Dialog");
+        go.SetActive(true);
+        return archie;
+    }
+
+    static void Animate<T>() where T : StateMachineListener
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
+            Play.Seconds(1.2f);
+        }
+    }
+
+    static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }
+
+    [Fact]
+    public void AStoryMismatchBringsArchieWhoShowsTheToldStoryAndReloadsTheCheckpoint()
+    {
+        Play.Start();
+        Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.KilledDragon;
+        Archie archie = null;
+        Load(global::Level.Lava, () => archie = PlaceArchie(Fail.DRAGON_KILL, new Vector3(7, 0, 0)),
+            () => { GameObject.Find("GameCamera").AddComponent<CameraFollow>(); Scenes.Wire(UIManager.Instance.ArchieStatusUI.avatar, 1); });
+        var levels = Singleton<LevelManager>.Instance;
+        var body = archie.GetComponentInChildren<Animator>();
+        var status = UIManager.Instance.ArchieStatusUI;
+        levels.OnCheckPoint("test", true);
+        LevelManager.SetFact(Fact.DragonIntroduced, true);
+        Assert.True(levels.CheckDeclaredEvent(TriggerName.FlowerDragon, StoryEventName.KilledDragon, Fail.DRAGON_SPARE));
+        Assert.False(body.GetBool("Interrupt") || status.animator.GetBool("Open"));
+        Assert.False(levels.CheckDeclaredEvent(TriggerName.FlowerDragon, StoryEventName.SparedDragon, Fail.DRAGON_KILL));
+        Assert.Equal(new Vector3(7, 0, 0), archie.transform.position);
+        Assert.True(body.GetBool("Interrupt") && status.animator.GetBool("Open") && status.gameObject.activeSelf);
+        Assert.Equal("Dragon", status.avatar.name.text);
+        Assert.Equal("Told: KilledDragon.", status.avatar.status.text);
+        // The animations' part: Archie's animator enters the talking state, later leaves the hide state.
+        body.GetBehaviour<ArchieTalking>().OnStateEnter(body, default, 0);
+        Play.Seconds(0.5f);
+        Animate<CloudOpening>();
+        Assert.StartsWith("Archie interrupts", Said());
+        DialogManager.OnContinue();
+        Animate<CloudClosing>();
+        Assert.False(LevelManager.ContainsFact(Fact.DragonIntroduced));
+        Assert.True(body.GetBool("Hide") && status.animator.GetBool("Close"));
+        body.GetBehaviour<ArchieHide>().OnStateExit(body, default, 0);
+        Assert.Equal(new Vector3(-50, 0, 0), archie.transform.position);
+        Assert.False(Singleton<GameDataManager>.Instance.gameState.lastPlayableLevelData.isCompleted);
+    }
+
+    // A room as the Tavern holds it: its trigger area and the shadow over it.
+    static MeshRenderer Room(Level level)
+    {
+        var go = Inactive(level + "Room", Vector3.zero);
+        ((LevelRoom)Scenes.Fill(typeof(LevelRoom), go.AddComponent<LevelRoom>())).level = level;
+        var shadow = Inactive("Shadow", Vector3.zero, go.transform).AddComponent<MeshRenderer>();
+        shadow.gameObject.SetActive(true);
+        go.SetActive(true);
+        return shadow;
+    }
+
+    [Fact]
+    public void ATavernRoomStaysShadowedUntilItsLevelIsAvailable()
+    {
+        Play.Start();
+        MeshRenderer tar = null, lava = null;
+        Load(global::Level.Tavern, () => { tar = Room(global::Level.Tar); lava = Room(global::Level.Lava); });
+        Assert.False(tar.enabled);
+        Assert.True(lava.enabled);
+        Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.KilledByRedKnight] = true;
+        Play.Seconds(0.1f);
+        Assert.False(lava.enabled);
+    }
+
+    // The Tavern's thought cloud prefab, as Scenes.Prefabs prepares the levels' one.
+    static void Intro()
+    {
+        var intro = Inactive("IntroTavern", Vector3.zero).AddComponent<IntroTavern>();
+        Scenes.Fill(typeof(IntroTavern), intro);
+        intro.sigurdLevel2DragonAliveVoice = Voice();
+        Scenes.Make<DialogTavern>("Dialog");
+        intro.gameObject.SetActive(true);
+    }
+
+    [Fact]
+    public void TheTavernPlaysSigurdsReflectionOnlyAfterACompletedLevel()
+    {
+        Play.Start();
+        var state = Singleton<GameDataManager>.Instance.gameState;
+        state.lastPlayableLevelData = new LastPlayableLevelData(global::Level.Lava);
+        state.triggers[TriggerName.RedKnight] = StoryEventName.RedKnightSurvives;
+        state.triggers[TriggerName.FlowerDragon] = StoryEventName.SparedDragon;
+        Load(global::Level.Tavern, () => { }, Intro);
+        Assert.False(ThinkingCharacter.somebodyThinkingNow);
+        state.lastPlayableLevelData.isCompleted = true;
+        Load(global::Level.Tavern, () => { }, Intro);
+        Assert.True(ThinkingCharacter.somebodyThinkingNow);
+        var thought = Resources.Load<GameObject>(Thoughts.TAVERN_AFTER_LEVEL_2_RK_SURVIVES.GetStringValue());
+        thought.AddComponent<Animator>(); thought.AddComponent<Thought>();
+        var cloud = UnityEngine.Object.FindObjectsOfType<Follow>().Single(f => f.target == SceneManager.viking.transform).GetComponent<Animator>();
+        // The animations' part: the cloud reaches idle, the thought plays out, the cloud closes.
+        cloud.GetBehaviour<PlayerThoughtIdle>().OnStateEnter(cloud, default, 0);
+        var shown = UnityEngine.Object.FindObjectsOfType<Thought>().Single(t => t.gameObject.activeInHierarchy);
+        shown.GetComponent<Animator>().GetBehaviour<ThoughtMainState>().OnStateExit(null, default, 0);
+        cloud.GetBehaviour<PlayerThoughtOff>().OnStateExit(cloud, default, 0);
+        Play.Seconds(0.5f);
+        Animate<CloudOpening>();
+        Assert.Equal("Sigurd recalls that the Red Knight survived.", Said());
+    }
+}
