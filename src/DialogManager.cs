@@ -516,7 +516,10 @@ public static class DialogManager
 	{
 		while (State != null && State["answers"].Count < 2)
 		{
+			var from = currentState;
 			GoTo(State, false);
+			// A close, hang or nothing keeps the state until the dialog UI is done with it.
+			if (currentState == from) return;
 		}
 
 		if (State != null)

@@ -67,6 +67,18 @@ public class DialogTests
     }
 
     [Fact]
+    public void SkippingADialogThatClosesEndsIt()
+    {
+        Level(global::Level.Tar);
+        var ended = false;
+        DialogManager.RunDialog("nearRift", after: () => ended = true);
+        Play.Seconds(0.5f);
+        Singleton<UIManager>.Instance.DialogUI.Skip();
+        Play.Seconds(1.2f);
+        Assert.True(ended);
+    }
+
+    [Fact]
     public void AMissingDialogKeyIsReportedWithoutThrowing()
     {
         Level(global::Level.Tar);
