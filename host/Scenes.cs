@@ -110,9 +110,11 @@ public static class Scenes
         new GameObject("UICamera", typeof(Camera));
         new GameObject("GesturePosition");
         new GameObject("LevelBounds", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(200, 100);
-        Viking(Vector3.zero);
+        var viking = Viking(Vector3.zero);
+        Ragnar(new Vector3(-1, 2, 0)).followTarget = viking;
         var camera = Make<Camera>("GameCamera");
         camera.tag = "MainCamera";
+        Fill(typeof(CameraFollow), camera.gameObject.AddComponent<CameraFollow>());
         var ui = BuildUI();
         ui.UIMainCanvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         ui.InventoryPanel.name = "InventoryPanel";
@@ -159,8 +161,28 @@ public static class Scenes
         }
         v.GetComponent<PlayerInventory>().itemHandle = v.transform.Find("ItemHandle").gameObject;
         v.GetComponent<PlayerInventory>().itemLeftHandle = v.transform.Find("ItemLeftHandle").gameObject;
+        Set(v.GetComponent<PlayerInventory>(), "itemCarrierAnimator", v.GetComponent<Animator>());
         v.SetActive(true);
         return v;
+    }
+
+    // Ragnar, the hero's flying companion, as every level scene holds him: he follows the viking, talks, thinks and gives hints.
+    public static global::Ragnar Ragnar(Vector3 at)
+    {
+        var r = new GameObject("Ragnar");
+        r.SetActive(false);
+        r.transform.position = at;
+        foreach (var t in new[] { typeof(Animator), typeof(AudioSource), typeof(RagnarFacing), typeof(RagnarSound), typeof(TalkingCharacter),
+            typeof(global::Ragnar), typeof(ThinkingRagnar), typeof(RagnarHints) })
+            Fill(t, r.AddComponent(t));
+        r.GetComponent<TalkingCharacter>().characterName = "Ragnar";
+        r.GetComponent<ThinkingRagnar>().cloudPrefabPath = "Characters/Player/PlayerThought";
+        var ragnar = r.GetComponent<global::Ragnar>();
+        ragnar.bodyRoot = new GameObject("Body");
+        ragnar.bodyRoot.transform.SetParent(r.transform, false);
+        ragnar.SetAcceleration(2);
+        r.SetActive(true);
+        return ragnar;
     }
 
     public static UIManager BuildUI(params string[] panels)
@@ -220,16 +242,21 @@ public static class Scenes
                 else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !IsSingleton(ft) && ft != typeof(Transform))
                 {
                     var c = Child(owner, f.Name, ft);
+                    if (c is DialogTextBubble) Wire(c, 1, "text", "textContainer");
                     Wire(c, depth - 1);
                     value = c;
                 }
-                if (value != null) f.SetValue(owner, value);
+                if (value == null) continue;
+                // As in a scene, the child wakes with its own references already set.
+                ((value as Component)?.gameObject ?? (GameObject)value).SetActive(true);
+                f.SetValue(owner, value);
             }
     }
 
     static Component Child(Component owner, string name, Type type)
     {
         var go = new GameObject(name.TrimStart('_').Replace("m_", ""));
+        go.SetActive(false);
         go.transform.SetParent(owner.transform);
         if (type == typeof(Transform)) return go.transform;
         if (typeof(Graphic).IsAssignableFrom(type) || type == typeof(LocalizedText)) Fill(typeof(Text), go.AddComponent<Text>());

@@ -24,51 +24,13 @@ public class LevelTests1to3
                 if (f.FieldType == typeof(VolumedAudioClip)) f.SetValue(sound, new VolumedAudioClip(null, 1f));
     }
 
-    // The viking as the level scenes hold him, with the parts his scripts look up.
-    static VikingControl Viking(Vector3 at)
-    {
-        var go = new GameObject("Viking");
-        go.SetActive(false);
-        go.tag = "Player";
-        go.transform.position = at;
-        foreach (var n in new[] { "down", "forward", "backward" })
-        {
-            var c = new GameObject(n, typeof(BoxCollider2D), typeof(CollideCheckTrigger));
-            c.transform.SetParent(go.transform);
-        }
-        new GameObject("Hand", typeof(HandMarker)).transform.SetParent(go.transform);
-        foreach (var t in new[] { typeof(Animator), typeof(AudioSource), typeof(HingeJoint2D), typeof(HingeJoint2D), typeof(LadderControl), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(FacingFlipper), typeof(Move), typeof(VikingJump), typeof(AntiSlope),
-            typeof(ActivateObject), typeof(MountAbility), typeof(MoveToTarget), typeof(Character), typeof(VikingMovingMode), typeof(VikingAnimation), typeof(VikingSound),
-            typeof(GroundCheck), typeof(RopeControl), typeof(SimpleRopeControl), typeof(JumpMushroomsControl), typeof(VikingRevival), typeof(TalkingCharacter), typeof(AIController), typeof(VikingDeath), typeof(PlayerInventory), typeof(VikingControl) })
-            Scenes.Fill(t, go.AddComponent(t));
-        var inventory = go.GetComponent<PlayerInventory>();
-        foreach (var hand in new[] { "itemHandle", "itemLeftHandle" })
-        {
-            var handle = new GameObject(hand);
-            handle.transform.SetParent(go.transform);
-            new GameObject("ItemMesh", typeof(MeshFilter)).transform.SetParent(handle.transform);
-            Scenes.Set(inventory, hand, handle);
-        }
-        Clips(go.GetComponent<VikingSound>());
-        return go.GetComponent<VikingControl>();
-    }
-
+    // The level's own objects, placed after the host's level scene (viking, Ragnar, UI) is built.
     static void Scene(string scene, Action build)
     {
         UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
         {
             Scenes.Build(name);
-            if (name != scene) return;
-            new GameObject("GesturePosition");
-            Scenes.Make<Camera>("UICamera");
-            Scenes.Make<LevelBoundsMarker>("LevelBounds", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(1000, 1000);
-            Resources.Load<GameObject>("UI/SampleItem").AddComponent<RectTransform>();
-            if (UIManager.Instance.Pointer.GetComponent<Follow>() == null) UIManager.Instance.Pointer.gameObject.AddComponent<Follow>();
-            var answer = Resources.Load<GameObject>("UI/Answer");
-            if (answer.GetComponent<DialogAnswer>() == null) Scenes.Wire(answer.AddComponent<CanvasGroup>().gameObject.AddComponent<DialogAnswer>(), 1);
-            Bubble<DialogTextBubble>("Cloud_Lev_1_Text"); Bubble<DialogTextBubble>("V_Text"); Bubble<DialogAnswersBubble>("V_Answer");
-            foreach (var icon in UnityEngine.Object.FindObjectsOfType<StatusPanelIcon>()) Scenes.Wire(icon, 1);
-            build();
+            if (name == scene) build();
         };
     }
 
@@ -77,18 +39,6 @@ public class LevelTests1to3
         var go = new GameObject(name) { tag = tag };
         go.transform.position = at;
         return go;
-    }
-
-    // The dialog bubble prefabs as the game's Resources hold them: an animator, a text container and their text or answer root.
-    static void Bubble<T>(string name) where T : DialogBubble
-    {
-        var go = Resources.Load<GameObject>("Dialogs/Bubbles/" + name);
-        if (go.GetComponent<T>() != null) return;
-        go.AddComponent<Animator>();
-        var bubble = go.AddComponent<T>();
-        Scenes.Wire(bubble, 1, "text", "textContainer");
-        if (bubble is DialogAnswersBubble) Scenes.Set(bubble, "answersRoot", new GameObject("Answers").transform);
-        bubble.animator = go.GetComponent<Animator>();
     }
 
     // The bubbles' opening or closing animations end, as the animator would report them.
@@ -124,7 +74,6 @@ public class LevelTests1to3
         Play.Start();
         Scene("Level1", () =>
         {
-            Viking(Vector3.zero).gameObject.SetActive(true);
             Marker("KnightKettleCheckpoint", "NPCCheckpoints", new Vector3(1, 0, 0));
             Marker("KnightWaitCheckpoint", "NPCCheckpoints", new Vector3(1, 0, 0));
             Scenes.Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(UnityEngine.UI.RawImage));
@@ -169,7 +118,6 @@ public class LevelTests1to3
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.SparedDragon;
         Scene("Level2", () =>
         {
-            Viking(Vector3.zero).gameObject.SetActive(true);
             Dragon(new Vector3(2, 0, 0));
             Scenes.Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(UnityEngine.UI.RawImage));
             Scenes.Make<DialogLevel2>("Dialog");
@@ -203,7 +151,6 @@ public class LevelTests1to3
         Play.Start();
         Scene("Level3", () =>
         {
-            Viking(Vector3.zero).gameObject.SetActive(true);
             var folder = Scenes.Make<Animator>("GreenKnightFolderVar2");
             var knight = Place<GreenKnightVar2>("GreenKnight", new Vector3(1, 0, 0), go => { go.AddComponent<Animator>(); go.AddComponent<AudioSource>(); go.AddComponent<GreenKnightSound>(); });
             knight.transform.SetParent(folder.transform);
@@ -230,5 +177,42 @@ public class LevelTests1to3
         Assert.True(LevelManager.ContainsFact(Fact.KnightNotOnStart));
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.KilledByGreenKnightInFightVariation2]);
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.EggNotFound]);
+    }
+
+    [Fact]
+    public void TarTreeCutWithTheAxeSetsSigurdCuttedTreeAndDropsRagnarWhoWakesFollowing()
+    {
+        Play.Start();
+        GameObject place = null, icon = null;
+        Scene("Level1", () =>
+        {
+            place = Place<RagnarPlaceOnTree>("RagnarPlaceOnTree", new Vector3(1, 4, 0), go => { go.AddComponent<Rigidbody2D>().isKinematic = true; go.AddComponent<CircleCollider2D>().enabled = false; }).gameObject;
+            place.SetActive(true);
+            var tree = Place<CutDownTheTree>("Tree", new Vector3(1, 0, 0), go => { go.AddComponent<Animator>(); go.AddComponent<AudioSource>(); go.AddComponent<BoxCollider2D>(); });
+            tree.gameObject.SetActive(true);
+            var handler = Scenes.Make<ActivatableActionsHandler>("AxeActionsHandler");
+            handler.transform.position = new Vector3(1, 0, 0);
+            var action = Place<ActionCutTreeWithAxe>("CutTreeWithAxe", new Vector3(1, 0, 0), go => { go.layer = 8; go.AddComponent<BoxCollider2D>(); go.transform.SetParent(handler.transform); });
+            action.treeScript = tree;
+            (icon = action.gameObject).SetActive(true);
+        });
+        Program.Command("click Start");
+        Play.Seconds(5);
+        Assert.Same(place.transform, SceneManager.ragnar.transform.parent);
+        Assert.False(SceneManager.ragnar.following);
+        SceneManager.inventory.Pick(new Item(ItemName.AXE), false);
+        Play.Seconds(3);
+        Input.Tap(SceneManager.mainCamera.GetComponent<Camera>().WorldToScreenPoint(icon.transform.position));
+        Play.Seconds(2);
+        Assert.True(LevelManager.ContainsFact(Fact.SigurdCuttedTree));
+        Assert.False(place.GetComponent<Rigidbody2D>().isKinematic);
+        // Ragnar lands on the ground (the physics engine's contact), then his crash animation ends.
+        var ground = new GameObject("Ground", typeof(BoxCollider2D)) { layer = LayerMask.NameToLayer("Ground") };
+        place.SendMessage("OnCollisionEnter2D", new Collision2D(ground.GetComponent<Collider2D>()));
+        var animator = SceneManager.ragnar.GetComponent<Animator>();
+        animator.GetBehaviour<RagnarCrash>().OnStateExit(animator, default, 0);
+        Play.Seconds(1);
+        Assert.Null(SceneManager.ragnar.transform.parent);
+        Assert.True(SceneManager.ragnar.following);
     }
 }

@@ -206,6 +206,66 @@ public class ServicesTests
         Assert.True(Play.Logged("[MobilePurchaseManager] Purchases restoring auto. Check"));
     }
 
+
+    // Archie in the Tavern as its scene holds him: a room with his stay point, the room switcher, the tavern's dialog.
+    static void TavernWithArchie()
+    {
+        var room = new GameObject("TarRoom"); room.SetActive(false);
+        ((LevelRoom)Scenes.Fill(typeof(LevelRoom), room.AddComponent<LevelRoom>())).level = Level.Tar;
+        new GameObject("ArchieStayPoint", typeof(ArchieStayPoint)).transform.SetParent(room.transform);
+        room.SetActive(true);
+        Scenes.Make<RoomSwitcher>("RoomSwitcher");
+        Scenes.Make<DialogTavern>("Dialog");
+        var archie = Place<ArchieTavern>("Archie", typeof(AudioSource), typeof(RagnarFacing), typeof(ArchieWalk));
+        new GameObject("Body", typeof(Animator)).transform.SetParent(archie.transform);
+        Scenes.Set(archie, "follower", archie.GetComponent<ArchieWalk>());
+        archie.gameObject.SetActive(true);
+    }
+
+    static void Bubbles<T>() where T : StateMachineListener
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
+            Play.Seconds(1.2f);
+        }
+    }
+
+    // The player's tap on Archie, then on the answer; the bubbles' animations play their part.
+    static string TalkToArchie(params string[] answers)
+    {
+        string said = null;
+        if (answers.Length > 0) UnityEngine.Object.FindObjectOfType<ArchieTavern>().Activate();
+        foreach (var answer in answers)
+        {
+            Play.Seconds(0.5f);
+            Bubbles<CloudOpening>();
+            said = UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text;
+            UnityEngine.Object.FindObjectsOfType<DialogAnswer>().First(a => a.gameObject.activeInHierarchy && a.text.text == answer).button.onClick.Invoke();
+            Bubbles<CloudClosing>();
+        }
+        return said;
+    }
+
+    [Fact]
+    public void ArchiesBeerFailsUnpaidAndOnlyAPaidOneRecordsTheDonationAndShowsThePicture()
+    {
+        Load(Level.Tavern, TavernWithArchie);
+        var answers = Purchases();
+        var picture = UIManager.Instance.PurchasePicturePanel;
+        picture.gameObject.SetActive(false);
+        Assert.StartsWith("Archie names the price", TalkToArchie("Sigurd wants to donate.", "Sigurd pays for the beer."));
+        Assert.Equal(new[] { (PurchaseItemType.BEER, PurchaseResult.FAIL) }, answers);
+        Assert.False(FileManager.LoadFromFile<AppSettings>("app.dat").isDonated);
+        Assert.False(picture.gameObject.activeSelf);
+        UnityEngine.Purchasing.StandInStore.NextPurchaseSucceeds = true;
+        TalkToArchie("Sigurd wants to donate.", "Sigurd pays for the beer.");
+        Assert.Equal(PurchaseResult.SUCCESS, answers.Last().Item2);
+        Assert.True(FileManager.LoadFromFile<AppSettings>("app.dat").isDonated);
+        Assert.True(picture.gameObject.activeSelf && picture.picture.sprite != null);
+        Assert.Equal("Archie thanks Sigurd for the beer he already bought.", TalkToArchie("Sigurd says goodbye."));
+    }
+
     [Fact]
     public void SteamPurchasesMeetASteamThatIsNotRunning()
     {

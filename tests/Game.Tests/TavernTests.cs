@@ -72,7 +72,7 @@ public class TavernTests
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.KilledDragon;
         Archie archie = null;
         Load(global::Level.Lava, () => archie = PlaceArchie(Fail.DRAGON_KILL, new Vector3(7, 0, 0)),
-            () => { GameObject.Find("GameCamera").AddComponent<CameraFollow>(); Scenes.Wire(UIManager.Instance.ArchieStatusUI.avatar, 1); });
+            () => { Scenes.Wire(UIManager.Instance.ArchieStatusUI.avatar, 1); });
         var levels = Singleton<LevelManager>.Instance;
         var body = archie.GetComponentInChildren<Animator>();
         var status = UIManager.Instance.ArchieStatusUI;
