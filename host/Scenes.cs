@@ -147,7 +147,7 @@ public static class Scenes
             typeof(MountAbility), typeof(HoldIfStuck), typeof(Character), typeof(VikingControl), typeof(AIController), typeof(VikingMovingMode),
             typeof(CharacterLayerChanger), typeof(VikingRevival), typeof(VikingAnimation), typeof(JumpMushroomsControl), typeof(GroundCheck),
             typeof(VikingDeath), typeof(VikingSound), typeof(VikingSpeachSound), typeof(RopeControl), typeof(SimpleRopeControl), typeof(LadderControl),
-            typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter) })
+            typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter), typeof(MovingPlatformPlayer) })
             Fill(t, v.AddComponent(t));
         foreach (var f in typeof(VikingSound).GetFields(Fields).Where(f => f.FieldType == typeof(VolumedAudioClip)))
             f.SetValue(v.GetComponent<VikingSound>(), new VolumedAudioClip(null));

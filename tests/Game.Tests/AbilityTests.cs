@@ -160,7 +160,6 @@ public class AbilityTests
     public void AMovingPlatformCarriesItsRiderUntilHeStepsOff()
     {
         var v = Tar();
-        v.AddComponent<MovingPlatformPlayer>();
         var rig = new GameObject("Rig");
         var platform = Obj<MovingPlatform>("Platform", new Vector3(0, -1, 0), rig.transform);
         platform.SendMessage("OnCollisionEnter2D", new Collision2D(v.GetComponent<BoxCollider2D>()));

@@ -114,15 +114,6 @@ public class ServicesTests
     }
 
     [Fact]
-    public void ResetAllAchievementsReportsZeroForEachOfTheThirtyTwoIds()
-    {
-        Play.Start();
-        Achievements.ResetAllAchievements();
-        Assert.Equal(32, Reported("0").Distinct().Count());
-        Assert.True(Play.Logged("[Social] achievements UI"));
-    }
-
-    [Fact]
     public void AnalyticsReachBothServicesFromTheStartAndRunLevel()
     {
         Tar();

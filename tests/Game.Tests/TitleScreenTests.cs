@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -67,7 +68,8 @@ public class TitleScreenTests
         Program.Command("click ResetAchievements");
         Assert.False(Play.Logged("[Social] progress"));
         Program.Command("click Yes");
-        Assert.True(Play.Logged("= 0 not reported"));
+        lock (Play.Log) Assert.Equal(32, Play.Log.Where(l => l.StartsWith("[Social] progress ") && l.Contains(" = 0 ")).Distinct().Count());
+        Assert.True(Play.Logged("[Social] achievements UI"));
     }
 
     [Fact]
