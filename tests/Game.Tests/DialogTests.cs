@@ -19,19 +19,8 @@ public class DialogTests
         Play.Seconds(2);
     }
 
-    // Plays the bubbles' animation part: the state a dialog waits for exits.
-    static void Animate<T>() where T : StateMachineListener
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-            Play.Seconds(1.2f);
-        }
-    }
 
-    static Text Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text; }
 
-    static DialogAnswer[] Answers() { return UnityEngine.Object.FindObjectsOfType<DialogAnswer>().Where(a => a.gameObject.activeInHierarchy).ToArray(); }
 
     [Fact]
     public void ManyShowsTextAndAnswersAndTheChosenAnswerActsAndEnds()
@@ -40,11 +29,11 @@ public class DialogTests
         string result = null; var ended = false;
         SceneManager.Dialogs.script.many("redKnightFight", r => result = r, after: () => ended = true);
         Play.Seconds(0.5f);
-        Animate<CloudOpening>();
-        Assert.Equal("The Red Knight blocks the way.", Said().text);
-        Assert.Equal(new[] { "Sigurd challenges him.", "Sigurd steps back." }, Answers().Select(a => a.text.text).OrderBy(t => t));
-        Answers().First(a => a.text.text == "Sigurd challenges him.").button.onClick.Invoke();
-        Animate<CloudClosing>();
+        Play.Animate<CloudOpening>();
+        Assert.Equal("The Red Knight blocks the way.", Play.Said());
+        Assert.Equal(new[] { "Sigurd challenges him.", "Sigurd steps back." }, Play.Answers().Select(a => a.text.text).OrderBy(t => t));
+        Play.Answers().First(a => a.text.text == "Sigurd challenges him.").button.onClick.Invoke();
+        Play.Animate<CloudClosing>();
         Assert.Equal("fight", result);
         Assert.True(ended);
         Assert.False(DialogManager.NowInDialog());
@@ -57,8 +46,8 @@ public class DialogTests
         var ended = false;
         DialogManager.RunDialog("nearRift", after: () => ended = true);
         Play.Seconds(0.5f);
-        Animate<CloudOpening>();
-        Assert.Equal("Sigurd sees a rift too wide to jump.", Said().text);
+        Play.Animate<CloudOpening>();
+        Assert.Equal("Sigurd sees a rift too wide to jump.", Play.Said());
         DialogManager.OnContinue();
         Play.Seconds(0.5f);
         Assert.False(ended);

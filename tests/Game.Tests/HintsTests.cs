@@ -18,25 +18,14 @@ public class HintsTests
         Play.Seconds(2);
     }
 
-    // Plays the bubbles' animation part: the state a dialog waits for exits.
-    static void Animate<T>() where T : StateMachineListener
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-            Play.Seconds(1.2f);
-        }
-    }
 
-    static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }
 
-    static DialogAnswer[] Answers() { return UnityEngine.Object.FindObjectsOfType<DialogAnswer>().Where(a => a.gameObject.activeInHierarchy).ToArray(); }
 
-    static void Choose(string answer) { Answers().First(a => a.text.text == answer).button.onClick.Invoke(); Animate<CloudClosing>(); }
+    static void Choose(string answer) { Play.Answers().First(a => a.text.text == answer).button.onClick.Invoke(); Play.Animate<CloudClosing>(); }
 
-    static string Talk(Action start) { start(); Play.Seconds(0.5f); Animate<CloudOpening>(); return Said(); }
+    static string Talk(Action start) { start(); Play.Seconds(0.5f); Play.Animate<CloudOpening>(); return Play.Said(); }
 
-    static void Close() { DialogManager.OnContinue(); Animate<CloudClosing>(); }
+    static void Close() { DialogManager.OnContinue(); Play.Animate<CloudClosing>(); }
 
     [Fact]
     public void RagnarIntroducesHimselfOnceThenChatsAndOffersTheQuestHintAfterItsDelay()
@@ -51,8 +40,8 @@ public class HintsTests
         Play.Seconds(120);
         Assert.Equal("Ragnar offers a hint.", Talk(ragnar.Activate));
         Choose("Sigurd asks for a hint.");
-        Play.Seconds(0.5f); Animate<CloudOpening>();
-        Assert.Equal("Ragnar hints that an axe could bring the tree down across the rift.", Said());
+        Play.Seconds(0.5f); Play.Animate<CloudOpening>();
+        Assert.Equal("Ragnar hints that an axe could bring the tree down across the rift.", Play.Said());
         Close();
         Assert.True(QuestManager.GetActiveQuest().hints.All(h => h.isHintTold));
         Assert.False(QuestManager.IsHintEnabled());
@@ -83,18 +72,18 @@ public class HintsTests
     {
         Level<Dialog>(global::Level.Mushrooms);
         Talk(() => SceneManager.Dialogs.script.many("bardQuestRunning"));
-        Assert.Equal(2, Answers().Length);
+        Assert.Equal(2, Play.Answers().Length);
         Choose("Sigurd leaves it for now.");
         SceneManager.inventory.Pick(ItemName.STRINGS);
         Talk(() => SceneManager.Dialogs.script.many("bardQuestRunning"));
-        Assert.Contains("Sigurd gives the strings.", Answers().Select(a => a.text.text));
+        Assert.Contains("Sigurd gives the strings.", Play.Answers().Select(a => a.text.text));
         Choose("Sigurd leaves it for now.");
         Talk(() => SceneManager.Dialogs.script.many("cartManFirst"));
-        Assert.Single(Answers());
+        Assert.Single(Play.Answers());
         Choose("Sigurd leaves it for now.");
         LevelManager.SetFact(Fact.OpenGates);
         Talk(() => SceneManager.Dialogs.script.many("cartManFirst"));
-        Assert.Contains("Sigurd says the gates are open.", Answers().Select(a => a.text.text));
+        Assert.Contains("Sigurd says the gates are open.", Play.Answers().Select(a => a.text.text));
     }
 
     [Fact]
@@ -108,11 +97,11 @@ public class HintsTests
         });
         var patrons = new GameObject("Patrons", typeof(LevelChooseDialog)).GetComponent<LevelChooseDialog>();
         Talk(patrons.Activate);
-        Assert.Equal(new[] { "Sigurd leaves it for now.", "Sigurd tells the story of this room (Lava)." }, Answers().Select(a => a.text.text).OrderBy(t => t));
+        Assert.Equal(new[] { "Sigurd leaves it for now.", "Sigurd tells the story of this room (Lava)." }, Play.Answers().Select(a => a.text.text).OrderBy(t => t));
         Choose("Sigurd tells the story of this room (Lava).");
-        Animate<CloudOpening>();
+        Play.Animate<CloudOpening>();
         Choose("The Red Knight dies.");
-        Animate<CloudOpening>();
+        Play.Animate<CloudOpening>();
         var panel = Singleton<UIManager>.Instance.TellStoryPanel;
         Func<bool> opened = () => panel.GetComponentsInChildren<Animator>(true).Any(a => a.GetBool("Open"));
         Assert.False(opened());
@@ -121,7 +110,7 @@ public class HintsTests
         var state = Singleton<GameDataManager>.Instance.gameState;
         Assert.NotEqual(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
         panel.Submit();
-        Animate<CloudClosing>();
+        Play.Animate<CloudClosing>();
         Assert.Equal(StoryEventName.RedKnightDies, state.levelSessionDeclaredTriggers[TriggerName.RedKnight]);
         Assert.Equal(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
         Singleton<UIManager>.Instance.LoadingScreen.ProceedToNextLevel();

@@ -41,6 +41,20 @@ public static class Play
 
     public static void Seconds(float seconds) { EngineLoop.RunSeconds(seconds, Program.FrameTime); }
 
+    // The dialog bubbles' animation part: the state a dialog waits for exits (the stand-in animator enters no state by itself).
+    public static void Animate<T>() where T : StateMachineListener
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
+            Seconds(1.2f);
+        }
+    }
+
+    public static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }
+
+    public static DialogAnswer[] Answers() { return UnityEngine.Object.FindObjectsOfType<DialogAnswer>().Where(a => a.gameObject.activeInHierarchy).ToArray(); }
+
     public static bool Logged(string text) { lock (Log) return Log.Any(l => l.Contains(text)); }
 
     // A static field of the game's, set as a new process would have it.

@@ -213,14 +213,6 @@ public class ServicesTests
         archie.gameObject.SetActive(true);
     }
 
-    static void Bubbles<T>() where T : StateMachineListener
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-            Play.Seconds(1.2f);
-        }
-    }
 
     // The player's tap on Archie, then on the answer; the bubbles' animations play their part.
     static string TalkToArchie(params string[] answers)
@@ -230,10 +222,10 @@ public class ServicesTests
         foreach (var answer in answers)
         {
             Play.Seconds(0.5f);
-            Bubbles<CloudOpening>();
+            Play.Animate<CloudOpening>();
             said = UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text;
             UnityEngine.Object.FindObjectsOfType<DialogAnswer>().First(a => a.gameObject.activeInHierarchy && a.text.text == answer).button.onClick.Invoke();
-            Bubbles<CloudClosing>();
+            Play.Animate<CloudClosing>();
         }
         return said;
     }

@@ -54,16 +54,7 @@ public class TavernTests
         return archie;
     }
 
-    static void Animate<T>() where T : StateMachineListener
-    {
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-            Play.Seconds(1.2f);
-        }
-    }
 
-    static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }
 
     [Fact]
     public void AStoryMismatchBringsArchieWhoShowsTheToldStoryAndReloadsTheCheckpoint()
@@ -88,10 +79,10 @@ public class TavernTests
         // The animations' part: Archie's animator enters the talking state, later leaves the hide state.
         body.GetBehaviour<ArchieTalking>().OnStateEnter(body, default, 0);
         Play.Seconds(0.5f);
-        Animate<CloudOpening>();
-        Assert.StartsWith("Archie interrupts", Said());
+        Play.Animate<CloudOpening>();
+        Assert.StartsWith("Archie interrupts", Play.Said());
         DialogManager.OnContinue();
-        Animate<CloudClosing>();
+        Play.Animate<CloudClosing>();
         Assert.False(LevelManager.ContainsFact(Fact.DragonIntroduced));
         Assert.True(body.GetBool("Hide") && status.animator.GetBool("Close"));
         body.GetBehaviour<ArchieHide>().OnStateExit(body, default, 0);
@@ -155,7 +146,7 @@ public class TavernTests
         shown.GetComponent<Animator>().GetBehaviour<ThoughtMainState>().OnStateExit(null, default, 0);
         cloud.GetBehaviour<PlayerThoughtOff>().OnStateExit(cloud, default, 0);
         Play.Seconds(0.5f);
-        Animate<CloudOpening>();
-        Assert.Equal("Sigurd recalls that the Red Knight survived.", Said());
+        Play.Animate<CloudOpening>();
+        Assert.Equal("Sigurd recalls that the Red Knight survived.", Play.Said());
     }
 }
