@@ -35,9 +35,9 @@ public class KeyboardInputSourceStrategy : InputSourceStrategy
         // zero.
         var moveDirection = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
         InputManager.InputHandler.HandleMovementVector(moveDirection, InputName);
-        // GetButtonDown is true only on the frame of the press, but HandleButtonAction is called
-        // every frame with that flag.
-        InputManager.InputHandler.HandleButtonAction(InputName, InputAxises.Jump, Input.GetButtonDown("Jump"));
+        // The handlers act on any Jump call, so it is sent only on the frame of the press.
+        if (Input.GetButtonDown("Jump"))
+            InputManager.InputHandler.HandleButtonAction(InputName, InputAxises.Jump, true);
     }
     #endregion
 

@@ -37,6 +37,7 @@ namespace UnityEngine
             { "Jump", KeyCode.Space }, { "Cancel", KeyCode.Escape }, { "Submit", KeyCode.Return }, { "Fire1", KeyCode.Mouse0 },
         };
         static Vector2? queuedTap;
+        static Touch[] queuedTouches;
         static Touch[] touchList = new Touch[0];
         static bool tapEnding;
 
@@ -51,6 +52,8 @@ namespace UnityEngine
         public static void PressButton(string buttonName) { queued.Add("button:" + buttonName); }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
         public static void Tap(Vector2 screenPoint) { queuedTap = screenPoint; queued.Add("key:" + KeyCode.Mouse0); }
+        // One frame of touches (a drag: Began, Moved..., Ended), shown on the next frame.
+        public static void SetTouches(params Touch[] touches) { queuedTouches = touches; }
 
         static bool Has(HashSet<string> set, KeyCode key)
         {
@@ -121,11 +124,12 @@ namespace UnityEngine
                 queuedTap = null;
                 tapEnding = true;
             }
+            if (queuedTouches != null) { touchList = queuedTouches; queuedTouches = null; }
         }
         internal static void Reset()
         {
             queued.Clear(); held.Clear(); down.Clear(); up.Clear(); axes.Clear();
-            queuedTap = null; tapEnding = false; touchList = new Touch[0]; mousePosition = Vector3.zero;
+            queuedTap = null; queuedTouches = null; tapEnding = false; touchList = new Touch[0]; mousePosition = Vector3.zero;
         }
     }
 }
