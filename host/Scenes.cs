@@ -68,7 +68,7 @@ public static class Scenes
     {
         if (scene == Level.TitleScreen.GetStringValue()) BuildTitle();
         else if (scene == Level.Map.GetStringValue() || scene == Level.Editor.GetStringValue()) BuildCommon();
-        else BuildLevel();
+        else BuildLevel(scene != Level.Tavern.GetStringValue());
     }
 
     // The title scene: its logic, video player, logo, confirmation panel, music and buttons.
@@ -104,9 +104,11 @@ public static class Scenes
         return ui;
     }
 
-    // A level scene (and the Tavern): the hero, the level's bounds and what the UI holds there.
-    public static UIManager BuildLevel()
+    // A level scene (and the Tavern): the hero, the level's bounds and what the UI holds there;
+    // a level also holds Archie, who walks in when the story told is not the one played.
+    public static UIManager BuildLevel(bool withArchie = true)
     {
+        if (withArchie) Archie();
         new GameObject("UICamera", typeof(Camera));
         new GameObject("GesturePosition");
         new GameObject("LevelBounds", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(200, 100);
@@ -119,11 +121,36 @@ public static class Scenes
         ui.UIMainCanvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         ui.InventoryPanel.name = "InventoryPanel";
         foreach (var icon in ui.GetComponentsInChildren<StatusPanelIcon>(true)) Wire(icon, 1);
+        Wire(ui.ArchieStatusUI.avatar, 1);
         ui.Pointer.AddComponent<Follow>();
         ui.Pointer.AddComponent<Animator>();
         foreach (var part in new[] { "From", "To", "TapCircle" }) new GameObject(part).transform.SetParent(ui.Pointer.transform);
         Make<GameAgent>("GameAgent");
         return ui;
+    }
+
+    // Archie with his animated body, a voice, and a dialogue spot for each fail (Fail.NONE is where he waits).
+    public static global::Archie Archie()
+    {
+        var spots = new GameObject("ArchieLocations");
+        spots.SetActive(false);
+        spots.AddComponent<ArchieLocationManager>();
+        foreach (Fail fail in Enum.GetValues(typeof(Fail)))
+        {
+            var spot = new GameObject(fail.ToString(), typeof(ArchieDialogueLocation));
+            spot.transform.SetParent(spots.transform);
+            spot.GetComponent<ArchieDialogueLocation>().fail = fail;
+        }
+        spots.SetActive(true);
+        var go = new GameObject("Archie", typeof(AudioSource));
+        go.SetActive(false);
+        new GameObject("Archie", typeof(Animator)).transform.SetParent(go.transform);
+        var archie = (global::Archie)Fill(typeof(global::Archie), go.AddComponent<global::Archie>());
+        object voice = Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip());
+        Set(voice, "defaultValue", new VolumedAudioClip(null));
+        archie.failSounds = new[] { (LocalizedAudioClip)voice };
+        go.SetActive(true);
+        return archie;
     }
 
     // The viking as a level scene holds it, with every part the game looks up on it.

@@ -35,35 +35,15 @@ public class TavernTests
         return voice;
     }
 
-    // Archie as a level scene holds him: body with its animator, idle spot (Fail.NONE) and one spot per fail.
-    static Archie PlaceArchie(Fail fail, Vector3 failSpot)
-    {
-        var spots = Inactive("ArchieLocations", Vector3.zero);
-        spots.AddComponent<ArchieLocationManager>();
-        Inactive("Idle", new Vector3(-50, 0, 0), spots.transform).AddComponent<ArchieDialogueLocation>().fail = Fail.NONE;
-        Inactive("Spot", failSpot, spots.transform).AddComponent<ArchieDialogueLocation>().fail = fail;
-        foreach (Transform t in spots.transform) t.gameObject.SetActive(true);
-        spots.SetActive(true);
-        var go = Inactive("Archie", Vector3.zero);
-        go.AddComponent<AudioSource>();
-        Inactive("Archie", Vector3.zero, go.transform).AddComponent<Animator>().gameObject.SetActive(true);
-        var archie = (Archie)Scenes.Fill(typeof(Archie), go.AddComponent<Archie>());
-        archie.failSounds = new[] { Voice() };
-        Scenes.Make<Dialog>("Dialog");
-        go.SetActive(true);
-        return archie;
-    }
-
-
-
     [Fact]
     public void AStoryMismatchBringsArchieWhoShowsTheToldStoryAndReloadsTheCheckpoint()
     {
         Play.Start();
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.KilledDragon;
-        Archie archie = null;
-        Load(global::Level.Lava, () => archie = PlaceArchie(Fail.DRAGON_KILL, new Vector3(7, 0, 0)),
-            () => { Scenes.Wire(UIManager.Instance.ArchieStatusUI.avatar, 1); });
+        Load(global::Level.Lava, () => Scenes.Make<Dialog>("Dialog"));
+        var archie = SceneManager.archie;
+        foreach (var spot in UnityEngine.Object.FindObjectsOfType<ArchieDialogueLocation>())
+            spot.transform.position = spot.fail == Fail.DRAGON_KILL ? new Vector3(7, 0, 0) : new Vector3(-50, 0, 0);
         var levels = Singleton<LevelManager>.Instance;
         var body = archie.GetComponentInChildren<Animator>();
         var status = UIManager.Instance.ArchieStatusUI;
