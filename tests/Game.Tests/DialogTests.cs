@@ -10,13 +10,7 @@ public class DialogTests
     static void Level(Level level, Action place = null)
     {
         Play.Start();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            if (name == level.GetStringValue()) { Scenes.Make<Dialog>("Dialog"); place?.Invoke(); }
-            Scenes.Build(name);
-        };
-        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
-        Play.Seconds(2);
+        Play.Level(level, () => { Scenes.Make<Dialog>("Dialog"); place?.Invoke(); });
     }
 
 

@@ -9,13 +9,7 @@ public class HintsTests
     static void Level<T>(Level level, Action place = null) where T : Dialog
     {
         Play.Start();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            if (name == level.GetStringValue()) { place?.Invoke(); Scenes.Make<T>("Dialog"); }
-            Scenes.Build(name);
-        };
-        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
-        Play.Seconds(2);
+        Play.Level(level, () => { place?.Invoke(); Scenes.Make<T>("Dialog"); });
     }
 
 

@@ -14,11 +14,7 @@ public class InputTests
             GameDataManager.Instance.InputSourceStrategies.Add(strategy);
             GameDataManager.Instance.SetSelectedInputStrategy(strategy.InputName);
         }
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            Scenes.Build(name);
-            if (name == Level.Tar.GetStringValue()) build?.Invoke();
-        };
+        Play.Scene(Level.Tar.GetStringValue(), after: build);
         Program.Command("click Start");
         Play.Seconds(5);
         return SceneManager.viking;

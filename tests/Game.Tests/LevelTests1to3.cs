@@ -24,16 +24,6 @@ public class LevelTests1to3
                 if (f.FieldType == typeof(VolumedAudioClip)) f.SetValue(sound, new VolumedAudioClip(null, 1f));
     }
 
-    // The level's own objects, placed after the host's level scene (viking, Ragnar, UI) is built.
-    static void Scene(string scene, Action build)
-    {
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            Scenes.Build(name);
-            if (name == scene) build();
-        };
-    }
-
     static GameObject Marker(string name, string tag, Vector3 at)
     {
         var go = new GameObject(name) { tag = tag };
@@ -72,7 +62,7 @@ public class LevelTests1to3
     public void TarRedKnightFightEndsInKilledByRedKnight()
     {
         Play.Start();
-        Scene("Level1", () =>
+        Play.Scene("Level1", after: () =>
         {
             Marker("KnightKettleCheckpoint", "NPCCheckpoints", new Vector3(1, 0, 0));
             Marker("KnightWaitCheckpoint", "NPCCheckpoints", new Vector3(1, 0, 0));
@@ -116,7 +106,7 @@ public class LevelTests1to3
     {
         Play.Start();
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.SparedDragon;
-        Scene("Level2", () =>
+        Play.Scene("Level2", after: () =>
         {
             Dragon(new Vector3(2, 0, 0));
             Scenes.Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(UnityEngine.UI.RawImage));
@@ -149,7 +139,7 @@ public class LevelTests1to3
     public void MushroomsBeesScareTheGreenKnightVar2AndHisFightEndsInVariation2()
     {
         Play.Start();
-        Scene("Level3", () =>
+        Play.Scene("Level3", after: () =>
         {
             var folder = Scenes.Make<Animator>("GreenKnightFolderVar2");
             var knight = Place<GreenKnightVar2>("GreenKnight", new Vector3(1, 0, 0), go => { go.AddComponent<Animator>(); go.AddComponent<AudioSource>(); go.AddComponent<GreenKnightSound>(); });
@@ -184,7 +174,7 @@ public class LevelTests1to3
     {
         Play.Start();
         GameObject place = null, icon = null;
-        Scene("Level1", () =>
+        Play.Scene("Level1", after: () =>
         {
             place = Place<RagnarPlaceOnTree>("RagnarPlaceOnTree", new Vector3(1, 4, 0), go => { go.AddComponent<Rigidbody2D>().isKinematic = true; go.AddComponent<CircleCollider2D>().enabled = false; }).gameObject;
             place.SetActive(true);

@@ -34,7 +34,7 @@ public class LevelTests2
     public void TheHornScaresTheCrowOnAnArcFlightThatEndsBackAtItsPeckingPoint()
     {
         Play.Start();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name => { if (name != Level.Lava.GetStringValue()) { Scenes.Build(name); return; } CrowOnTheMeat(); Scenes.Build(name); Carrier(); };
+        Play.Scene(Level.Lava.GetStringValue(), CrowOnTheMeat, Carrier);
         Singleton<LevelManager>.Instance.RunLevel(Level.Lava, null, false);
         Play.Seconds(5);
         var crow = UnityEngine.Object.FindObjectOfType<Crow>();

@@ -11,13 +11,7 @@ public class LevelTests4to7
     {
         Play.Start();
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[trigger] = declared;
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            Scenes.Build(name);
-            if (name == level.GetStringValue()) place();
-        };
-        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
-        Play.Seconds(2);
+        Play.Level(level, after: place);
     }
 
     // Unity gives serialized sound fields an object and the scene gives clip lists a clip even without a parameterless constructor.

@@ -39,6 +39,25 @@ public static class Play
         return dataFolder;
     }
 
+    // A scene as the host builds it, with the test's own objects placed before it (its GameAgent wakes last) or after it.
+    public static void Scene(string scene, Action before = null, Action after = null)
+    {
+        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
+        {
+            if (name == scene) before?.Invoke();
+            Scenes.Build(name);
+            if (name == scene) after?.Invoke();
+        };
+    }
+
+    // A level run without the transition into that scene.
+    public static void Level(global::Level level, Action before = null, Action after = null)
+    {
+        Scene(level.GetStringValue(), before, after);
+        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
+        Seconds(2);
+    }
+
     public static void Seconds(float seconds) { EngineLoop.RunSeconds(seconds, Program.FrameTime); }
 
     // The dialog bubbles' animation part: the state a dialog waits for exits (the stand-in animator enters no state by itself).

@@ -34,7 +34,7 @@ public class ServicesTests
         NewProcess();
         Play.Start();
         before?.Invoke();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = scene => { if (scene == level.GetStringValue()) holds?.Invoke(); Scenes.Build(scene); };
+        Play.Scene(level.GetStringValue(), holds);
         Singleton<LevelManager>.Instance.RunLevel(level);
         Play.Seconds(5);
     }
@@ -277,7 +277,7 @@ public class ServicesTests
         NewProcess();
         Play.Start();
         SerializedSession();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = scene => { if (scene == "Map") { LevelButton(Level.Tar); LevelButton(Level.Lava); } Scenes.Build(scene); };
+        Play.Scene("Map", () => { LevelButton(Level.Tar); LevelButton(Level.Lava); });
         SceneManager.gameAgent.GoToMap();
         Play.Seconds(5);
         Assert.Equal("Map", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -11,38 +11,10 @@ public class StoryTests
     static LevelManager Levels => Singleton<LevelManager>.Instance;
     static string Active => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
-    // The hero, level bounds and gesture point as a level scene holds them; its GameAgent wakes last, once all are there.
-    static GameObject PlaceViking()
-    {
-        new GameObject("GesturePosition");
-        var bounds = new GameObject("LevelBounds").AddComponent<BoxCollider2D>();
-        bounds.size = new Vector2(100, 100);
-        var go = new GameObject("Viking");
-        go.SetActive(false);
-        foreach (var t in new[] { typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Character), typeof(AntiSlope), typeof(RopeControl), typeof(AIController), typeof(FacingFlipper), typeof(ThinkingCharacter), typeof(VikingDeath), typeof(VikingControl) })
-            Scenes.Fill(t, go.AddComponent(t));
-        go.SetActive(true);
-        return go;
-    }
-
     static void Load(Level level, Action before = null)
     {
         Play.Start();
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            if (name != level.GetStringValue()) { Scenes.Build(name); return; }
-            before?.Invoke();
-            PlaceViking();
-            var ui = Scenes.BuildUI();
-            foreach (var icon in ui.GetComponentsInChildren<StatusPanelIcon>(true)) Scenes.Wire(icon, 1);
-            ui.Pointer.AddComponent<Follow>();
-            ui.Pointer.AddComponent<Animator>();
-            foreach (var part in new[] { "From", "To", "TapCircle" }) new GameObject(part).transform.SetParent(ui.Pointer.transform);
-            Scenes.Make<Camera>("GameCamera").tag = "MainCamera";
-            Scenes.Make<GameAgent>("GameAgent");
-        };
-        Levels.RunLevel(level, null, false);
-        Play.Seconds(1);
+        Play.Level(level, before);
     }
 
     [Fact]

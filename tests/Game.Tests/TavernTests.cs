@@ -6,18 +6,6 @@ using Xunit;
 // Archie's story-line interruption in a level, and the Tavern's rooms and after-level scene.
 public class TavernTests
 {
-    static void Load(Level level, Action before, Action after = null)
-    {
-        UnityEngine.SceneManagement.SceneManager.SceneBuilder = name =>
-        {
-            if (name == level.GetStringValue()) before();
-            Scenes.Build(name);
-            if (name == level.GetStringValue()) after?.Invoke();
-        };
-        Singleton<LevelManager>.Instance.RunLevel(level, null, false);
-        Play.Seconds(2);
-    }
-
     static GameObject Inactive(string name, Vector3 at, Transform parent = null)
     {
         var go = new GameObject(name);
@@ -40,7 +28,7 @@ public class TavernTests
     {
         Play.Start();
         Singleton<GameDataManager>.Instance.gameState.levelSessionDeclaredTriggers[TriggerName.FlowerDragon] = StoryEventName.KilledDragon;
-        Load(global::Level.Lava, () => Scenes.Make<Dialog>("Dialog"));
+        Play.Level(global::Level.Lava, () => Scenes.Make<Dialog>("Dialog"));
         var archie = SceneManager.archie;
         foreach (var spot in UnityEngine.Object.FindObjectsOfType<ArchieDialogueLocation>())
             spot.transform.position = spot.fail == Fail.DRAGON_KILL ? new Vector3(7, 0, 0) : new Vector3(-50, 0, 0);
@@ -86,7 +74,7 @@ public class TavernTests
     {
         Play.Start();
         MeshRenderer tar = null, lava = null;
-        Load(global::Level.Tavern, () => { tar = Room(global::Level.Tar); lava = Room(global::Level.Lava); });
+        Play.Level(global::Level.Tavern, () => { tar = Room(global::Level.Tar); lava = Room(global::Level.Lava); });
         Assert.False(tar.enabled);
         Assert.True(lava.enabled);
         Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.KilledByRedKnight] = true;
@@ -112,10 +100,10 @@ public class TavernTests
         state.lastPlayableLevelData = new LastPlayableLevelData(global::Level.Lava);
         state.triggers[TriggerName.RedKnight] = StoryEventName.RedKnightSurvives;
         state.triggers[TriggerName.FlowerDragon] = StoryEventName.SparedDragon;
-        Load(global::Level.Tavern, () => { }, Intro);
+        Play.Level(global::Level.Tavern, after: Intro);
         Assert.False(ThinkingCharacter.somebodyThinkingNow);
         state.lastPlayableLevelData.isCompleted = true;
-        Load(global::Level.Tavern, () => { }, Intro);
+        Play.Level(global::Level.Tavern, after: Intro);
         Assert.True(ThinkingCharacter.somebodyThinkingNow);
         var thought = Resources.Load<GameObject>(Thoughts.TAVERN_AFTER_LEVEL_2_RK_SURVIVES.GetStringValue());
         thought.AddComponent<Animator>(); thought.AddComponent<Thought>();
