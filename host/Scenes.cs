@@ -146,9 +146,7 @@ public static class Scenes
         go.SetActive(false);
         new GameObject("Archie", typeof(Animator)).transform.SetParent(go.transform);
         var archie = (global::Archie)Fill(typeof(global::Archie), go.AddComponent<global::Archie>());
-        object voice = Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip());
-        Set(voice, "defaultValue", new VolumedAudioClip(null));
-        archie.failSounds = new[] { (LocalizedAudioClip)voice };
+        archie.failSounds = new[] { (LocalizedAudioClip)Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip()) };
         go.SetActive(true);
         return archie;
     }
@@ -176,8 +174,6 @@ public static class Scenes
             typeof(VikingDeath), typeof(VikingSound), typeof(VikingSpeachSound), typeof(RopeControl), typeof(SimpleRopeControl), typeof(LadderControl),
             typeof(PlayerInventory), typeof(ThinkingViking), typeof(TalkingCharacter), typeof(MovingPlatformPlayer) })
             Fill(t, v.AddComponent(t));
-        foreach (var f in typeof(VikingSound).GetFields(Fields).Where(f => f.FieldType == typeof(VolumedAudioClip)))
-            f.SetValue(v.GetComponent<VikingSound>(), new VolumedAudioClip(null));
         v.GetComponent<ThinkingViking>().cloudPrefabPath = "Characters/Player/PlayerThought";
         v.GetComponent<VikingControl>().isItem = 1 << 8;
         foreach (var hand in new[] { "ItemHandle", "ItemLeftHandle" })
@@ -237,7 +233,8 @@ public static class Scenes
         return button;
     }
 
-    // The values a scene gives serialized fields: empty strings, arrays and lists, and [Serializable] objects.
+    // The values a scene gives serialized fields: empty strings, arrays and lists, [Serializable] objects,
+    // and a blank clip for a sound (VolumedAudioClip has no parameterless constructor).
     public static object Fill(Type type, object target)
     {
         for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
@@ -248,6 +245,7 @@ public static class Scenes
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                else if (ft == typeof(VolumedAudioClip)) f.SetValue(target, new VolumedAudioClip(null));
                 else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null && ft != type)
                     f.SetValue(target, Fill(ft, Activator.CreateInstance(ft)));
             }

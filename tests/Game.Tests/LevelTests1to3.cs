@@ -16,14 +16,6 @@ public class LevelTests1to3
         return (T)Scenes.Fill(typeof(T), go.AddComponent<T>());
     }
 
-    // Sound clips as the inspector holds them (Scenes.Fill skips this class: it has no parameterless constructor).
-    static void Clips(Component sound)
-    {
-        for (var t = sound.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-            foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                if (f.FieldType == typeof(VolumedAudioClip)) f.SetValue(sound, new VolumedAudioClip(null, 1f));
-    }
-
     static GameObject Marker(string name, string tag, Vector3 at)
     {
         var go = new GameObject(name) { tag = tag };
@@ -144,7 +136,7 @@ public class LevelTests1to3
             var folder = Scenes.Make<Animator>("GreenKnightFolderVar2");
             var knight = Place<GreenKnightVar2>("GreenKnight", new Vector3(1, 0, 0), go => { go.AddComponent<Animator>(); go.AddComponent<AudioSource>(); go.AddComponent<GreenKnightSound>(); });
             knight.transform.SetParent(folder.transform);
-            Clips(knight.GetComponent<GreenKnightSound>());
+            Scenes.Fill(typeof(GreenKnightSound), knight.GetComponent<GreenKnightSound>());
             knight.challengePoint = Scenes.Make<StayPoint>("ChallengePoint");
             knight.gameObject.SetActive(true);
             Scenes.Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(UnityEngine.UI.RawImage));

@@ -14,12 +14,11 @@ public class LevelTests4to7
         Play.Level(level, after: place);
     }
 
-    // Unity gives serialized sound fields an object and the scene gives clip lists a clip even without a parameterless constructor.
+    // The scene gives clip lists a clip.
     static object Clips(object c)
     {
         foreach (var f in c.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-            if (f.FieldType == typeof(VolumedAudioClip) && f.GetValue(c) == null) f.SetValue(c, new VolumedAudioClip(null));
-            else if (f.FieldType == typeof(AudioClip[]) && !(f.GetValue(c) is AudioClip[] { Length: > 0 })) f.SetValue(c, new[] { Resources.Load<AudioClip>("Sounds/clip") });
+            if (f.FieldType == typeof(AudioClip[]) && !(f.GetValue(c) is AudioClip[] { Length: > 0 })) f.SetValue(c, new[] { Resources.Load<AudioClip>("Sounds/clip") });
         return c;
     }
 

@@ -16,12 +16,7 @@ public class TavernTests
     }
 
     // A voice as the inspector holds it: a blank clip.
-    static LocalizedAudioClip Voice()
-    {
-        var voice = (LocalizedAudioClip)Scenes.Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip());
-        Scenes.Set(voice, "defaultValue", new VolumedAudioClip(null));
-        return voice;
-    }
+    static LocalizedAudioClip Voice() { return (LocalizedAudioClip)Scenes.Fill(typeof(LocalizedAudioClip), new LocalizedAudioClip()); }
 
     [Fact]
     public void AStoryMismatchBringsArchieWhoShowsTheToldStoryAndReloadsTheCheckpoint()
