@@ -37,9 +37,8 @@ namespace UnityEngine
             public AnimatorStateInfo current;
         }
 
-        State state;
-        int stateOwner;
-        State S { get { return PerInstance.Get(this, ref stateOwner, ref state); } }
+        [NonSerialized] State state;
+        State S { get { return state ?? (state = new State()); } }
 
         public float speed = 1f;
         public bool applyRootMotion;

@@ -77,23 +77,23 @@ namespace UnityEngine
         public int sortingOrder;
         public string sortingLayerName = "Default";
         Material shared;
-        int instancedFor;
+        [NonSerialized] bool instanced;
 
         // Reading material gives this renderer its own copy of the shared material, once (a copy made by Instantiate makes its own).
         public Material material
         {
             get
             {
-                if (instancedFor != GetInstanceID()) { shared = shared != null ? new Material(shared) : new Material(); instancedFor = GetInstanceID(); }
+                if (!instanced) { shared = shared != null ? new Material(shared) : new Material(); instanced = true; }
                 return shared;
             }
-            set { shared = value; instancedFor = GetInstanceID(); }
+            set { shared = value; instanced = true; }
         }
 
         public Material sharedMaterial
         {
             get { return shared; }
-            set { shared = value; instancedFor = 0; }
+            set { shared = value; instanced = false; }
         }
 
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }

@@ -106,8 +106,8 @@ namespace UnityEngine.UI
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
-        ButtonClickedEvent m_onClick; int m_onClickOwner;
-        public ButtonClickedEvent onClick { get { return PerInstance.Get(this, ref m_onClickOwner, ref m_onClick); } set { PerInstance.Set(this, ref m_onClickOwner, ref m_onClick, value); } }
+        [NonSerialized] ButtonClickedEvent m_onClick;
+        public ButtonClickedEvent onClick { get { return m_onClick ?? (m_onClick = new ButtonClickedEvent()); } set { m_onClick = value; } }
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
@@ -128,8 +128,8 @@ namespace UnityEngine.UI
     public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        ToggleEvent m_onValueChanged; int m_onValueChangedOwner;
-        public ToggleEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
+        [NonSerialized] ToggleEvent m_onValueChanged;
+        public ToggleEvent onValueChanged { get { return m_onValueChanged ?? (m_onValueChanged = new ToggleEvent()); } set { m_onValueChanged = value; } }
         bool m_IsOn;
         ToggleGroup m_Group;
 
@@ -168,8 +168,8 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        SliderEvent m_onValueChanged; int m_onValueChangedOwner;
-        public SliderEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
+        [NonSerialized] SliderEvent m_onValueChanged;
+        public SliderEvent onValueChanged { get { return m_onValueChanged ?? (m_onValueChanged = new SliderEvent()); } set { m_onValueChanged = value; } }
         public float minValue, maxValue = 1f;
         float m_Value;
 
@@ -199,8 +199,8 @@ namespace UnityEngine.UI
         }
 
         public List<OptionData> options = new List<OptionData>();
-        DropdownEvent m_onValueChanged; int m_onValueChangedOwner;
-        public DropdownEvent onValueChanged { get { return PerInstance.Get(this, ref m_onValueChangedOwner, ref m_onValueChanged); } set { PerInstance.Set(this, ref m_onValueChangedOwner, ref m_onValueChanged, value); } }
+        [NonSerialized] DropdownEvent m_onValueChanged;
+        public DropdownEvent onValueChanged { get { return m_onValueChanged ?? (m_onValueChanged = new DropdownEvent()); } set { m_onValueChanged = value; } }
         int m_Value;
 
         public int value
