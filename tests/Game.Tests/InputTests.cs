@@ -53,19 +53,10 @@ public class InputTests
         Frames();
     }
 
-    // A scene object created inactive with its parts, then the component filled with scene defaults.
-    static T Place<T>(string name, Vector3 at, params Type[] parts) where T : Component
-    {
-        var go = new GameObject(name, parts);
-        go.SetActive(false);
-        go.transform.position = at;
-        return (T)Scenes.Fill(typeof(T), go.AddComponent<T>());
-    }
-
     // An action icon on the tappable layer, under its handler when given.
     static T Icon<T>(Vector3 at, Transform handler = null) where T : ActivatableAction
     {
-        var icon = Place<T>(typeof(T).Name, at, typeof(BoxCollider2D), typeof(SpriteRenderer));
+        var icon = Play.Place<T>(typeof(T).Name, at, typeof(BoxCollider2D), typeof(SpriteRenderer));
         icon.gameObject.layer = 8;
         icon.transform.SetParent(handler, true);
         return icon;
@@ -73,7 +64,7 @@ public class InputTests
 
     static CutDownTheTree Tree()
     {
-        var tree = Place<CutDownTheTree>("Tree", new Vector3(5, 0, 0), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D));
+        var tree = Play.Place<CutDownTheTree>("Tree", new Vector3(5, 0, 0), typeof(Animator), typeof(AudioSource), typeof(BoxCollider2D));
         tree.gameObject.layer = LayerMask.NameToLayer("ActivatableObjects");
         tree.activateTime = 1f;
         tree.gameObject.SetActive(true);
@@ -185,7 +176,7 @@ public class InputTests
         Tar(build: () =>
         {
             tree = Tree();
-            horn = Place<ActionItem>("Horn", new Vector3(2, 0, 0), typeof(BoxCollider2D));
+            horn = Play.Place<ActionItem>("Horn", new Vector3(2, 0, 0), typeof(BoxCollider2D));
             horn.itemTypeName = ItemName.HORN;
             horn.gameObject.SetActive(true);
             take = Icon<ActivatableActionOnItem>(new Vector3(2, 2, 0));

@@ -23,31 +23,14 @@ public class LevelTests1to3
         return go;
     }
 
-    // The bubbles' opening or closing animations end, as the animator would report them.
-    static void Bubbles<T>() where T : StateMachineBehaviour
-    {
-        foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>())
-            b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-        Play.Seconds(1);
-    }
-
-    // Taps the dialog on: the bubbles open, the tap skips the text, the bubbles close.
-    static void Continue()
-    {
-        Bubbles<CloudOpening>(); Bubbles<CloudOpening>();
-        DialogManager.OnContinue();
-        Play.Seconds(1);
-        Bubbles<CloudClosing>(); Bubbles<CloudClosing>();
-    }
-
     // Clicks the dialog answer that holds the text, as the player's tap on its button does.
     static void Answer(string text)
     {
-        Bubbles<CloudOpening>(); Bubbles<CloudOpening>();
+        Play.Bubbles<CloudOpening>(); Play.Bubbles<CloudOpening>();
         var answer = UnityEngine.Object.FindObjectsOfType<DialogAnswer>().First(a => a.GetComponentInChildren<UnityEngine.UI.Text>().text.Contains(text));
         answer.GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
         Play.Seconds(1);
-        Bubbles<CloudClosing>(); Bubbles<CloudClosing>();
+        Play.Bubbles<CloudClosing>(); Play.Bubbles<CloudClosing>();
     }
 
     [Fact]
@@ -110,7 +93,7 @@ public class LevelTests1to3
         var dragon = UnityEngine.Object.FindObjectOfType<FlowerDragon>();
         dragon.Activate();
         Play.Seconds(1);
-        Continue();
+        Play.ContinueDialog();
         Assert.True(LevelManager.ContainsFact(Fact.DragonIntroduced));
         dragon.Activate();
         Play.Seconds(1);
@@ -121,7 +104,7 @@ public class LevelTests1to3
         SceneManager.inventory.Pick(new Item(ItemName.RED_KNIGHT_SWORD), false);
         dragon.Activate();
         Play.Seconds(1);
-        Continue();
+        Play.ContinueDialog();
         Answer("spares");
         Play.Seconds(2);
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.SparedDragon]);
@@ -144,7 +127,7 @@ public class LevelTests1to3
         });
         Singleton<LevelManager>.Instance.RunLevel(global::Level.Mushrooms, null, false);
         Play.Seconds(5);
-        Continue();
+        Play.ContinueDialog();
         var knight = UnityEngine.Object.FindObjectOfType<GreenKnightVar2>();
         knight.Frighten();
         Play.Seconds(1);

@@ -5,24 +5,15 @@ using Xunit;
 // Lava (Level2): its own scripts placed as the level scene holds them, run through the engine loop.
 public class LevelTests2
 {
-    static T Place<T>(string name, Vector3 at, params Type[] more) where T : Component
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        go.transform.position = at;
-        foreach (var t in more) Scenes.Fill(t, go.AddComponent(t));
-        return (T)Scenes.Fill(typeof(T), go.AddComponent(typeof(T)));
-    }
-
     // The level's dialog (it hands the horn), the crow pecking the meat that hangs by its joints, and the horn's action icon.
     static void CrowOnTheMeat()
     {
         Scenes.Make<DialogLevel2>("Dialog");
         var meat = new GameObject("Meat", typeof(HingeJoint2D), typeof(DistanceJoint2D));
         Scenes.Make<ActivatableDialog>("MeatDialog").transform.SetParent(meat.transform);
-        var crow = Place<Crow>("Crow", new Vector3(5, 3, 0), typeof(Animator), typeof(AudioSource), typeof(CrowSound));
+        var crow = Play.Place<Crow>("Crow", new Vector3(5, 3, 0), typeof(Animator), typeof(AudioSource), typeof(CrowSound));
         crow.gameObject.SetActive(true);
-        var action = Place<ActionFearCrow>("FearCrow", new Vector3(5, 3, 0), typeof(SpriteRenderer), typeof(BoxCollider2D));
+        var action = Play.Place<ActionFearCrow>("FearCrow", new Vector3(5, 3, 0), typeof(SpriteRenderer), typeof(BoxCollider2D));
         action.crow = crow;
         action.gameObject.SetActive(true);
     }

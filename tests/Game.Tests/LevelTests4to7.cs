@@ -30,22 +30,6 @@ public class LevelTests4to7
         return c;
     }
 
-    // The bubbles' open and close animations: the test plays their state listeners, as the animator would.
-    static void Bubbles<T>() where T : StateMachineBehaviour
-    {
-        foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-        Play.Seconds(1);
-    }
-
-    // The player taps the open dialog through to its end.
-    static void CloseDialog()
-    {
-        Bubbles<CloudOpening>(); Bubbles<CloudOpening>();
-        DialogManager.OnContinue();
-        Play.Seconds(1);
-        Bubbles<CloudClosing>(); Bubbles<CloudClosing>();
-    }
-
     static void Pick(params ItemName[] items) { foreach (var item in items) SceneManager.inventory.Pick(item); }
 
     [Fact]
@@ -60,7 +44,7 @@ public class LevelTests4to7
             ending.boiler = boiler;
             Scenes.Wire(ending, 2);
         }, TriggerName.Jabberwocky, StoryEventName.PredatorJabberWocky);
-        CloseDialog();
+        Play.ContinueDialog();
         Pick(ItemName.FISH, ItemName.MEAT, ItemName.DRAGON_BLOOD, ItemName.JABBERWOCKY, ItemName.SWORD_JABBERWOCKY);
         for (var i = 0; i < 3; i++) boiler.AddMeatFoodVar1();
         boiler.Activate();
@@ -69,7 +53,7 @@ public class LevelTests4to7
         Assert.True(LevelManager.ContainsFact(Fact.OpponentFounded));
         Assert.False(SceneManager.inventory.Contains(ItemName.JABBERWOCKY));
         Assert.True(Play.Logged("Movies/EndingLevel_4_2"));
-        CloseDialog();
+        Play.ContinueDialog();
         Play.Seconds(16);
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.PredatorJabberWocky]);
         Assert.True(Singleton<GameDataManager>.Instance.LevelCompleted(Level.Jabberwocky));
@@ -125,7 +109,7 @@ public class LevelTests4to7
             Place<DialogLevel6>("Dialog", 1);
             Scenes.Make<VideoPlayer>("VideoPlayer", typeof(AudioSource), typeof(RawImage));
         }, TriggerName.ArmyAttacked, StoryEventName.OrcsArmyAttacked);
-        CloseDialog();
+        Play.ContinueDialog();
         army.Fired();
         Play.Seconds(1);
         Assert.True(LevelManager.ContainsFact(Fact.ArchersStartFire));
@@ -135,7 +119,7 @@ public class LevelTests4to7
         LevelManager.SetFact(Fact.BatLanded);
         Play.Seconds(3);
         Assert.True(LevelManager.ContainsFact(Fact.OpponentFounded));
-        CloseDialog();
+        Play.ContinueDialog();
         Play.Seconds(2);
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.VampireSlayer]);
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.OrcsArmyAttacked]);

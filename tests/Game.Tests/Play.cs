@@ -60,14 +60,35 @@ public static class Play
 
     public static void Seconds(float seconds) { EngineLoop.RunSeconds(seconds, Program.FrameTime); }
 
+    // An object as a scene holds it, not yet awake: at its place, with its parts given their scene defaults.
+    public static T Place<T>(string name, Vector3 at, params Type[] more) where T : Component
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        go.transform.position = at;
+        foreach (var t in more) Scenes.Fill(t, go.AddComponent(t));
+        return (T)Scenes.Fill(typeof(T), go.AddComponent(typeof(T)));
+    }
+
     // The dialog bubbles' animation part: the state a dialog waits for exits (the stand-in animator enters no state by itself).
     public static void Animate<T>() where T : StateMachineListener
     {
-        for (int i = 0; i < 3; i++)
-        {
-            foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
-            Seconds(1.2f);
-        }
+        for (int i = 0; i < 3; i++) Bubbles<T>(1.2f);
+    }
+
+    public static void Bubbles<T>(float seconds = 1) where T : StateMachineListener
+    {
+        foreach (var b in UnityEngine.Object.FindObjectsOfType<DialogBubble>()) b.animator.GetBehaviour<T>().OnStateExit(b.animator, default, 0);
+        Seconds(seconds);
+    }
+
+    // The player taps an open dialog through to its end: the bubbles open, the tap skips the text, the bubbles close.
+    public static void ContinueDialog()
+    {
+        Bubbles<CloudOpening>(); Bubbles<CloudOpening>();
+        DialogManager.OnContinue();
+        Seconds(1);
+        Bubbles<CloudClosing>(); Bubbles<CloudClosing>();
     }
 
     public static string Said() { return UnityEngine.Object.FindObjectsOfType<DialogTextBubble>().Last().text.text; }

@@ -9,15 +9,6 @@ using Xunit;
 // Achievements, analytics, purchases, the map and developer tools, and the bundled helpers.
 public class ServicesTests
 {
-    static T Place<T>(string name, params Type[] more) where T : Component
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        foreach (var t in more) Scenes.Fill(t, go.AddComponent(t));
-        var c = (T)Scenes.Fill(typeof(T), go.AddComponent(typeof(T)));
-        return c;
-    }
-
     static void NewProcess()
     {
         Play.SetStatic(typeof(APIInitializationManager), "isInitialized", false);
@@ -48,7 +39,7 @@ public class ServicesTests
     [Fact]
     public void Level1ReportsStraightToActionThenFirstDeathOnce()
     {
-        Tar(() => Place<AchievementsLevel1>("Achievements").gameObject.SetActive(true));
+        Tar(() => Play.Place<AchievementsLevel1>("Achievements", Vector3.zero).gameObject.SetActive(true));
         var viking = SceneManager.vikingDeath;
         LevelManager.SetFact(Fact.WeaponFounded);
         viking.Die(StoryEventName.BoilingTar);
@@ -207,7 +198,7 @@ public class ServicesTests
         room.SetActive(true);
         Scenes.Make<RoomSwitcher>("RoomSwitcher");
         Scenes.Make<DialogTavern>("Dialog");
-        var archie = Place<ArchieTavern>("Archie", typeof(AudioSource), typeof(RagnarFacing), typeof(ArchieWalk));
+        var archie = Play.Place<ArchieTavern>("Archie", Vector3.zero, typeof(AudioSource), typeof(RagnarFacing), typeof(ArchieWalk));
         new GameObject("Body", typeof(Animator)).transform.SetParent(archie.transform);
         Scenes.Set(archie, "follower", archie.GetComponent<ArchieWalk>());
         archie.gameObject.SetActive(true);
@@ -355,7 +346,7 @@ public class ServicesTests
     public void BlurredScreenGrabberGrabsOnlyTheNextFrame()
     {
         Play.Fresh();
-        var grabber = Place<UnityStandardAssets.ImageEffects.BlurredScreenGrabber>("Camera", typeof(Camera));
+        var grabber = Play.Place<UnityStandardAssets.ImageEffects.BlurredScreenGrabber>("Camera", Vector3.zero, typeof(Camera));
         grabber.gameObject.SetActive(true);
         grabber.blurShader = Shader.Find("Hidden/FastBlur");
         var target = new RenderTexture(64, 64, 0);
