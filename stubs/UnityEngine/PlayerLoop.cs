@@ -257,6 +257,7 @@ namespace UnityEngine
                     Time.BeginFixed();
                     RunStarts();
                     ForEach("FixedUpdate", true);
+                    Physics2D.Step(Time.fixedDeltaTime);
                     RunCoroutines(Coroutine.Wait.Fixed);
                     Time.inFixed = false;
                 }

@@ -27,16 +27,6 @@ public class AbilityTests
         return (T)Scenes.Fill(typeof(T), go.GetComponent<T>() ?? go.AddComponent<T>());
     }
 
-    // The physics engine's part: the body moves by its velocity each frame.
-    static void Walk(GameObject v, float seconds)
-    {
-        for (float t = 0; t < seconds; t += Dt)
-        {
-            v.transform.position += (Vector3)v.GetComponent<Rigidbody2D>().velocity * Dt;
-            EngineLoop.Frame(Dt);
-        }
-    }
-
     // The level's own camera script, on the host's GameCamera; placed on the viking as its Start does.
     static CameraFollow Follow()
     {
@@ -63,10 +53,10 @@ public class AbilityTests
         Assert.Equal(CharacterMovingMode.Ladder, Mode(v));
         Assert.Equal(0f, body.gravityScale);
         Assert.False(SceneManager.vikingControl.enabled);
-        Walk(v, 0.2f);
+        Play.Seconds(0.2f);
         Assert.IsType<PlayerOnLadderStrategy>(InputManager.InputHandler);
         Assert.Equal(3f, body.velocity.y, 2);
-        Walk(v, 1.5f);
+        Play.Seconds(1.5f);
         Assert.False(SceneManager.ladderControl.onLadder);
         Assert.InRange(v.transform.position.y, 2.8f, 3.2f);
         Assert.Equal(1f, body.gravityScale);
@@ -86,10 +76,10 @@ public class AbilityTests
         stairs.endStairsPoint = Obj<StayPoint>("End", new Vector3(6, 0, 0), stairs);
         stairs.gameObject.SetActive(true);
         stairs.ActionTapped();
-        Walk(v, 0.8f);
+        Play.Seconds(0.8f);
         Assert.True(LevelManager.ContainsFact(Fact.WalkingOnStairs));
         Assert.True(steps.enabled);
-        Walk(v, 2f);
+        Play.Seconds(2f);
         Assert.InRange(v.transform.position.x, 5.8f, 6.2f);
         Assert.False(LevelManager.ContainsFact(Fact.WalkingOnStairs));
         Assert.False(steps.enabled);
@@ -198,11 +188,7 @@ public class AbilityTests
         Assert.IsType<PlayerOnFlyingPlatformStrategy>(InputManager.InputHandler);
         Assert.Equal(PlatformState.Flying, platform.platformState);
         Assert.Equal(10f, platform.GetComponent<Rigidbody2D>().velocity.x);
-        for (int i = 0; i < 120 && platform.platformState != PlatformState.Arrived; i++)
-        {
-            platform.transform.position += (Vector3)platform.GetComponent<Rigidbody2D>().velocity * Dt;
-            EngineLoop.Frame(Dt);
-        }
+        for (int i = 0; i < 120 && platform.platformState != PlatformState.Arrived; i++) EngineLoop.Frame(Dt);
         Assert.Equal(PlatformState.Arrived, platform.platformState);
         Assert.Null(v.transform.parent);
         Assert.Equal(0f, follow.viewportOffset.x);

@@ -25,30 +25,20 @@ public class PlayerTests
         return SceneManager.mainCamera.GetComponent<Camera>().ScreenToWorldPoint(screen);
     }
 
-    // The physics engine's part: the body moves by its velocity each frame.
-    static void Walk(GameObject v, float seconds)
-    {
-        for (float t = 0; t < seconds; t += Program.FrameTime)
-        {
-            v.transform.position += (Vector3)v.GetComponent<Rigidbody2D>().velocity * Program.FrameTime;
-            EngineLoop.Frame(Program.FrameTime);
-        }
-    }
-
     [Fact]
     public void TapOnTheGroundWalksTheVikingThere()
     {
         var v = Tar();
         Assert.IsType<PointAndClickInputSourceStrategy>(InputManager.InputStrategy);
         var target = Tap(0.75f, 0.5f);
-        Walk(v, 0.2f);
+        Play.Seconds(0.2f);
         Assert.Equal(4f, v.GetComponent<Rigidbody2D>().velocity.x);
-        Walk(v, 2f);
+        Play.Seconds(2f);
         Assert.InRange(v.transform.position.x, target.x - 0.2f, target.x + 0.2f);
         Assert.Null(v.GetComponent<VikingControl>().moveCommand);
         Assert.Equal(0f, v.GetComponent<Rigidbody2D>().velocity.x);
         Tap(0.1f, 0.5f);
-        Walk(v, 0.2f);
+        Play.Seconds(0.2f);
         Assert.False(v.GetComponent<FacingFlipper>().facingRight);
     }
 
@@ -174,9 +164,11 @@ public class PlayerTests
         var action = (ActivatableActionPickCollectionItem)Scenes.Fill(typeof(ActivatableActionPickCollectionItem), icon.AddComponent<ActivatableActionPickCollectionItem>());
         action.itemScript = lantern;
         icon.SetActive(true);
-        icon.transform.position = Tap(0.8f, 0.5f) * 0 + (Vector2)SceneManager.mainCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector2(Screen.width * 0.8f, Screen.height * 0.5f));
+        Tap(0.8f, 0.5f);
         Assert.False(SceneManager.inventory.Contains(ItemName.LANTERN));
         EngineLoop.RunSeconds(0.5f, Program.FrameTime);
+        // The viking walks toward the first tap and the camera follows: the icon goes where that screen point now lies.
+        icon.transform.position = SceneManager.mainCamera.GetComponent<Camera>().ScreenToWorldPoint(new Vector2(Screen.width * 0.8f, Screen.height * 0.5f));
         Tap(0.8f, 0.5f);
         Assert.True(SceneManager.inventory.Contains(ItemName.LANTERN));
         Assert.Null(SceneManager.vikingControl.moveCommand);
