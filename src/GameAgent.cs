@@ -26,7 +26,7 @@ public class GameAgent : MonoBehaviour
         // touch gestures.
         if (sceneName != Level.TitleScreen.ToString() &&
             sceneName != Level.Map.ToString() &&
-            sceneName != Level.Editor.ToString())
+            sceneName != Level.Editor.GetStringValue())
         {
             Singleton<InputManager>.Instance.Initialize(Singleton<GameDataManager>.Instance.GetSelectedInputStrategy());
 
