@@ -42,6 +42,8 @@ public static class Scenes
         Bubble<DialogTextBubble>("Dialogs/Bubbles/Cloud_Lev_1_Text");
         Bubble<DialogTextBubble>("Dialogs/Bubbles/V_Text");
         Bubble<DialogAnswersBubble>("Dialogs/Bubbles/V_Answer");
+        var die = Resources.Load<GameObject>("UI/StartText/DieText");
+        ((DieText)Fill(typeof(DieText), die.AddComponent<DieText>())).animator = die.AddComponent<Animator>();
         var answer = Resources.Load<GameObject>("UI/Answer");
         answer.AddComponent<CanvasGroup>();
         Wire((Component)Fill(typeof(DialogAnswer), answer.AddComponent<DialogAnswer>()), 1);
@@ -60,6 +62,7 @@ public static class Scenes
         var go = Resources.Load<GameObject>(path);
         go.AddComponent<Animator>();
         var bubble = (T)Fill(typeof(T), go.AddComponent<T>());
+        bubble.animator = go.GetComponent<Animator>();
         Wire(bubble, 1, "text", "textContainer");
         if (bubble is DialogAnswersBubble) Set(bubble, "answersRoot", bubble.textContainer.transform);
     }
@@ -94,12 +97,11 @@ public static class Scenes
         return logic;
     }
 
-    // What the game's code looks up in every other scene: GameAgent, the camera and the UI panels.
+    // What the map's and the save editor's code looks up: GameAgent, the camera, the loading screen and the confirmation panel.
     public static UIManager BuildCommon()
     {
-        var camera = Make<Camera>("GameCamera");
-        camera.tag = "MainCamera";
-        var ui = BuildUI();
+        GameCamera();
+        var ui = BuildUI("m_loadingScreen", "m_confirmationPanel");
         Make<GameAgent>("GameAgent");
         return ui;
     }
@@ -114,19 +116,26 @@ public static class Scenes
         new GameObject("LevelBounds", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().size = new Vector2(200, 100);
         var viking = Viking(Vector3.zero);
         Ragnar(new Vector3(-1, 2, 0)).followTarget = viking;
-        var camera = Make<Camera>("GameCamera");
-        camera.tag = "MainCamera";
-        Fill(typeof(CameraFollow), camera.gameObject.AddComponent<CameraFollow>());
+        Fill(typeof(CameraFollow), GameCamera().gameObject.AddComponent<CameraFollow>());
         var ui = BuildUI();
         ui.UIMainCanvas.gameObject.AddComponent<RectTransform>().sizeDelta = new Vector2(Screen.width, Screen.height);
         ui.InventoryPanel.name = "InventoryPanel";
-        foreach (var icon in ui.GetComponentsInChildren<StatusPanelIcon>(true)) Wire(icon, 1);
-        Wire(ui.ArchieStatusUI.avatar, 1);
         ui.Pointer.AddComponent<Follow>();
         ui.Pointer.AddComponent<Animator>();
         foreach (var part in new[] { "From", "To", "TapCircle" }) new GameObject(part).transform.SetParent(ui.Pointer.transform);
         Make<GameAgent>("GameAgent");
         return ui;
+    }
+
+    // The scene's camera, holding the level's music.
+    static Camera GameCamera()
+    {
+        var camera = Make<Camera>("GameCamera");
+        camera.tag = "MainCamera";
+        var music = camera.gameObject.AddComponent<AudioSource>();
+        music.clip = new AudioClip();
+        music.loop = true;
+        return camera;
     }
 
     // Archie with his animated body, a voice, and a dialogue spot for each fail (Fail.NONE is where he waits).
@@ -176,6 +185,8 @@ public static class Scenes
             Fill(t, v.AddComponent(t));
         v.GetComponent<ThinkingViking>().cloudPrefabPath = "Characters/Player/PlayerThought";
         v.GetComponent<VikingControl>().isItem = 1 << 8;
+        v.GetComponent<VikingControl>().smokeCloud = new GameObject("SmokeCloud");
+        v.GetComponent<VikingControl>().smokeCloud.transform.SetParent(v.transform, false);
         foreach (var hand in new[] { "ItemHandle", "ItemLeftHandle" })
         {
             var h = new GameObject(hand);
@@ -216,7 +227,64 @@ public static class Scenes
         Button("Yes", confirm.Yes).transform.SetParent(confirm.transform);
         Button("No", confirm.No).transform.SetParent(confirm.transform);
         confirm.gameObject.SetActive(false);
+        var loading = ui.LoadingScreen;
+        loading.archieLoadingScreen.gameObject.SetActive(false);
+        loading.valhallaLogoLoadingScreen.SetActive(false);
+        // One avatar slot for each story event a level's loading screen names (two at most).
+        for (int i = 0; i < 2; i++) Wire((Component)Fill(typeof(StoryEventAvatar), Child(loading.avatarsFolder.transform, "Avatar" + i).AddComponent<StoryEventAvatar>()), 1);
+        Clickable(loading.tapToContinueLabel, loading.ProceedToNextLevel);
+        if (panels.Length == 0) Panels(ui);
         return ui;
+    }
+
+    // The other scenes' panels: their buttons wired as the scene's onClick, the panels the game shows itself hidden.
+    static void Panels(UIManager ui)
+    {
+        foreach (var icon in ui.GetComponentsInChildren<StatusPanelIcon>(true)) Wire(icon, 1);
+        Wire(ui.ArchieStatusUI.avatar, 1);
+        var menu = ui.MenuPanel;
+        var pause = Clickable(menu.pauseButton, menu.Pause, new Vector2(8.3f, 4.3f)).gameObject.AddComponent<LevelMenuPauseButton>();
+        pause.whenPaused = new Sprite();
+        pause.whenUnpaused = new Sprite();
+        var sound = Clickable(menu.soundButton, () => AudioManager.Instance.MuteOrUnmuteMaster(), new Vector2(7.1f, 4.3f)).gameObject.AddComponent<LevelMenuSoundButton>();
+        sound.whenMuted = new Sprite();
+        sound.whenUnmuted = new Sprite();
+        if (menu.restartButton != null) Clickable(menu.restartButton, menu.Reset, new Vector2(5.9f, 4.3f));
+        if (menu.mapButton != null) Clickable(menu.mapButton, menu.Map, new Vector2(4.7f, 4.3f));
+        if (menu.exitButton != null) Clickable(menu.exitButton, menu.Exit, new Vector2(5.9f, 4.3f));
+        menu.background.SetActive(false);
+        Clickable(Child(menu.background.transform, "settingsButton"), menu.Settings);
+        Clickable(Child(ui.SettingsPanel.transform, "closeButton"), ui.SettingsPanel.Hide);
+        ui.SettingsPanel.gameObject.SetActive(false);
+        ui.TitlesPanel.gameObject.SetActive(false);
+        ui.TellStoryPanel.transform.Find("header").GetComponent<LocalizedText>().key = "STORY_TELL";
+        ui.TellStoryPanel.transform.Find("okButtonText").GetComponent<LocalizedText>().key = "STORY_START";
+        Clickable(Child(ui.TellStoryPanel.transform, "okButton"), ui.TellStoryPanel.Submit);
+        Clickable(Child(ui.TellStoryPanel.transform, "cancelButton"), ui.TellStoryPanel.Cancel);
+        Clickable(Child(ui.DialogUI.transform, "emptyAreaButton"), ui.DialogUI.EmptyClick);
+        Clickable(Child(ui.DialogUI.transform, "skipButton"), ui.DialogUI.Skip);
+        var feedbackButton = Clickable(ui.feedbackButton, null, new Vector2(-8.3f, 4.3f));
+        var feedback = ui.feedbackButton.AddComponent<FeedbackButton>();
+        feedback.url = "mailto:feedback@example.com"; // the scene's address is not known: a placeholder
+        feedbackButton.onClick.AddListener(feedback.Feedback);
+    }
+
+    static GameObject Child(Transform parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    // A button over its own small rect of the UI camera's view (the canvas' units), clicked by `click NAME`.
+    static Button Clickable(GameObject go, UnityAction onClick, Vector2 at = default)
+    {
+        go.AddComponent<RectTransform>().sizeDelta = Vector2.one;
+        go.transform.position = at;
+        if (go.GetComponent<Image>() == null) go.AddComponent<Image>();
+        var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        if (onClick != null) button.onClick.AddListener(onClick);
+        return button;
     }
 
     public static T Make<T>(string name, params Type[] more) where T : Component
@@ -234,7 +302,7 @@ public static class Scenes
     }
 
     // The values a scene gives serialized fields: empty strings, arrays and lists, [Serializable] objects,
-    // and a blank clip for a sound (VolumedAudioClip has no parameterless constructor).
+    // and a blank clip for a sound and in a list of sounds (VolumedAudioClip has no parameterless constructor).
     public static object Fill(Type type, object target)
     {
         for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
@@ -244,6 +312,7 @@ public static class Scenes
                 var ft = f.FieldType;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                else if (ft == typeof(List<VolumedAudioClip>)) f.SetValue(target, new List<VolumedAudioClip> { new VolumedAudioClip(null) });
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
                 else if (ft == typeof(VolumedAudioClip)) f.SetValue(target, new VolumedAudioClip(null));
                 else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null && ft != type)
@@ -268,6 +337,7 @@ public static class Scenes
                 {
                     var c = Child(owner, f.Name, ft);
                     if (c is DialogTextBubble) Wire(c, 1, "text", "textContainer");
+                    if (c is LanguageDropdown languages) Languages(languages);
                     Wire(c, depth - 1);
                     value = c;
                 }
@@ -276,6 +346,14 @@ public static class Scenes
                 ((value as Component)?.gameObject ?? (GameObject)value).SetActive(true);
                 f.SetValue(owner, value);
             }
+    }
+
+    // The settings' language list: each locale the table holds, with its name.
+    static void Languages(LanguageDropdown dropdown)
+    {
+        dropdown.localeKeys = new[] { LocalizationManager.EN, LocalizationManager.RU };
+        dropdown.options.Add(new Dropdown.OptionData("English"));
+        dropdown.options.Add(new Dropdown.OptionData("Русский"));
     }
 
     static Component Child(Component owner, string name, Type type)

@@ -56,7 +56,7 @@ public class DialogTests
         var ended = false;
         DialogManager.RunDialog("nearRift", after: () => ended = true);
         Play.Seconds(0.5f);
-        Singleton<UIManager>.Instance.DialogUI.Skip();
+        Program.Command("click dialogUI/skipButton");
         Play.Seconds(1.2f);
         Assert.True(ended);
     }

@@ -103,11 +103,12 @@ public class HintsTests
         Assert.True(opened());
         var state = Singleton<GameDataManager>.Instance.gameState;
         Assert.NotEqual(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
-        panel.Submit();
+        Program.Command("click tellStoryPanel/okButton");
         Play.Animate<CloudClosing>();
         Assert.Equal(StoryEventName.RedKnightDies, state.levelSessionDeclaredTriggers[TriggerName.RedKnight]);
         Assert.Equal(StoryEventName.KilledDragon, state.levelSessionDeclaredTriggers[TriggerName.FlowerDragon]);
-        Singleton<UIManager>.Instance.LoadingScreen.ProceedToNextLevel();
+        Play.Seconds(1);
+        Program.Command("click tapToContinueLabel");
         Play.Seconds(5);
         Assert.Equal("Level2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }

@@ -19,6 +19,8 @@ public static class Play
     public static string Fresh(string dataFolder = null)
     {
         Resources.RootPath = Path.Combine(Root, "Resources");
+        // A new process starts unpaused: a pause a test left is lifted while its objects still stand.
+        TimeManager.Resume();
         EngineLoop.Reset();
         TimeManager.Reset();
         // What a new process starts without: the pools of the objects that Reset destroyed.

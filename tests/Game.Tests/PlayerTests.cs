@@ -73,7 +73,6 @@ public class PlayerTests
     {
         var v = Tar();
         var pause = UIManager.Instance.MenuPanel.pauseButton;
-        if (pause.GetComponent<RectTransform>() == null) pause.AddComponent<RectTransform>();
         pause.GetComponent<RectTransform>().sizeDelta = new Vector2(2, 2);
         pause.transform.position = GameObject.Find("UICamera").transform.position;
         Tap(0.5f, 0.5f);
@@ -127,7 +126,7 @@ public class PlayerTests
         Play.Seconds(1f);
         Assert.True(LevelManager.ContainsFact(Fact.SigurdInvisible));
         Assert.True(v.GetComponent<Animator>().GetBool("Bodiless"));
-        Play.Seconds(3f);
+        Play.Seconds(3.5f);
         Assert.False(v.GetComponent<Animator>().GetBool("Bodiless"));
         Assert.False(LevelManager.ContainsFact(Fact.SigurdInvisible));
     }

@@ -17,6 +17,8 @@ public class SettingsTests
         return Singleton<UIManager>.Instance;
     }
 
+    static void Click(params string[] names) { foreach (var name in names) Program.Command("click " + name); }
+
     static float Mixer(string name) { AudioManager.Instance.audioMixer.GetFloat(name, out var v); return v; }
 
     static AppSettings Saved() { return FileManager.LoadFromFile<AppSettings>("app.dat"); }
@@ -25,11 +27,12 @@ public class SettingsTests
     public void PauseMenuPausesAndResumes()
     {
         var menu = ToLevel().MenuPanel;
-        menu.Pause();
+        Assert.False(menu.background.activeSelf);
+        Click("pauseButton");
         Assert.True(TimeManager.isPaused);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(menu.background.activeSelf && menu.soundButton.activeSelf && menu.restartButton.activeSelf);
-        menu.Pause();
+        Click("pauseButton");
         Assert.False(TimeManager.isPaused);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(menu.background.activeSelf || menu.soundButton.activeSelf);
@@ -39,10 +42,12 @@ public class SettingsTests
     public void RestartAsksFirstThenReloadsTheLevelUnpaused()
     {
         var ui = ToLevel();
-        ui.MenuPanel.Pause();
-        ui.MenuPanel.Reset();
+        Click("pauseButton", "restartButton", "No");
+        Play.Seconds(1);
+        Assert.True(TimeManager.isPaused);
+        Click("restartButton");
         Assert.Equal("Restart story", ui.ConfirmationPanel.header.GetComponent<Text>().text);
-        Program.Command("click Yes");
+        Click("Yes");
         Assert.False(TimeManager.isPaused);
         Play.Seconds(5);
         Assert.Equal(2, Play.Log.FindAll(l => l == "Scene loaded: Level1").Count);
@@ -53,14 +58,14 @@ public class SettingsTests
     {
         var menu = ToLevel().MenuPanel;
         Assert.True(menu.exitButton == null);
-        menu.Map();
+        Click("pauseButton", "mapButton");
         Assert.Equal("Back to the tavern", Singleton<UIManager>.Instance.ConfirmationPanel.header.GetComponent<Text>().text);
         Program.Command("click Yes");
         Play.Seconds(5);
         Assert.Equal("Tavern", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         menu = Singleton<UIManager>.Instance.MenuPanel;
         Assert.True(menu.restartButton == null && menu.mapButton == null && menu.exitButton != null);
-        menu.Exit();
+        Click("pauseButton", "exitButton");
         Assert.Equal("Main menu", Singleton<UIManager>.Instance.ConfirmationPanel.header.GetComponent<Text>().text);
         Program.Command("click Yes");
         Play.Seconds(5);
@@ -72,27 +77,27 @@ public class SettingsTests
     {
         var menu = ToLevel().MenuPanel;
         menu.mapButton.AddComponent<HideMapButtonOnFirstLevel>();
-        menu.Pause();
+        Click("pauseButton");
         Play.Seconds(0.1f);
         Assert.True(menu.mapButton == null);
-        menu.Pause();
+        Click("pauseButton");
         Singleton<GameDataManager>.Instance.OpenStoryEvent(StoryEventName.KilledByRedKnight);
         Singleton<LevelManager>.Instance.RunLevel();
         Play.Seconds(5);
         menu = Singleton<UIManager>.Instance.MenuPanel;
         menu.mapButton.AddComponent<HideMapButtonOnFirstLevel>();
-        menu.Pause();
+        Click("pauseButton");
         Play.Seconds(0.1f);
         Assert.True(menu.mapButton != null);
-        menu.Pause();
+        Click("pauseButton");
     }
 
     [Fact]
     public void SettingsChangeTheMixerAndAreSavedOnCloseThenReadOnTheNextStart()
     {
-        var data = ToLevel();
-        var ui = Singleton<UIManager>.Instance;
-        ui.MenuPanel.Settings();
+        var ui = ToLevel();
+        Assert.False(ui.SettingsPanel.gameObject.activeSelf);
+        Click("pauseButton", "settingsButton");
         var settings = ui.SettingsPanel;
         settings.musicVolumeSlider.value = 0.5f;
         settings.soundsToggle.isOn = false;
@@ -101,10 +106,12 @@ public class SettingsTests
         Assert.Equal(-144f, Mixer("VoicesVolume"));
         Assert.False(settings.soundsVolumeSlider.interactable);
         Assert.False(Saved().isSoundsMuted);
-        settings.Hide();
+        Click("settingsPanel/closeButton");
+        Assert.False(settings.gameObject.activeSelf);
         Assert.True(Saved().isSoundsMuted);
         Assert.Equal(0.5f, Saved().musicVolume);
         settings = ToLevel(Application.persistentDataPath).SettingsPanel;
+        Click("pauseButton", "settingsButton");
         Assert.Equal(0.5f, settings.musicVolumeSlider.value);
         Assert.False(settings.soundsToggle.isOn);
         Assert.Equal(20f * Mathf.Log(0.5f), Mixer("MusicVolume"), 3);
@@ -119,7 +126,7 @@ public class SettingsTests
         try
         {
             LocalizationManager.localizations["ru"]["ui/RESTART_STORY_HEADER"] = "Перезапуск";
-            ui.MenuPanel.Reset();
+            Click("pauseButton", "restartButton");
             Assert.Equal("Restart story", ui.ConfirmationPanel.header.GetComponent<Text>().text);
             var go = new GameObject("ru", typeof(Toggle));
             go.AddComponent<LanguageSwitcher>().locale = "ru";
@@ -154,25 +161,24 @@ public class SettingsTests
     public void SettingsDropdownChangesTheLanguage()
     {
         var settings = ToLevel().SettingsPanel;
-        settings.languageDropdown.localeKeys = new[] { "en", "ru" };
-        settings.languageDropdown.options.Add(new Dropdown.OptionData("English"));
-        settings.languageDropdown.options.Add(new Dropdown.OptionData("Русский"));
+        Click("pauseButton", "settingsButton");
         settings.languageDropdown.value = 1;
         Assert.Equal("ru", LocalizationManager.Locale());
-        settings.Hide();
+        Click("settingsPanel/closeButton");
         Assert.Equal("ru", Saved().language);
+        settings = ToLevel(Application.persistentDataPath).SettingsPanel;
+        Click("pauseButton", "settingsButton");
+        Assert.Equal(1, settings.languageDropdown.value);
     }
 
     [Fact]
     public void CreditsPlayTheirMusicScrollAndCloseOnClickAfterTheFade()
     {
         var ui = ToLevel();
-        var camera = GameObject.Find("GameCamera").AddComponent<AudioSource>();
-        camera.clip = new AudioClip();
-        AudioManager.Instance.OnSceneLoaded();
-        ui.TitlesPanel.gameObject.SetActive(false);
+        var camera = GameObject.Find("GameCamera").GetComponent<AudioSource>();
         ui.TitlesPanel.clip = new AudioClip();
-        Program.Command("click titleButton");
+        Assert.False(ui.TitlesPanel.gameObject.activeSelf);
+        Click("pauseButton", "settingsButton", "titleButton");
         Assert.True(ui.TitlesPanel.gameObject.activeSelf);
         Program.Command("click titlesPanel");
         Assert.True(ui.TitlesPanel.gameObject.activeSelf);
@@ -190,13 +196,13 @@ public class SettingsTests
     public void RateOpensTheStorePageFromSettingsAndTheRateUsPanel()
     {
         var ui = ToLevel();
-        ui.SettingsPanel.rateButton.onClick.Invoke();
+        Click("pauseButton", "settingsButton", "settingsPanel/rateButton");
         Assert.True(Play.Logged("[engine] OpenURL: https://example.com/rate-app"));
         Play.Log.Clear();
         SceneManager.vikingControl = Scenes.Make<VikingControl>("Viking", typeof(Animator));
         ui.RateUsPanel.Show();
         Assert.True(SceneManager.vikingControl.IsLocked);
-        ui.RateUsPanel.transform.Find("rateButton").GetComponent<Button>().onClick.Invoke();
+        Click("rateUsPanel/rateButton");
         Assert.True(Play.Logged("[engine] OpenURL: https://example.com/rate-app"));
         var animator = ui.RateUsPanel.transform.Find("animator").GetComponent<Animator>();
         // The animator's part: the Closing state ends.
@@ -208,15 +214,12 @@ public class SettingsTests
     public void MasterMuteFollowsTheSoundButtonAndIsKeptInAppDat()
     {
         var menu = ToLevel().MenuPanel;
-        menu.soundButton.AddComponent<Image>();
-        var icon = menu.soundButton.AddComponent<LevelMenuSoundButton>();
-        icon.whenMuted = new Sprite();
-        menu.Pause();
-        AudioManager.Instance.MuteOrUnmuteMaster();
+        var icon = menu.soundButton.GetComponent<LevelMenuSoundButton>();
+        Click("pauseButton", "soundButton");
         Assert.Same(icon.whenMuted, menu.soundButton.GetComponent<Image>().sprite);
         Assert.Equal(-144f, Mixer("MasterVolume"));
         Assert.True(Saved().isMasterMuted);
-        menu.Pause();
+        Click("pauseButton");
         Play.Start(Application.persistentDataPath);
         Assert.True(Singleton<GameDataManager>.Instance.appState.isMasterMuted);
         Assert.Equal(-144f, Mixer("MasterVolume"));
@@ -226,8 +229,7 @@ public class SettingsTests
     public void MusicChangeFadesOutSwapsAtSilenceAndFadesIn()
     {
         ToLevel();
-        var music = GameObject.Find("GameCamera").AddComponent<AudioSource>();
-        music.clip = new AudioClip();
+        var music = GameObject.Find("GameCamera").GetComponent<AudioSource>();
         music.volume = 0.8f;
         AudioManager.Instance.OnSceneLoaded();
         var next = new AudioClip();
@@ -266,14 +268,8 @@ public class SettingsTests
     {
         ToLevel();
         var go = GameObject.Find("feedbackButton");
-        go.SetActive(false);
-        go.AddComponent<Image>();
-        var button = go.AddComponent<Button>();
-        var feedback = go.AddComponent<FeedbackButton>();
-        feedback.url = "mailto:feedback@example.com";
-        button.onClick.AddListener(feedback.Feedback);
-        go.SetActive(true);
-        Program.Command("click feedbackButton");
+        var button = go.GetComponent<Button>();
+        Click("feedbackButton");
         Assert.True(Play.Logged("[engine] OpenURL: mailto:feedback@example.com"));
         Play.SetStatic(typeof(DialogManager), "currentDialog", JSON.Parse("{\"lockControls\":\"true\"}"));
         try
