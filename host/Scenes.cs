@@ -312,7 +312,7 @@ public static class Scenes
                 var ft = f.FieldType;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
-                else if (ft == typeof(List<VolumedAudioClip>)) f.SetValue(target, new List<VolumedAudioClip> { new VolumedAudioClip(null) });
+                else if (ft == typeof(List<VolumedAudioClip>)) f.SetValue(target, new List<VolumedAudioClip> { new VolumedAudioClip(new AudioClip()) });
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
                 else if (ft == typeof(VolumedAudioClip)) f.SetValue(target, new VolumedAudioClip(null));
                 else if (ft.IsClass && ft.IsSerializable && !typeof(Delegate).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null && ft != type)

@@ -85,7 +85,7 @@ public class HintsTests
     {
         Level<DialogTavern>(global::Level.Tavern, () =>
         {
-            new GameObject("Room", typeof(LevelRoom)).GetComponent<LevelRoom>().level = global::Level.Lava;
+            Scenes.Make<LevelRoom>("Room").level = global::Level.Lava;
             new GameObject("RoomSwitcher", typeof(RoomSwitcher));
             new GameObject("Tavern", typeof(Tavern));
         });
