@@ -281,8 +281,8 @@ public static class Scenes
     {
         go.AddComponent<RectTransform>().sizeDelta = Vector2.one;
         go.transform.position = at;
-        if (go.GetComponent<Image>() == null) go.AddComponent<Image>();
-        var button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
+        go.AddComponent<Image>();
+        var button = go.AddComponent<Button>();
         if (onClick != null) button.onClick.AddListener(onClick);
         return button;
     }

@@ -1,5 +1,5 @@
 // Stands in for the engine's 2D physics: bodies and colliders hold their values, queries test collider bounds; each physics step
-// moves the simulated bodies by their velocity, nothing more (no gravity, no continuous forces, no collisions).
+// moves the non-static bodies by their velocity, nothing more (no gravity, no continuous forces, no collisions).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,12 +48,12 @@ namespace UnityEngine
 
         public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignoredLayers[layer1, layer2]; }
 
-        // The player loop's physics step: every simulated, non-static body on an active object moves by velocity × step, frozen axes kept.
+        // The player loop's physics step: every non-static body on an active object moves by velocity × step, frozen axes kept.
         internal static void Step(float step)
         {
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                if (!body.simulated || body.bodyType == RigidbodyType2D.Static) continue;
+                if (body.bodyType == RigidbodyType2D.Static) continue;
                 Vector2 d = body.velocity * step;
                 if ((body.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) d.x = 0f;
                 if ((body.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) d.y = 0f;
@@ -174,7 +174,6 @@ namespace UnityEngine
         public float drag;
         public float angularDrag = 0.05f;
         public RigidbodyConstraints2D constraints;
-        public bool simulated = true;
 
         public bool isKinematic
         {
