@@ -86,7 +86,7 @@ public static class Scenes
         logic.music = Make<AudioSource>("Music");
         logic.quitButton = Button("Quit", logic.QuiteGame).gameObject;
         logic.confirmationPanel = ui.ConfirmationPanel;
-        object videoPath = Fill(typeof(LocalizedString), new LocalizedString());
+        object videoPath = logic.videoPath;
         Set(videoPath, "defaultValue", "Movies/Intro");
         logic.videoPath = (LocalizedString)videoPath;
         Button("Start", logic.StartGame);
@@ -301,15 +301,17 @@ public static class Scenes
         return button;
     }
 
-    // The values a scene gives serialized fields: empty strings, arrays and lists, [Serializable] objects,
+    // The values a scene gives serialized fields: empty strings, arrays and lists, [Serializable] objects and structs,
     // and a blank clip for a sound and in a list of sounds (VolumedAudioClip has no parameterless constructor).
     public static object Fill(Type type, object target)
     {
         for (var t = type; t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
             foreach (var f in t.GetFields(Fields | BindingFlags.DeclaredOnly))
             {
-                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
+                if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly) continue;
                 var ft = f.FieldType;
+                if (ft.IsValueType && ft.IsSerializable && !ft.IsEnum && ft.Assembly == typeof(LocalizedString).Assembly) f.SetValue(target, Fill(ft, f.GetValue(target)));
+                if (f.GetValue(target) != null) continue;
                 if (ft == typeof(string)) f.SetValue(target, "");
                 else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
                 else if (ft == typeof(List<VolumedAudioClip>)) f.SetValue(target, new List<VolumedAudioClip> { new VolumedAudioClip(new AudioClip()) });

@@ -42,19 +42,26 @@ public class HintsTests
     }
 
     [Fact]
-    public void TheTapHintFollowsTheLevelStartThoughtAndHidesOnTheFirstStep()
+    public void TheTapHintAndDieTitleFollowTheLevelStartThoughtAndTheHintHidesOnTheFirstStep()
     {
-        Level<Dialog>(global::Level.Tar);
+        Level<DialogLevel1>(global::Level.Tar);
         var thought = Resources.Load<GameObject>(Thoughts.LEVEL1_START.GetStringValue());
         thought.AddComponent<Animator>(); thought.AddComponent<Thought>();
         var thinker = SceneManager.viking.GetComponent<ThinkingViking>();
         var cloud = UnityEngine.Object.FindObjectsOfType<Follow>().Single(f => f.target == thinker.transform).GetComponent<Animator>();
         var pointer = Singleton<UIManager>.Instance.Pointer;
-        thinker.Think(Thoughts.LEVEL1_START);
-        // The animations' part: the cloud reaches idle, the thought plays out, the cloud closes.
+        // The level's intro: the viking lies, then stands up, and the level's dialog starts his thought.
+        Play.Log.Clear();
+        SceneManager.vikingControl.LieDown();
+        SceneManager.vikingControl.StandUp();
+        Play.Seconds(3.5f);
+        // The animations' part: the cloud reaches idle, the thought plays out, the viking's thought state exits.
         cloud.GetBehaviour<PlayerThoughtIdle>().OnStateEnter(cloud, default, 0);
         UnityEngine.Object.FindObjectsOfType<Thought>().Single(t => t.gameObject.activeInHierarchy).GetComponent<Animator>().GetBehaviour<ThoughtMainState>().OnStateExit(null, default, 0);
-        cloud.GetBehaviour<PlayerThoughtOff>().OnStateExit(cloud, default, 0);
+        var body = SceneManager.viking.GetComponent<Animator>();
+        body.GetBehaviour<PlayerThoughtOff>().OnStateExit(body, default, 0);
+        Assert.True(Singleton<UIManager>.Instance.DieText.gameObject.activeSelf);
+        Assert.False(Play.Logged("[exception]"));
         Assert.True(pointer.activeSelf);
         Assert.True(pointer.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("tap"));
         SceneManager.viking.GetComponent<Move>().Use(1);
