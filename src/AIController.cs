@@ -111,7 +111,7 @@ public class AIController : CharacterController
     public void ReturnControl()
     {
         // Without this check a second return would hand control back twice.
-        if (character.Controller != this)
+        if (character.Controller != this || previousController == null)
         {
             return;
         }
