@@ -56,7 +56,7 @@ public class AudioManager : Singleton<AudioManager> {
 
     public List<AudioSource> FindAllSounds() {
         // Only sources that are playing and routed to a mixer group named "Sounds" are returned.
-        return FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.outputAudioMixerGroup.name == SOUNDS_GROUP_NAME).ToList();
+        return FindObjectsOfType<AudioSource>().Where(a => a.isPlaying && a.outputAudioMixerGroup != null && a.outputAudioMixerGroup.name == SOUNDS_GROUP_NAME).ToList();
     }
 
     public void MuteOrUnmuteMaster()
@@ -180,7 +180,7 @@ public class AudioManager : Singleton<AudioManager> {
 		}
 
         // Volume rises while the source already holds the next clip, and falls otherwise.
-        float delta = mainCameraMusic.clip == nextMusicClip.clip ? volumeIncreasingSpeed : -volumeDecreasingSpeed;
+        float delta = nextMusicClip != null && mainCameraMusic.clip == nextMusicClip.clip ? volumeIncreasingSpeed : -volumeDecreasingSpeed;
 
         // Unscaled time keeps the crossfade running while timeScale is 0. At speed 1, a full fade
         // takes one second.
@@ -188,7 +188,7 @@ public class AudioManager : Singleton<AudioManager> {
 
         // The clip is swapped only at silence. On the next frame the clips match, so the volume
         // climbs back up.
-        if(Mathf.Approximately(normalizedMusicVolume, 0f)) {
+        if(Mathf.Approximately(normalizedMusicVolume, 0f) && nextMusicClip != null) {
             mainCameraMusic.clip = nextMusicClip.clip;
             PauseMusic(!playNextClip);
             currentMusicClip = nextMusicClip;
