@@ -18,10 +18,9 @@ public class BackgroundItem : MonoBehaviour {
 	public enum Direction{ x_minus, y_minus,z_minus,x_plus,y_plus,z_plus};
 	void Respawn()
 	{
-		Vector3 pos = spawn_position;
-		pos.x += error;
-		pos.y = transform.localPosition.y;
-		pos.z = transform.localPosition.z;
+		int axis = (int)direction % 3;
+		Vector3 pos = transform.localPosition;
+		pos[axis] = spawn_position[axis] + error;
 		transform.localPosition = pos;
 	}
 	// Update is called once per frame
@@ -35,9 +34,9 @@ public class BackgroundItem : MonoBehaviour {
 			direction == Direction.y_plus && transform.localPosition.y > finish_value ||
 			direction == Direction.z_plus && transform.localPosition.z > finish_value )
 		{
-			// The overshoot shifts the respawn x; e.g. x = -10.3 with finish_value -10 gives error
-			// -0.3. y and z are kept.
-			error = transform.localPosition.x - finish_value;
+			// The overshoot shifts the respawn position along the direction axis; e.g. x = -10.3
+			// with finish_value -10 gives error -0.3. The other axes are kept.
+			error = transform.localPosition[(int)direction % 3] - finish_value;
 			Respawn();
 		}
 	}
