@@ -11,7 +11,7 @@ public class Bees : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        transform.LookAt(this.target.transform.localPosition);
+        transform.LookAt(this.target.transform.position);
         transform.position += transform.forward * Time.deltaTime * this.speed;
 	}
 }
