@@ -24,6 +24,7 @@ public class Bonfire : ActivatableObject
 	public float burningTime = 5;
 	
 	private GameObject selectedBonfire;
+	private bool burning;
 	
 	public State state = new State();
 
@@ -50,8 +51,8 @@ public class Bonfire : ActivatableObject
 
 	protected override ActivationResult ActivateInternal()
 	{
-		// Lighting needs at least one arrow, matching Predict.
-		if ( state.arrowsInBonfire > 0 )
+		// Lighting needs at least one arrow and an unlit fire, matching Predict.
+		if ( state.arrowsInBonfire > 0 && !burning )
 		{
 			SceneManager.vikingControl.LockControlsBy( this );
 			SceneManager.inventory.HandleAnimationItems( true, ItemName.CANDLESTICK );
@@ -81,6 +82,7 @@ public class Bonfire : ActivatableObject
 				selectedBonfire.GetComponent<Animator>().SetTrigger( "Kindle" );
 				// Extinguish unsubscribes itself, so each kindling adds exactly one handler.
 				selectedBonfire.GetComponent<Animator>().GetBehaviour<BonfireExtinguish>().onStateExit += Extinguish;
+				burning = true;
 				StartCoroutine( Burn() );
 				LevelManager.SetFact( Fact.BonfireBurning );
 				SceneManager.vikingControl.UnlockControls( this );
@@ -111,7 +113,7 @@ public class Bonfire : ActivatableObject
 
 	public override ActivationResult Predict()
 	{
-		if ( state.arrowsInBonfire > 0 )
+		if ( state.arrowsInBonfire > 0 && !burning )
 		{
 			return ActivationResult.Successful;
 		}
@@ -168,6 +170,7 @@ public class Bonfire : ActivatableObject
 		selectedBonfire.GetComponent<Animator>().GetBehaviour<BonfireExtinguish>().onStateExit -= Extinguish;
 		// Resetting to zero makes the next Update hide all fire objects.
 		state.arrowsInBonfire = 0;
+		burning = false;
 		LevelManager.SetFact( Fact.BonfireBurning, false );
 	}
 }
