@@ -195,6 +195,6 @@ public class Character : DieWithGloryScript {
 
 	private bool IsGoingToMove()
 	{
-		return controller.moveCommand != null && !TimeManager.partialPause.On;
+		return controller != null && controller.moveCommand != null && !TimeManager.partialPause.On;
 	}
 }
