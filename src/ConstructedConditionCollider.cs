@@ -6,7 +6,7 @@ public class ConstructedConditionCollider : MonoBehaviour {
     public bool openIfSatisfied = false;
     List<Condition> conditions;
     List<Collider2D> colliders;
-    bool closed;
+    bool closed = true;
 
     void Awake() {
         conditions = this.GetComponentsInMyChildren<Condition>();
@@ -14,7 +14,7 @@ public class ConstructedConditionCollider : MonoBehaviour {
     }
 
     bool MustBeClosed() {
-        return conditions.All(c => c.Satisfied()) == openIfSatisfied;
+        return conditions.All(c => c.Satisfied()) != openIfSatisfied;
     }
 
     void Switch(bool on) {
