@@ -31,11 +31,11 @@ public class DialogAnswer : MonoBehaviour
         text.text = (string)DialogManager.GetProperty(answer, "text", currentVariationKey, answerKey);
 
         JSONNode stateNodes = DialogManager.GetProperty(answer, "answerStates");
-        if (stateNodes != null)
+        // Picks the first state whose condition holds; if none holds, stateNode is null and
+        // the answer is set up as a stateless one below.
+        JSONNode stateNode = stateNodes == null ? null : stateNodes.Children.FirstOrDefault(node => DialogManager.CheckCondition(node["stateCondition"]));
+        if (stateNode != null)
         {
-            // Picks the first state whose condition holds; if none holds, stateNode is null and
-            // the lookups below throw.
-            JSONNode stateNode = stateNodes.Children.FirstOrDefault(node => DialogManager.CheckCondition(node["stateCondition"]));
 
             if (stateNode["stateName"].Value.Equals("new"))
             {
