@@ -10,8 +10,8 @@ public class FD_Eye : MonoBehaviour
     
     void Update()
     {
-        // Aims at the target's local position, which matches a world point only when the target
-        // has no parent.
-        transform.LookAt(target.transform.localPosition);
+        // Aims at the target's world position, whether or not the target
+        // has a parent.
+        transform.LookAt(target.transform.position);
     }        
 }
