@@ -14,14 +14,15 @@ public class Floater : DieWithGloryScript
 
     protected override void LoadFromState(ScriptState scriptState)
     {
-        // floatLevel and heightIncrement are saved but not loaded, so they keep their current
-        // values on load.
+        // floatLevel and heightIncrement are restored along with the other saved values.
         var state = scriptState as FloaterState;
+        floatLevel = state.floatLevel;
         floatHeight = state.floatHeight;
         buoyancyCentreOffset = state.buoyancyCentreOffset;
         bounceDamp = state.bounceDamp;
         maxHeight = state.maxHeight;
         baseHeight = state.baseHeight;
+        heightIncrement = state.heightIncrement;
     }
 
     public override ScriptState SaveToState()
