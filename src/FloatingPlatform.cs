@@ -270,8 +270,9 @@ public class FloatingPlatform : DieWithGloryScript
         var velocity =  (Vector2) (targetPosition - transform.position).normalized * speed;
 
         GetComponent<Rigidbody2D>().isKinematic = true;
-        // The flight ends within 0.5 units of the target; if it overshoots, the loop never ends.
-        while (Vector2.Distance(transform.position, targetPosition) > 0.5f)
+        // The flight ends within 0.5 units of the target, or once the platform has passed it.
+        while (Vector2.Distance(transform.position, targetPosition) > 0.5f &&
+            Vector2.Dot((Vector2)(targetPosition - transform.position), velocity) >= 0f)
         {
             GetComponent<Rigidbody2D>().velocity = velocity;
 
