@@ -57,7 +57,7 @@ public class GreenKnightVar1 : GreenKnight
         // itself.
         if (stateVar1.onHorse)
         {
-            transform.SetParent(horse.transform);
+            transform.SetParent(horse.body.transform);
         }
         else
         {
