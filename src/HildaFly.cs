@@ -132,9 +132,10 @@ public class HildaFly : MonoBehaviour
         {
             if (onTargetReached != null)
             {
-                // The callback is cleared once it has fired, so it runs once for each target.
-                onTargetReached();
+                // The callback is cleared before it fires, so it runs once for each target.
+                var callback = onTargetReached;
                 onTargetReached = null;
+                callback();
             }
 
             if (flying && target.hildaLandOnArrive)
