@@ -35,6 +35,11 @@ public class ItemInitScript : ActivatableObject
     {
         if (OnField())
         {
+            if (item == null)
+            {
+                item = new Item(itemTypeName);
+                item.itemOnField = this;
+            }
             Show();
         }
         else
