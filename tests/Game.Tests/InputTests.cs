@@ -41,9 +41,9 @@ public class InputTests
         return from + offset;
     }
 
-    static void Lift(Vector2 at)
+    static void Lift(Vector2 at, TouchPhase phase = TouchPhase.Ended)
     {
-        Input.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+        Input.SetTouches(new Touch { position = at, phase = phase });
         Frames(1);
     }
 
@@ -100,6 +100,9 @@ public class InputTests
         Assert.False(jump.cooldown.OnCooldown());
         Lift(at);
         Assert.Equal(0f, CustomInput.GetAxis(InputAxises.Horizontal));
+        // A touch the system cancels ends the swipe as a lift does.
+        Lift(Drag(new Vector2(100, 0)), TouchPhase.Canceled);
+        Assert.Equal(0f, CustomInput.GetAxis(InputAxises.Horizontal));
         Lift(Drag(new Vector2(0, 100)));
         Frames();
         Assert.True(jump.cooldown.OnCooldown());
@@ -116,6 +119,9 @@ public class InputTests
         Assert.Equal(1f, CustomInput.GetAxis(InputAxises.Horizontal));
         Assert.False(jump.cooldown.OnCooldown());
         Lift(at);
+        Assert.True(panel.hidden);
+        Assert.Equal(0f, CustomInput.GetAxis(InputAxises.Horizontal));
+        Lift(Drag(new Vector2(10, 0)), TouchPhase.Canceled);
         Assert.True(panel.hidden);
         Assert.Equal(0f, CustomInput.GetAxis(InputAxises.Horizontal));
         Lift(Drag(new Vector2(0, 10)));
