@@ -46,7 +46,7 @@ public class Kettle : DieWithGloryScript
 
 	bool isWorking()
 	{
-		return SceneManager.ropeControl.onRope && onTopOfRope.Ready();
+		return SceneManager.ropeControl.onRope && !onTopOfRope.Ready();
 	}
 
 	void Update()
