@@ -11,18 +11,19 @@ public class KillWhenOutOfBounds : MonoBehaviour
         bounds = LevelBoundsHelper.GetLevelBounds();
     }
 
-    void Start()
+    void OnEnable()
     {
         // The first check runs after 1 second, then every 5 seconds, until the object leaves every
-        // bounds rect.
-        InvokeRepeating("Check", 1, 5.0f);
+        // bounds rect. A pooled object that is reused starts its checks again here.
+        if (!IsInvoking("Check"))
+            InvokeRepeating("Check", 1, 5.0f);
     }
 
 	void Check()
     {
         if (!bounds.Any(b => b.Contains(transform.position)))
         {
-            // The object goes back to the pool and its checks stop; Start will not run again when
+            // The object goes back to the pool and its checks stop; OnEnable starts them again when
             // it is reused.
             PoolManager.ReturnGameObject(gameObject);
             CancelInvoke();
