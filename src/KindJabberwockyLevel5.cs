@@ -76,6 +76,8 @@ public class KindJabberwockyLevel5 : Jabberwocky
             // gets the item hand and controls back.
             StartCoroutine(ShowActivity(null, null, ItemName.EXTINGUISHER, null, ()=>
             {
+                isDefused = true;
+                collider.enabled = false;
                 SendToCabin();
                 SceneManager.inventory.DeselectAnimationItems();
                 SceneManager.vikingControl.UnlockControls(this);
