@@ -129,7 +129,7 @@ public class LoadingScreen : MonoBehaviour
         string filePath = string.Format("common/{0}/{1}", AVATARS_KEY, level);
         // Each visible avatar takes the next unused StoryEventAvatar child in order. If more
         // entries are visible than there are children, First() throws.
-        var images = avatarsFolder.GetComponentsInChildren<StoryEventAvatar>().ToList();
+        var images = avatarsFolder.GetComponentsInChildren<StoryEventAvatar>(true).ToList();
 
         foreach (var item in levelNode.Children)
         {
@@ -143,6 +143,7 @@ public class LoadingScreen : MonoBehaviour
                 // ones, so hidden entries still take up an index.
                 int index = levelNode.Children.ToList().IndexOf(item);
 
+                stEventAvatar.gameObject.SetActive(true);
                 stEventAvatar.Load(item, string.Format("{0}/{1}", filePath, index));
             }
         }
