@@ -96,6 +96,7 @@ public static class LocalizationManager
         {
             Debug.LogFormat("localizations.Keys: {0}", localizations.Keys.ToList().ExtToString());
             Debug.LogFormat("locale {0}", locale);
+            locale = DEFAULT_LOCALE;
         }
         // Lookup order is the requested locale, then DEFAULT_LOCALE, then an empty string.
         if (localizations[locale].ContainsKey(key)) {

@@ -152,6 +152,8 @@ public class SettingsTests
             LocalizationManager.localizations["ru"].Remove("ui/STORY_TELL");
             Assert.Equal("Tell this story?", LocalizationManager.Localized("ui/STORY_TELL", "ru"));
             Assert.Equal("", LocalizationManager.Localized("ui/NO_SUCH_KEY", "ru"));
+            // A locale with no table, such as one stored by another build, reads English.
+            Assert.Equal("Tell this story?", LocalizationManager.Localized("ui/STORY_TELL", "de"));
             Assert.True(Play.Logged("No localization: ui/NO_SUCH_KEY"));
         }
         finally { LocalizationManager.localizations = null; }
