@@ -37,10 +37,12 @@ public class MelVar2 : MelLevel5
 
     protected override void LoadFromState(ScriptState scriptState)
     {
-        // After a null cast the state is null and ShowHelpDialog throws on its next call.
-        state = scriptState as State;
-        if (state != null)
+        // A state of another type keeps the current state object, so ShowHelpDialog's reads of
+        // state.isAskForHelp stay valid.
+        State loaded = scriptState as State;
+        if (loaded != null)
         {
+            state = loaded;
             isBusy = state.isBusy;
             isWound = state.isWound;
         }
