@@ -38,11 +38,12 @@ public class MelVar3 : MelLevel5
 
     protected override void LoadFromState(ScriptState scriptState)
     {
-        // A state of another type leaves state null, so later reads of state.isAskForHelp would
-        // fail.
-        state = scriptState as State;
-        if (state != null)
+        // A state of another type keeps the current state object, so later reads of
+        // state.isAskForHelp stay valid.
+        State loaded = scriptState as State;
+        if (loaded != null)
         {
+            state = loaded;
             isBusy = state.isBusy;
             isWound = state.isWound;
         }
