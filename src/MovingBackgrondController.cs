@@ -59,8 +59,7 @@ public class MovingBackgrondController : MonoBehaviour
 
         Gizmos.DrawCube(transform.position + new Vector3(rectArea.x,rectArea.y), new Vector2(rectArea.width, rectArea.height));
 
-        // World bounds are filled here, so AreaContains sees them only after gizmos ran or
-        // serialized values exist.
+        // World bounds are filled here too, so they can be inspected in the editor.
         worldLeft = transform.position.x + rectArea.x - rectArea.width / 2f;
         worldRight = transform.position.x + rectArea.x + rectArea.width / 2f;
         worldTop = transform.position.y + rectArea.y + rectArea.height / 2f;
@@ -69,6 +68,11 @@ public class MovingBackgrondController : MonoBehaviour
 
     bool AreaContains(Vector3 position)
     {
+        worldLeft = transform.position.x + rectArea.x - rectArea.width / 2f;
+        worldRight = transform.position.x + rectArea.x + rectArea.width / 2f;
+        worldTop = transform.position.y + rectArea.y + rectArea.height / 2f;
+        worldBottom = transform.position.y + rectArea.y - rectArea.height / 2f;
+
         // Strict comparisons: a point exactly on an edge counts as outside.
         return position.x > worldLeft && position.x < worldRight
             && position.y > worldBottom && position.y < worldTop;
