@@ -36,13 +36,13 @@ public class MovingFallingPlatform : MovingPlatform
     {
         rigidbody.isKinematic = false;
         isFell = true;
-        // Detached so the falling body leaves any moving parent.
-        transform.SetParent(null);
-        for (int i = 0; i < platformObjects.Count; i++)
+        for (int i = platformObjects.Count - 1; i >= 0; i--)
         {
-            // Iterates a list that AttachMovingObject shrinks, so index i skips every other rider.
+            // Iterates backwards because AttachMovingObject shrinks the list.
             AttachMovingObject(platformObjects[i], false);
         }
+        // Detached so the falling body leaves any moving parent.
+        transform.SetParent(null);
     }
 
     public override ScriptState SaveToState()
