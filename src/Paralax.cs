@@ -15,9 +15,9 @@ public class Paralax : MonoBehaviour
     void Update()
     {
         CamPos = cam.transform.position;
-        // The layer's x is mirrored against the camera and its own start x, moving opposite to the
+        // The layer's x is offset from its own start x against the camera, moving opposite to the
         // camera one to one; y and z stay fixed.
-        ParalaxPosition = new Vector3(-CamPos.x - LayerPos.x, LayerPos.y, LayerPos.z);
+        ParalaxPosition = new Vector3(LayerPos.x - CamPos.x, LayerPos.y, LayerPos.z);
 
         this.transform.position = ParalaxPosition; 
     }
