@@ -50,7 +50,7 @@ public class Pincers : ActivatableObject
             return ActivationResult.Dialog;
         }
 
-		return ActivationResult.Failed;
+		return ActivationResult.Successful;
 	}
 
 	/// <summary>
