@@ -392,7 +392,7 @@ public class PlayerInventory : DieWithGloryScript {
 		}
 		for (int i = 0; i < items.Count; i++) {
 			if (items[i].itemType.isWeapon) {
-				Select(items[i]);
+				ChangeSelectedItem(items[i]);
 				return;
 			}
 		}
