@@ -300,6 +300,7 @@ public class QuestManager : Singleton<QuestManager>
     {
         // The quest file name is the active scene name.
         JSONNode questFile = GetQuestFile(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        if (questFile == null) return null;
         // Matches the node's questId against the quest's string value and returns null if no node
         // matches.
         return questFile.Children.ToList().FirstOrDefault(node => node["questId"].Value == quest.GetStringValue());
@@ -308,6 +309,7 @@ public class QuestManager : Singleton<QuestManager>
     public static JSONNode GetStartQuest()
     {
         JSONNode questFile = GetQuestFile(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        if (questFile == null) return null;
         // The first node marked startQuest is the level's start quest.
         return questFile.Children.ToList().FirstOrDefault(node => node["startQuest"].AsBool == true);
     }
