@@ -224,7 +224,10 @@ public class Ragnar : DieWithGloryScript
 
             transform.position = transform.position + delta * Time.deltaTime;
             // Remembered so a teleport keeps this relative lag.
-            lastTargetDelta = transform.position.xy() - targetPosition;
+            if (followTarget != null)
+            {
+                lastTargetDelta = transform.position.xy() - targetPosition;
+            }
 		}
 	}
     
