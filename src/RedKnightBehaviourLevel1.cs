@@ -16,6 +16,7 @@ public class RedKnightBehaviourLevel1 : NPCLevelBehaviour {
     GameObject waitPosition;
     bool playerSeen = false;
     bool onWaitingPosition = false;
+    bool moving = false;
 
     public override void InitializeBehaviour() {
         videoPlayer = FindObjectOfType<VideoPlayer>();
@@ -51,19 +52,23 @@ public class RedKnightBehaviourLevel1 : NPCLevelBehaviour {
     }
 
     void Update() {
-        // This runs every frame while the condition holds, so a new MoveToPoint coroutine starts
-        // each frame until the callback sets onWaitingPosition.
-        if (playerSeen && !onWaitingPosition) {
+        // This runs every frame, so moving keeps a single MoveToPoint coroutine running
+        // until its callback sets onWaitingPosition.
+        if (playerSeen && !onWaitingPosition && !moving) {
+            moving = true;
             StartCoroutine(knightScript.MoveToPoint(waitPosition.transform.position, 1f, 4f, () => {
                 knightScript.LookToTarget(kettlePosition.transform.position);
                 onWaitingPosition = true;
+                moving = false;
             }));
         }
         // The knight only returns to the kettle while the hero is alive, so he stays at the wait
         // point after a death.
-        if (!playerSeen && onWaitingPosition && SceneManager.vikingDeath.alive) {
+        if (!playerSeen && onWaitingPosition && !moving && SceneManager.vikingDeath.alive) {
+            moving = true;
             StartCoroutine(knightScript.MoveToPoint(kettlePosition.transform.position, 1f, 4f, () => {
                 onWaitingPosition = false;
+                moving = false;
             }));
         }
     }
@@ -104,5 +109,6 @@ public class RedKnightBehaviourLevel1 : NPCLevelBehaviour {
         SceneManager.vikingDeath.Die(StoryEventName.KilledByRedKnight);
         // Stops this behaviour's coroutines so no pending movement runs after the kill.
         StopAllCoroutines();
+        moving = false;
     }
 }
