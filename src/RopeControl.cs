@@ -373,11 +373,12 @@ public class RopeControl : MonoBehaviour
 	{
 		// Blocks grabbing this rope again for delayBeforeSecondHang seconds, so the hero does not
 		// catch the same rope straight after letting go.
-		ropeParent.isEnabledForClimb = false;
+		var releasedRope = ropeParent;
+		releasedRope.isEnabledForClimb = false;
 		
 		yield return new WaitForSeconds(delayBeforeSecondHang);
 		
-		ropeParent.isEnabledForClimb = true;
+		releasedRope.isEnabledForClimb = true;
 	}
 
     void Join()
