@@ -26,6 +26,8 @@ public class ShipEngineFire : ActivatableObject
 
     private bool isActive;
 
+    private Coroutine fireRoutine;
+
     private const string FIRE_ANIMATOR_BOOL = "Kindle";
 
     protected override ActivationResult ActivateInternal()
@@ -93,9 +95,12 @@ public class ShipEngineFire : ActivatableObject
                 explosion.PlayEffect();
             }
 
-            // Each call with true starts another routine, and concurrent routines drain the timer
-            // faster.
-            StartCoroutine(FireRoutine());
+            // Each call with true replaces any running routine, so only one drains the timer.
+            if (fireRoutine != null)
+            {
+                StopCoroutine(fireRoutine);
+            }
+            fireRoutine = StartCoroutine(FireRoutine());
         }
         else
         {
