@@ -9,8 +9,8 @@ public static class SystemHelper
         {
             var result = -1f;
             var version = SystemInfo.operatingSystem.Replace("iPhone OS ", string.Empty);
-            // Only the first character is parsed, and the result stays 0 when parsing fails.
-            float.TryParse(version.Substring(0, 1), out result);
+            // Only the major version is parsed, and the result stays 0 when parsing fails.
+            float.TryParse(version.Split('.')[0], out result);
 
             Debug.Log("[SystemHelper] IOS version: " + result);
 
