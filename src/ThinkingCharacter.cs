@@ -263,7 +263,7 @@ public class ThinkingCharacter : DieWithGloryScript
 		state.thinkLog.Add (logKey);
 
 		this.isLooped = looped;
-		this.locking = locking;
+		this.locking = locking && !SceneManager.vikingControl.IsSleeping;
 		this.speachSound = speachSound;
 
 		// A locking thought plays on the character animator, but only while the viking is awake.
