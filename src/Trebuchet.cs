@@ -155,6 +155,10 @@ public class Trebuchet : ActivatableObject
     {
         LevelManager.SetFact(Fact.CatapultLoaded, true);
 
+        if (animator == null)
+        {
+            animator = GetComponent<Animator>();
+        }
         animator.SetTrigger(LOAD_ANIMATOR_TRIGGER);
     }
 
