@@ -95,6 +95,9 @@ public class VikingControl : CharacterController
 	/// time.
 	/// </summary>
 	public override ScriptState SaveToState() {
+		if (state == null) {
+			state = new VikingControlState();
+		}
 		state.facingRight = facingFlipper.facingRight;
 		return state;
 	}
@@ -424,7 +427,7 @@ public class VikingControl : CharacterController
 		
 		LieDown(instant);
 		
-		return TimeManager.Wait(duration).Then(() => StandUpWithPromise());
+		return TimeManager.Wait(duration).Then(() => StandUpWithPromise() ?? Promise.Resolved());
 	}
 	
 	/// <summary>
