@@ -68,6 +68,10 @@ public class VikingJump : Ability {
 			GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, 0);
 			GetComponent<Rigidbody2D>().AddForce(new Vector2(0, jumpForce / 10));
 		}
+		else if (SceneManager.vikingGroundCheck.down.Collided())
+		{
+			duringDoubleJump = false;
+		}
 
 		SceneManager.vikingSound.PlayJumpSound();
 		OnUse();
