@@ -21,6 +21,7 @@ public class WallPanel : DieWithGloryScript
 
         // Throws if the saved state is missing or of another type.
         opened = savedState.opened;
+        GetComponent<Animator>().SetBool("Opened", opened);
     }
 
     public override ScriptState SaveToState()
