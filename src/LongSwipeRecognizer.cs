@@ -73,7 +73,7 @@ public class LongSwipeRecognizer : TKAbstractGestureRecognizer
     {
         for (int i = 0; i < touches.Count; i++)
         {
-            if (touches [i].phase == TouchPhase.Ended)
+            if (touches [i].phase == TouchPhase.Ended || touches [i].phase == TouchPhase.Canceled)
             {
                 _trackingTouches.Remove (touches [i]);
             }
