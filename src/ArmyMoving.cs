@@ -16,10 +16,10 @@ public class ArmyMoving : MonoBehaviour
 	{
 		if (this.scrolling)
 		{
-			float num = Time.deltaTime * this.scrollSpeed;
+			float scrollDelta = Time.deltaTime * this.scrollSpeed;
 			Vector2 textureOffset = base.GetComponent<Renderer>().sharedMaterial.GetTextureOffset("_MainTex");
 			// Repeat keeps x in 0 to 1, so 0.9 plus 0.2 gives 0.1.
-			Vector2 offset = new Vector2(Mathf.Repeat(textureOffset.x + num, 1f), this.savedOffset.y);
+			Vector2 offset = new Vector2(Mathf.Repeat(textureOffset.x + scrollDelta, 1f), this.savedOffset.y);
 			base.GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", offset);
 			// Bobs by armyAmplitude on a sine of time; x and z stay fixed.
 			base.transform.position = new Vector3(this.originalPosition.x, this.originalPosition.y + Mathf.Sin(Time.time * this.armySpeed) * this.armyAmplitude, this.originalPosition.z);

@@ -15,19 +15,17 @@ public class ArmyOnMountains : MonoBehaviour
 	/// </summary>
 	public void Fired()
 	{
-		ArmyBoss[] array = this.bosses;
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < this.bosses.Length; i++)
 		{
-			array[i].GetHittedByRock();
+			this.bosses[i].GetHittedByRock();
 		}
 		DialogManager.WaitUntilDialogFinished().Then(delegate
 		{
 			if (LevelManager.Instance.CheckDeclaredEvent(TriggerName.ArmyAttacked, this.armyAttackedStoryEvent, this.fail, true, null))
 			{
-				ArmyArchers[] array2 = this.archers;
-				for (int j = 0; j < array2.Length; j++)
+				for (int j = 0; j < this.archers.Length; j++)
 				{
-					array2[j].StartAttackPlayer();
+					this.archers[j].StartAttackPlayer();
 				}
 				this.arrows.InitiateArrows();
 			}

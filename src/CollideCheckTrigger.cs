@@ -43,10 +43,10 @@ public class CollideCheckTrigger : MonoBehaviour
 
 	private void CheckCollided()
 	{
-		bool flag = this.Collided();
-		if (this.collided != flag)
+		bool nowCollided = this.Collided();
+		if (this.collided != nowCollided)
 		{
-			this.collided = flag;
+			this.collided = nowCollided;
 			if (OnCollidedChanged != null)
 			{
 				this.OnCollidedChanged(this.collided);
@@ -60,7 +60,6 @@ public class CollideCheckTrigger : MonoBehaviour
 		Vector3 max = this.collider.bounds.center + this.collider.bounds.extents;
 		// The one-slot buffer makes the count 0 or 1, which is enough to test for contact with no
 		// allocation.
-		int num = Physics2D.OverlapAreaNonAlloc(min, max, this.results, this.layers);
-		return num > 0;
+		return Physics2D.OverlapAreaNonAlloc(min, max, this.results, this.layers) > 0;
 	}
 }
