@@ -12,7 +12,7 @@ public class WarlockLevel5 : ActivatableNPC
 	public override void Awake()
 	{
 		base.Awake();
-		this.animator.Play("Hide");
+		this.animator.Play(HIDE_ANIMATOR_STATE);
 	}
 
 	/// <summary>
@@ -26,18 +26,18 @@ public class WarlockLevel5 : ActivatableNPC
 			// The result callback stores the choice; the finish callback acts on it, so it relies
 			// on the result arriving first.
 			string dialogResult = string.Empty;
-			DialogManager.RunDialog("warlockFight", delegate(string res)
+			DialogManager.RunDialog(FIGHT_FIALOG, delegate(string res)
 			{
 				dialogResult = res;
 			}, null, delegate()
 			{
 				// Any answer other than "break" or "fight" ends the dialog with no action.
-				if (dialogResult == "break")
+				if (dialogResult == BREAK_DIALOG_RES)
 				{
 					this.Break();
 					return;
 				}
-				if (dialogResult == "fight")
+				if (dialogResult == FIGHT_DIALOG_RES)
 				{
 					this.Fight();
 				}
@@ -59,7 +59,7 @@ public class WarlockLevel5 : ActivatableNPC
 
 	public void Laugh()
 	{
-		this.animator.SetTrigger("Laugh");
+		this.animator.SetTrigger(LAUGH_ANIMATOR_TRIGGER);
 	}
 
 	public override ScriptState SaveToState()
@@ -85,7 +85,7 @@ public class WarlockLevel5 : ActivatableNPC
 	private IEnumerator BoardingAttackRoutine()
 	{
 		this.audioSource.PlayOneShot(this.spellSound);
-		this.animator.SetTrigger("Teleport");
+		this.animator.SetTrigger(TELEPORT_ANIMATOR_TRIGGER);
 		yield return new WaitForSeconds(2f);
 		this.state.isJumpedOff = true;
 		this.Attack();
@@ -95,7 +95,7 @@ public class WarlockLevel5 : ActivatableNPC
 	public void Attack()
 	{
 		this.FlipToTarget(this.target.gameObject);
-		this.animator.SetTrigger("Attack");
+		this.animator.SetTrigger(ATTACK_ANIMATOR_TRIGGER);
 	}
 
 	/// <summary>
@@ -118,10 +118,10 @@ public class WarlockLevel5 : ActivatableNPC
 	/// </summary>
 	private void FlipToTarget(GameObject targ)
 	{
-		Vector3 vector = targ.transform.position - base.transform.position;
-		Vector3 b = Vector3.Scale(vector, Vector2.left).normalized;
-		b = Vector3.Scale(b, base.transform.localScale);
-		if (base.transform.right != b)
+		Vector3 toTarget = targ.transform.position - base.transform.position;
+		Vector3 facingDirection = Vector3.Scale(toTarget, Vector2.left).normalized;
+		facingDirection = Vector3.Scale(facingDirection, base.transform.localScale);
+		if (base.transform.right != facingDirection)
 		{
 			base.transform.localScale = Vector3.Scale(base.transform.localScale, new Vector3(-1f, 1f, 1f));
 		}
@@ -139,7 +139,7 @@ public class WarlockLevel5 : ActivatableNPC
 		{
 			UnityEngine.Object.FindObjectOfType<VideoPlayer>().PlayVideo("Movies/EndingLevel_5_3", true, true, delegate()
 			{
-				this.animator.SetTrigger("Attacked");
+				this.animator.SetTrigger(ATTACKED_TRIGGER);
 			}, true);
 		});
 	}
@@ -157,7 +157,7 @@ public class WarlockLevel5 : ActivatableNPC
 		{
 			UnityEngine.Object.FindObjectOfType<VideoPlayer>().PlayVideo("Movies/EndingLevel_5_2", true, true, delegate()
 			{
-				this.animator.SetTrigger("StaffBroken");
+				this.animator.SetTrigger(BROKE_STAFF_TRIGGER);
 			}, true);
 		});
 	}

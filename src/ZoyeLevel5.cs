@@ -28,14 +28,14 @@ public abstract class ZoyeLevel5 : ActivatableNPC
 	{
 		// The gears quest fact is cleared before the dialog, whatever answer is given.
 		LevelManager.SetFact(Fact.QuestGears, false, false, null);
-		DialogManager.RunDialog("zoyeFixCannon", delegate(string res)
+		DialogManager.RunDialog(FIX_CANNON_DIALOG, delegate(string res)
 		{
-			if (res == "fix")
+			if (res == FIX_DIALOG_RES)
 			{
 				base.StartCoroutine(this.CannonFixRoutine(cannon));
 				return;
 			}
-			if (res == "gears")
+			if (res == GEARS_DIALOG_RES)
 			{
 				SceneManager.inventory.Spend(ItemName.GEAR, true);
 			}
@@ -59,7 +59,7 @@ public abstract class ZoyeLevel5 : ActivatableNPC
 	/// </summary>
 	public override ActivationResult Predict()
 	{
-		if (this.animator.GetBool("Repair"))
+		if (this.animator.GetBool(REPAIR_ANIMATOR_BOOL))
 		{
 			return ActivationResult.Failed;
 		}
@@ -69,7 +69,7 @@ public abstract class ZoyeLevel5 : ActivatableNPC
 	public void Wound()
 	{
 		this.isWound = true;
-		this.animator.SetTrigger("Wound");
+		this.animator.SetTrigger(WOUND_ANIMATOR_TRIGGER);
 		LevelManager.SetFact(Fact.ZoyaWound, true, false, null);
 	}
 
@@ -78,35 +78,35 @@ public abstract class ZoyeLevel5 : ActivatableNPC
 		this.isWound = false;
 		LevelManager.SetFact(Fact.ZoyaSaved, true, false, null);
 		LevelManager.SetFact(Fact.ZoyaWound, false, false, null);
-		this.animator.SetTrigger("Heal");
+		this.animator.SetTrigger(HEAL_ANIMATOR_TRIGGER);
 	}
 
 	public void Kill()
 	{
-		this.animator.SetTrigger("Kill");
+		this.animator.SetTrigger(KILL_ANIMATOR_TRIGGER);
 	}
 
 	public void Idle()
 	{
-		this.animator.SetBool("Repair", false);
-		this.animator.SetTrigger("Idle");
+		this.animator.SetBool(REPAIR_ANIMATOR_BOOL, false);
+		this.animator.SetTrigger(IDLE_ANIMATOR_TRIGGER);
 	}
 
 	public void Run()
 	{
-		this.animator.SetTrigger("Run");
+		this.animator.SetTrigger(RUN_ANIMATOR_TRIGGER);
 	}
 
 	public void Climb()
 	{
-		this.animator.SetTrigger("Climb");
+		this.animator.SetTrigger(CLIMB_ANIMATOR_TRIGGER);
 	}
 
 	public void Repair()
 	{
 		// Idle first, then Repair set, so Predict refuses activation during the repair.
-		this.animator.SetTrigger("Idle");
-		this.animator.SetBool("Repair", true);
+		this.animator.SetTrigger(IDLE_ANIMATOR_TRIGGER);
+		this.animator.SetBool(REPAIR_ANIMATOR_BOOL, true);
 	}
 
 	public void SetBusy(bool busy)
