@@ -11,7 +11,7 @@ public class AdditiveColor : ImageEffectBase {
         if (shader == null)
         {
             // Found by name, so the shader must be included in the build.
-            shader = Shader.Find("DieWithGlory/ImageEffects/AdditiveColor");
+            shader = Shader.Find(SHADER);
         }
     }
 	void OnRenderImage (RenderTexture source, RenderTexture destination)

@@ -31,7 +31,7 @@ public class BatForm : DieWithGloryScript
 	{
 		// Controls stay locked until the flight animation event unlocks them.
 		SceneManager.vikingControl.LockControlsBy(this);
-		this.animator.SetTrigger("WakeUp");
+		this.animator.SetTrigger(WAKE_ANIMATOR_TRIGGER);
 	}
 
 	private void FinishFlightAnimationEvent()

@@ -65,7 +65,7 @@ public class CrowLevel4 : MonoBehaviour {
     public bool IsInScareState()
     {
         // Checks layer 0 only.
-        return animator.GetCurrentAnimatorStateInfo(0).IsName("Scare");
+        return animator.GetCurrentAnimatorStateInfo(0).IsName(BIRD_SCARE_ANIMATOR_STATE);
     }
 
     

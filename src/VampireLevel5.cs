@@ -11,7 +11,7 @@ public class VampireLevel5 : ActivatableNPC
 	public override void Awake()
 	{
 		base.Awake();
-		this.animator.Play("Hide");
+		this.animator.Play(HIDE_ANIMATOR_STATE);
 	}
 
 	protected override void LoadFromState(ScriptState scriptState)
@@ -38,7 +38,7 @@ public class VampireLevel5 : ActivatableNPC
 
 	private void Attack()
 	{
-		this.animator.SetTrigger("Attack");
+		this.animator.SetTrigger(ATTACK_ANIMATOR_TRIGGER);
 	}
 
 	public void AfterAttackEvents()
@@ -60,7 +60,7 @@ public class VampireLevel5 : ActivatableNPC
 			// Cleared before the dialog runs, so a second activation cannot start the fight twice.
 			this.state.readyForBattle = false;
 			LevelManager.SetFact(Fact.OpponentFounded, true, false, null);
-			DialogManager.RunDialog("vampireFight", null, null, new Action(this.Die), DialogVariationType.DEFAULT);
+			DialogManager.RunDialog(FIGHT_FIALOG, null, null, new Action(this.Die), DialogVariationType.DEFAULT);
 			return ActivationResult.Successful;
 		}
 		return ActivationResult.Failed;
@@ -78,7 +78,7 @@ public class VampireLevel5 : ActivatableNPC
 	/// </summary>
 	private IEnumerator BoardingAttackRoutine()
 	{
-		this.animator.SetTrigger("Bats");
+		this.animator.SetTrigger(BATS_ANIMATOR_TRIGGER);
 		this.sound.StartPlayingBatsSound();
 		this.batsEffect.Play(true);
 		yield return new WaitForSeconds(4f);
@@ -111,7 +111,7 @@ public class VampireLevel5 : ActivatableNPC
 		{
 			UnityEngine.Object.FindObjectOfType<VideoPlayer>().PlayVideo("Movies/EndingLevel_5_1", true, true, delegate()
 			{
-				this.animator.SetTrigger("DieFromGun");
+				this.animator.SetTrigger(DIE_ANIMATOR_TRIGGER);
 			}, true);
 		});
 	}

@@ -6,7 +6,7 @@ public class WoodenBomb : DieWithGloryScript
 {
 	public void Drop()
 	{
-		this.animator.SetTrigger("Drop");
+		this.animator.SetTrigger(DROP_ANIMATOR_TRIGGER);
 		base.StartCoroutine(this.CamFollowRoutine());
 	}
 
