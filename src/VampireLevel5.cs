@@ -60,7 +60,7 @@ public class VampireLevel5 : ActivatableNPC
 			// Cleared before the dialog runs, so a second activation cannot start the fight twice.
 			this.state.readyForBattle = false;
 			LevelManager.SetFact(Fact.OpponentFounded, true, false, null);
-			DialogManager.RunDialog(FIGHT_FIALOG, null, null, new Action(this.Die), DialogVariationType.DEFAULT);
+			DialogManager.RunDialog(FIGHT_FIALOG, null, null, this.Die, DialogVariationType.DEFAULT);
 			return ActivationResult.Successful;
 		}
 		return ActivationResult.Failed;
