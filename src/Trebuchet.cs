@@ -59,12 +59,21 @@ public class Trebuchet : ActivatableObject
         return state;
     }
 
+    /// <summary>
+    /// The animator is taken here, because a load before Start (and BrokenTrebuchet's Awake)
+    /// already sets its triggers.
+    /// </summary>
+    public override void Awake()
+    {
+        base.Awake();
+        animator = GetComponent<Animator>();
+    }
+
     public override void Start()
     {
         base.Start();
 
         targetArmy = armyToFireContainer.GetComponentInChildren<ArmyOnMountains>();
-        animator = GetComponent<Animator>();
     }
 
     protected override ActivationResult ActivateInternal()
@@ -155,10 +164,6 @@ public class Trebuchet : ActivatableObject
     {
         LevelManager.SetFact(Fact.CatapultLoaded, true);
 
-        if (animator == null)
-        {
-            animator = GetComponent<Animator>();
-        }
         animator.SetTrigger(LOAD_ANIMATOR_TRIGGER);
     }
 
