@@ -268,7 +268,7 @@ public class ThinkingCharacter : DieWithGloryScript
 
 		// A locking thought plays on the character animator, but only while the viking is awake.
 		// Otherwise only the cloud animates and ends the thought.
-		if (!SceneManager.vikingControl.IsSleeping && locking) {
+		if (this.locking) {
 			characterAnimator.GetBehaviour<PlayerThoughtOff>().onStateExit += EndThinking;		
 			characterAnimator.SetTrigger (ANIMATOR_THINK_START);
 			characterAnimator.SetBool(ANIMATOR_THINK, true);
