@@ -60,6 +60,11 @@ public class MovingBackgrondController : MonoBehaviour
         Gizmos.DrawCube(transform.position + new Vector3(rectArea.x,rectArea.y), new Vector2(rectArea.width, rectArea.height));
 
         // World bounds are filled here too, so they can be inspected in the editor.
+        UpdateWorldBounds();
+    }
+
+    void UpdateWorldBounds()
+    {
         worldLeft = transform.position.x + rectArea.x - rectArea.width / 2f;
         worldRight = transform.position.x + rectArea.x + rectArea.width / 2f;
         worldTop = transform.position.y + rectArea.y + rectArea.height / 2f;
@@ -68,10 +73,7 @@ public class MovingBackgrondController : MonoBehaviour
 
     bool AreaContains(Vector3 position)
     {
-        worldLeft = transform.position.x + rectArea.x - rectArea.width / 2f;
-        worldRight = transform.position.x + rectArea.x + rectArea.width / 2f;
-        worldTop = transform.position.y + rectArea.y + rectArea.height / 2f;
-        worldBottom = transform.position.y + rectArea.y - rectArea.height / 2f;
+        UpdateWorldBounds();
 
         // Strict comparisons: a point exactly on an edge counts as outside.
         return position.x > worldLeft && position.x < worldRight
