@@ -216,7 +216,7 @@ public static class DialogManager
 			return defaultResult;
 		}
 
-		return CheckCondition(conditionKeyIfExists);
+		return CheckCondition(conditionKeyIfExists, conditionChecker);
 	}
 
 	public static DialogAnswer[] LoadAnswers()
@@ -381,14 +381,16 @@ public static class DialogManager
 		var variants = node.Children.ToList();
 		var conditionNode = variants.FirstOrDefault(variant =>
 		{
-			Debug.LogFormat("Checking condition: \"{0}\" = {1}", variant["if"], conditionChecker(variant["if"]));
-			return CheckCondition(variant["if"]);
+			var satisfied = CheckCondition(variant["if"]);
+			Debug.LogFormat("Checking condition: \"{0}\" = {1}", variant["if"], satisfied);
+			return satisfied;
 		});
 		if (conditionNode == null)
 		{
 			Debug.LogError($"ConditionNode is null: {node}, {property}");
 			Debug.LogFormat("Current conditions: {0}",
-				Object.FindObjectOfType<DialogTavern>().GetCurrentConditions().ExtToString());
+				Object.FindObjectOfType<DialogTavern>()?.GetCurrentConditions().ExtToString());
+			return null;
 		}
 
 		var index = variants.IndexOf(conditionNode);
@@ -406,7 +408,7 @@ public static class DialogManager
 		return conditionNode["then"];
 	}
 
-	public static bool CheckCondition(string condition)
+	public static bool CheckCondition(string condition, Func<string, bool> checker = null)
 	{
 		var dconditions = Object.FindObjectsOfType<DialogCondition>();
 		var conditionNode = dconditions.FirstOrDefault(dc => dc.key == condition);
@@ -415,7 +417,8 @@ public static class DialogManager
 			return conditionNode.GetComponent<Condition>().Satisfied();
 		}
 
-		return conditionChecker(condition);
+		checker = checker ?? conditionChecker;
+		return checker != null && checker(condition);
 	}
 
 	public static JSONNode GetProperty(JSONNode node, string property, string id = null)

@@ -70,6 +70,17 @@ public class DialogTests
     }
 
     [Fact]
+    public void ADialogRunWithoutAConditionCheckerHidesItsConditionalAnswers()
+    {
+        Level(global::Level.Mushrooms);
+        SceneManager.inventory.Pick(ItemName.STRINGS);
+        DialogManager.RunDialog("bardQuestRunning");
+        Play.Seconds(0.5f);
+        Play.Animate<CloudOpening>();
+        Assert.Equal(new[] { "Sigurd leaves it for now.", "Sigurd threatens him." }, Play.Answers().Select(a => a.text.text).OrderBy(t => t));
+    }
+
+    [Fact]
     public void QuestsStartAdvanceAndComeBackAtACheckpoint()
     {
         Level(global::Level.Tar);
