@@ -103,7 +103,8 @@ public class IntroTavern : MonoBehaviour
 
 	void SigurdAfterLevelDialogue(string dialogue, LocalizedAudioClip voice, System.Action afterDialogue)
 	{
-		SceneManager.vikingSpeachSound.PlayIWillTellYouSound(voice.GetValue());
+		if (voice != null)
+			SceneManager.vikingSpeachSound.PlayIWillTellYouSound(voice.GetValue());
 		SceneManager.Dialogs.script.many(dialogue, after: afterDialogue);
 	}
 
@@ -174,8 +175,7 @@ public class IntroTavern : MonoBehaviour
 					// If neither Red Knight outcome is set, the thought stays NONE.
 					Thoughts level2Thoughts = Thoughts.NONE;
 
-                    // With neither dragon outcome set, these stay empty and the voice stays null,
-                    // so SigurdAfterLevelDialogue would call GetValue on null.
+                    // With neither dragon outcome set, these stay empty and no voice plays.
                     string sigurdDialogue = string.Empty;
                     LocalizedAudioClip sigurdVoice = null;
                     string hildaDialogue = string.Empty;

@@ -100,16 +100,34 @@ public class TavernTests
         state.lastPlayableLevelData.isCompleted = true;
         Play.Level(global::Level.Tavern, after: Intro);
         Assert.True(ThinkingCharacter.somebodyThinkingNow);
+        ThinkThrough();
+        Play.Seconds(0.5f);
+        Play.Animate<CloudOpening>();
+        Assert.Equal("Sigurd recalls that the Red Knight survived.", Play.Said());
+    }
+
+    // The Red Knight survived thought: the cloud reaches idle, the thought plays out, the cloud closes.
+    static void ThinkThrough()
+    {
         var thought = Resources.Load<GameObject>(Thoughts.TAVERN_AFTER_LEVEL_2_RK_SURVIVES.GetStringValue());
         thought.AddComponent<Animator>(); thought.AddComponent<Thought>();
         var cloud = UnityEngine.Object.FindObjectsOfType<Follow>().Single(f => f.target == SceneManager.viking.transform).GetComponent<Animator>();
-        // The animations' part: the cloud reaches idle, the thought plays out, the cloud closes.
         cloud.GetBehaviour<PlayerThoughtIdle>().OnStateEnter(cloud, default, 0);
         var shown = UnityEngine.Object.FindObjectsOfType<Thought>().Single(t => t.gameObject.activeInHierarchy);
         shown.GetComponent<Animator>().GetBehaviour<ThoughtMainState>().OnStateExit(null, default, 0);
         cloud.GetBehaviour<PlayerThoughtOff>().OnStateExit(cloud, default, 0);
+    }
+
+    [Fact]
+    public void WithNeitherDragonOutcomeTheReflectionAfterLevelTwoEndsWithoutAVoice()
+    {
+        Play.Start();
+        var state = Singleton<GameDataManager>.Instance.gameState;
+        state.lastPlayableLevelData = new LastPlayableLevelData(global::Level.Lava) { isCompleted = true };
+        state.triggers[TriggerName.RedKnight] = StoryEventName.RedKnightSurvives;
+        Play.Level(global::Level.Tavern, after: Intro);
+        ThinkThrough();
         Play.Seconds(0.5f);
-        Play.Animate<CloudOpening>();
-        Assert.Equal("Sigurd recalls that the Red Knight survived.", Play.Said());
+        Assert.False(ThinkingCharacter.somebodyThinkingNow || SceneManager.vikingControl.IsLocked);
     }
 }
