@@ -90,10 +90,8 @@ public class OldCaptain : ActivatableNPC
                     if (state.IsName(DRINK_ANIMATOR_STATE))
                     {
                         onDone.Invoke();
+                        OnHandleStateExit -= triggerAction;
                     }
-                    // The handler removes itself on the first state exit, even if that state was
-                    // not Drink, so onDone may never run.
-                    OnHandleStateExit -= triggerAction;
                 };
             OnHandleStateExit += triggerAction;
         }

@@ -11,6 +11,7 @@ public class PuzzleValve : Valve
     class State : ScriptState
     {
         public bool isOpened;
+        public bool gearRotating;
     }
 
     public int index;
@@ -61,7 +62,7 @@ public class PuzzleValve : Valve
 
     public override ScriptState SaveToState()
     {
-        return new State() { isOpened = isOpened };
+        return new State() { isOpened = isOpened, gearRotating = gear.IsRotating };
     }
 
     protected override void LoadFromState(ScriptState scriptState)
@@ -70,8 +71,8 @@ public class PuzzleValve : Valve
         if (state != null)
         {
             isOpened = state.isOpened;
-            // Loading drives only this valve's gear, not its neighbors.
-            if (isOpened)
+            // The gear takes its saved rotation, which a neighbor's switch may have flipped.
+            if (state.gearRotating)
             {
                 gear.StartRotation();
             }

@@ -83,6 +83,44 @@ public class LevelTests4to7
         Assert.True(Singleton<GameDataManager>.Instance.gameState.storyEventsOpened[StoryEventName.KilledByEnemyShip]);
     }
 
+    [Fact]
+    public void TheTogglePuzzleKeepsTheGearsANeighboursSwitchTurnedThroughACheckpoint()
+    {
+        EnginePuzzleVar2 puzzle = null;
+        var valves = new PuzzleValve[2];
+        Load(Level.FlyingShip, () =>
+        {
+            for (var i = 0; i < valves.Length; i++) valves[i] = Place<PuzzleValve>("Valve" + i);
+            valves[0].gear.neighborsGears = new[] { valves[1].gear };
+            puzzle = Place<EnginePuzzleVar2>("EnginePuzzle");
+            Scenes.Set(puzzle, "puzzleValves", valves);
+        });
+        puzzle.ActivateValve(valves[0]);
+        Assert.True(puzzle.IsSolved());
+        Singleton<LevelManager>.Instance.OnCheckPoint("test", true);
+        puzzle.ActivateValve(valves[0]);
+        Singleton<LevelManager>.Instance.LoadCheckpointWithoutSceneReloading();
+        Assert.True(puzzle.IsSolved());
+    }
+
+    [Fact]
+    public void TheFedCaptainDrinksThenSleepsEvenWhenAnotherStateExitsBeforeTheDrink()
+    {
+        OldCaptainVar1 captain = null;
+        Load(Level.FlyingShip, () => captain = Place<OldCaptainVar1>("Captain"));
+        Pick(ItemName.FULL_PLATE);
+        captain.Activate();
+        Play.ContinueDialog();
+        Pick(ItemName.FULL_MUG);
+        captain.Activate();
+        // The animations' part: the idle state exits, then the drink state.
+        var listener = ((Animator)typeof(OldCaptain).GetField("animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(captain)).GetBehaviour<AnimatorStateListener>();
+        listener.OnStateExit(null, default, 0);
+        listener.OnStateExit(null, new AnimatorStateInfo { shortNameHash = Animator.StringToHash("Drink") }, 0);
+        Play.ContinueDialog();
+        Assert.True(LevelManager.ContainsFact(Fact.CaptainSendToSleep));
+    }
+
     static ArmyOnMountains Orcs()
     {
         var army = Place<ArmyOnMountains>("Orcs");
