@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -32,7 +33,7 @@ public class ActionsFollowTarget : MonoBehaviour {
     private void OnActionsVisibilityChanged(bool visibility) {
         if (visibility) {
             StartFollow();
-        } else {
+        } else if (!actions.Any(action => action.IsVisible)) {
             StopFollow();
         }
     }

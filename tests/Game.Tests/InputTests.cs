@@ -208,4 +208,30 @@ public class InputTests
         Assert.True(SceneManager.inventory.Contains(ItemName.HORN));
         Assert.Null(SceneManager.vikingControl.moveCommand);
     }
+
+    [Fact]
+    public void ActionIconsFollowTheirTargetWhileAnyOfThemIsShown()
+    {
+        ActionsFollowTarget group = null;
+        var icons = new ActionUseItem[2];
+        Tar(build: () =>
+        {
+            group = Play.Place<ActionsFollowTarget>("Actions", Vector3.zero);
+            group.targetToFollow = group.transform;
+            for (var i = 0; i < icons.Length; i++)
+            {
+                icons[i] = Icon<ActionUseItem>(new Vector3(i, 2, 0), group.transform);
+                icons[i].gameObject.AddComponent<Follow>();
+                icons[i].itemToUse = ItemName.HORN;
+                icons[i].gameObject.SetActive(true);
+            }
+            group.gameObject.SetActive(true);
+        });
+        SceneManager.inventory.Pick(ItemName.HORN);
+        foreach (var icon in icons) icon.TryToShow();
+        icons[1].TryToHide();
+        Assert.Same(group.transform, icons[0].GetComponent<Follow>().target);
+        icons[0].TryToHide();
+        Assert.Null(icons[0].GetComponent<Follow>().target);
+    }
 }
