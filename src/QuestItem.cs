@@ -28,7 +28,7 @@ public class QuestItem {
     public const string QUEST_HINTS_KEY = "questHints";
     public const string START_QUEST_KEY = "startQuest";
     private QuestName questId;
-    public List<QuestHint> hints;
+    public List<QuestHint> hints = new List<QuestHint>();
     public bool completed = false;
 
     public QuestItem(JSONNode questNode)
@@ -37,7 +37,7 @@ public class QuestItem {
         questId = Extensions.EnumValue<QuestName>(questNode[QUEST_ID_KEY].Value);
 
         JSONNode hintsForQuest = questNode[QUEST_HINTS_KEY];
-        // Without a questHints key, hints stays null rather than becoming an empty list.
+        // Without a questHints key, hints stays empty.
         if (hintsForQuest != null)
         {
             var hintsKeys = hintsForQuest.AsArray.Children.Select(id => id.Value).ToList();
