@@ -9,9 +9,8 @@ public class UIMeshScaler : MonoBehaviour
 	private void Start () 
 	{
 		rectTransform = GetComponent<RectTransform>();
-		// Start resets baseSize to one, overriding any serialized value, so FixSize must be called
-		// before Recalculate.
-		baseSize = Vector2.one;
+		// An unset baseSize starts at one; a size stored by FixSize is kept.
+		if (baseSize == Vector2.zero) baseSize = Vector2.one;
 	}
 	
 	private void Update () 
