@@ -17,8 +17,8 @@ public class LogoScreen : MonoBehaviour, IPointerClickHandler
     /// </summary>
     public void Show(System.Action onDoneCallback)
     {
-        animation.Play();
         gameObject.SetActive(true);
+        animation.Play();
         callback = onDoneCallback;
         StartCoroutine(LogoRoutine());
     }
