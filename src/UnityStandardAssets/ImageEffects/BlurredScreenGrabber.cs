@@ -52,7 +52,7 @@ namespace UnityStandardAssets.ImageEffects
 
         public void OnRenderImage(RenderTexture source, RenderTexture destination)
         {
-	        // With no target set the frame is not blitted to destination.
+	        Graphics.Blit(source, destination);
 	        if (targetRenderTexture == null || !CheckResources())
 	        {
 		        return;
