@@ -114,7 +114,7 @@ public class LevelTests4to7
         Pick(ItemName.FULL_MUG);
         captain.Activate();
         // The animations' part: the idle state exits, then the drink state.
-        var listener = ((Animator)typeof(OldCaptain).GetField("animator", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(captain)).GetBehaviour<AnimatorStateListener>();
+        var listener = captain.transform.Find("animator").GetComponent<Animator>().GetBehaviour<AnimatorStateListener>();
         listener.OnStateExit(null, default, 0);
         listener.OnStateExit(null, new AnimatorStateInfo { shortNameHash = Animator.StringToHash("Drink") }, 0);
         Play.ContinueDialog();
